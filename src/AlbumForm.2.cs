@@ -252,7 +252,7 @@ namespace SAS
                 // and for inches it is converted with Util.MMToInch before it is assigned. The
                 // cache keeps the raw millimetre float, so changing the unit alone does not resend
                 // an unchanged value.
-                decimal val = (ProgramSettings.MeasurementUnit == MeasurementUnit.Mm) ? (decimal)value : (decimal)Util.MMToInch(value);
+                decimal val = (ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM) ? (decimal)value : (decimal)Util.MMToInch(value);
                 c.DecimalValue = val;
                 // Failure: save the value in a separate location
                 if (c.DecimalValue != val)

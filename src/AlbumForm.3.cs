@@ -665,7 +665,7 @@ namespace SAS
         {
             if (this.printPreviewControl == null)
             {
-                if (this.ProgramSettings.MeasurementUnit == MeasurementUnitEnum.cm)
+                if (this.ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM)
                 {
                     this.positionToolStripStatusLabel.Text = string.Format(Properties.Resources.AlbumForm_PositionCM, x, y);
 

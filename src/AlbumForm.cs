@@ -219,7 +219,7 @@ namespace SAS
         {
             RibbonSpinner spinner = new RibbonSpinner(ribbon, (uint)cmd);
             // The minimum equals one increment step: 0.1 for millimetres, 0.01 for inches.
-            spinner.MinValue = ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? 0.1M : 0.01M;
+            spinner.MinValue = ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? 0.1M : 0.01M;
             SetMeasurementSettingsForRibbonSpinner(spinner);
             // Every measurement spinner is recorded in measurementSpinners as it is created.
             measurementSpinners.Add(spinner);
@@ -237,16 +237,16 @@ namespace SAS
         {
             // Millimetre spinners show one decimal place and inch spinners show two, matching
             // their increments.
-            spinner.DecimalPlaces = (uint)(ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? 1 : 2);
+            spinner.DecimalPlaces = (uint)(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? 1 : 2);
             // The upper limit is 1000 for millimetres or 40 for inches, each being the value in
             // the spinner's own unit.
-            spinner.MaxValue = ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? 1000M : 40M;
-            spinner.Increment = ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? 0.1M : 0.01M;
+            spinner.MaxValue = ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? 1000M : 40M;
+            spinner.Increment = ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? 0.1M : 0.01M;
             // The representative string only sizes the control, so it stays "100 mm" for both
             // units.
             spinner.RepresentativeString = "100 mm";
             // The suffix is appended to the displayed number, " mm" or an inch mark.
-            spinner.FormatString = ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? " mm" : " \"";
+            spinner.FormatString = ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? " mm" : " \"";
         }
 
         protected RibbonDropDownColorPicker InitRibbonDropDownColorPicker(RibbonMarkupCommands cmd, RibbonButtonDelegate method)

@@ -452,7 +452,7 @@ namespace SAS {
             if (CheckSpinnerValue(polygonEdgeLengthSpinner)) {
                 // The page stores lengths in millimetres, so inch input is converted first. For
                 // example, 1 inch becomes 25.4 mm.
-                CurrentPage.SetPolygonEdgeLength(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.Metric ? (float)polygonEdgeLengthSpinner.DecimalValue : Util.InchToMM((float)polygonEdgeLengthSpinner.DecimalValue));
+                CurrentPage.SetPolygonEdgeLength(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? (float)polygonEdgeLengthSpinner.DecimalValue : Util.InchToMM((float)polygonEdgeLengthSpinner.DecimalValue));
             }
         }
         #endregion
@@ -469,7 +469,7 @@ namespace SAS {
         #region cornerSizeSpinner_ExecuteEvent(object sender, EventArgs e)
         protected void cornerSizeSpinner_ExecuteEvent(object sender, EventArgs e) {
             if (CheckSpinnerValue(cornerSizeSpinner)) {
-                CurrentPage.SetCornerSize(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.Metric ? (float)cornerSizeSpinner.DecimalValue : Util.InchToMM((float)cornerSizeSpinner.DecimalValue));
+                CurrentPage.SetCornerSize(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? (float)cornerSizeSpinner.DecimalValue : Util.InchToMM((float)cornerSizeSpinner.DecimalValue));
             }
         }
         #endregion

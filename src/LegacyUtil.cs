@@ -1492,13 +1492,13 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            // Legacy renumber codes map as 0 to both sides, 1 to odd pages and 2 to pair pages.
-            // Any other value also maps to odd pages.
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            // Legacy renumber codes map as 0 to never, 1 to always and 2 to when confirmed.
+            // Any other value also maps to always.
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             // -1 marks the paper kind as unknown. It is resolved from the final page size at the
             // end of _OpenAlbum.
             album.DefaultAlbumSettings.RawKind = -1;
@@ -1716,11 +1716,11 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
             album.DefaultAlbumSettings.ShowSnapLines = !albumData.HideSnapLines;
@@ -1874,11 +1874,11 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
             album.DefaultAlbumSettings.ShowSnapLines = !albumData.HideSnapLines;
@@ -2030,11 +2030,11 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
             album.DefaultAlbumSettings.ShowSnapLines = !albumData.HideSnapLines;
@@ -2186,11 +2186,11 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
             album.DefaultAlbumSettings.ShowSnapLines = !albumData.HideSnapLines;
@@ -2342,11 +2342,11 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
             album.DefaultAlbumSettings.ShowSnapLines = !albumData.HideSnapLines;
@@ -2503,11 +2503,11 @@ namespace SAS
             album.DefaultAlbumSettings.MirrorMargins = albumData.MirrorMargins;
             album.DefaultAlbumSettings.PageHeight = Util.PixelToMM(albumData.PaperHeight, albumDPI, albumData.Scale);
             album.DefaultAlbumSettings.PageWidth = Util.PixelToMM(albumData.PaperWidth, albumDPI, albumData.Scale);
-            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.BothSides :
-                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.OddPages : albumData.RenumberCondition == 2 ?
-                SAS.PageRenumberOptionEnum.PairPages : SAS.PageRenumberOptionEnum.OddPages;
+            album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
+                albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
+                SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
             album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
-                SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+                SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
             album.DefaultAlbumSettings.ShowSnapLines = !albumData.HideSnapLines;
@@ -4163,7 +4163,7 @@ namespace SAS
             page.MarginBottom = album.MarginBottom;
             page.Landscape = album.Landscape;
             page.PageScale = (float)data.ScaleFactor;
-            page.PageType = (SAS.PageTypeEnum)(data.PageType == PageTypeEnum.ptLeft ? SAS.PageTypeEnum.LeftPage : SAS.PageTypeEnum.RightPage);
+            page.PageType = (SAS.PageTypeEnum)(data.PageType == PageTypeEnum.ptLeft ? SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             page.SetCustomPageSettings(page.PageNumber, data.SkipWhenRenumber, data.ShowPagenumber, true);
 
             // The page number object is read only to obtain its text. It is never added to the
@@ -4227,7 +4227,7 @@ namespace SAS
                     }
                     else if (type == "TText")
                     {
-                        var ro = new Text(album.DefaultTextSettings, 0, 0, (float)album.PageScale);
+                        var ro = new Text(album.DefaultTextSettings, 0, 0, (float)album.PageScale, null);
                         ro.SetEnabled(false);
                         LegacyUtil.TextTypeEnum textType;
                         ReadText(stream, ro, screenDPI, out textType);

@@ -87,7 +87,7 @@ namespace SAS
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == Constants.WM_NCHITTEST) //Returned when the cursor moves on a handle it its surface
+            if (m.Msg == WM_NCHITTEST) //Returned when the cursor moves on a handle it its surface
             {
                 // Hit test against the drawn segment in client coordinates, so only points near
                 // the line itself count as hits.

@@ -424,7 +424,7 @@ namespace SAS
         // calculates a bitmap with all items of the list. The page scale and DPI are used.
         protected Bitmap CreateBitmap( List<RectObj> l)
         {
-            var totalBounds = Util.CalculateTotalBounds( l );
+            var totalBounds = Util.CalculateTotalBounds( l, true );
 
             // The pixel origin of the group's bounds is subtracted from each object's position, so
             // the group's top-left corner lands at the margin of the bitmap.

@@ -277,7 +277,7 @@ namespace SAS
             int pos = -1;
             List<Text> textList;
             int curText = GetCurrentText(out textList);
-            if(e.FindDirection == FindDirectionEnum.All || e.FindDirection == FindDirectionEnum.Down)
+            if(e.FindDirection == FindDirectionEnum.All || e.FindDirection == FindDirectionEnum.Forwards)
             {
                 // Skip(curText) keeps the current text in the search, so a later match inside it
                 // can still be found. When curText is -1, the search starts at the first text.
@@ -449,9 +449,9 @@ namespace SAS
             pageNumber.IsTemplateRectObj = isTemplateEditing;
             // Left locations align left, centre locations align middle, and everything else aligns
             // right.
-            pageNumber.TextPositionHorz = pageNumberLocation == PageNumberLocationEnum.BottomLeft || pageNumberLocation == PageNumberLocationEnum.TopLeft ? TextPositionHorzEnum.Left : pageNumberLocation == PageNumberLocationEnum.BottomCenter|| pageNumberLocation == PageNumberLocationEnum.TopCenter ? TextPositionHorzEnum.Middle : TextPositionHorzEnum.Right;
+            pageNumber.TextPositionHorz = pageNumberLocation == PageNumberLocationEnum.BottomLeft || pageNumberLocation == PageNumberLocationEnum.TopLeft ? TextPositionHorzEnum.phLeft : pageNumberLocation == PageNumberLocationEnum.BottomCenter|| pageNumberLocation == PageNumberLocationEnum.TopCenter ? TextPositionHorzEnum.phCenter : TextPositionHorzEnum.phRight;
             // The three top locations align to the top, and everything else aligns to the bottom.
-            pageNumber.TextPositionVert = pageNumberLocation == PageNumberLocationEnum.TopLeft || pageNumberLocation == PageNumberLocationEnum.TopCenter || pageNumberLocation == PageNumberLocationEnum.TopRight ? TextPositionVertEnum.Top : TextPositionVertEnum.Bottom;
+            pageNumber.TextPositionVert = pageNumberLocation == PageNumberLocationEnum.TopLeft || pageNumberLocation == PageNumberLocationEnum.TopCenter || pageNumberLocation == PageNumberLocationEnum.TopRight ? TextPositionVertEnum.pvTop : TextPositionVertEnum.pvBottom;
             // Positions are measured inside the page margins and kept 2 mm from the edges. For
             // example, with width 210 and left/right margins 20/15, marginEnd is 210 - 15 - 20 - 2
             // = 173 and marginHorzCenter is 87.5.

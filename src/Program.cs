@@ -480,11 +480,11 @@ namespace SAS
          // These two values are set after InitMeasurementRibbonSpinner returns, so they win over
          // whatever that helper set. For millimeters the step is 0.1 and the minimum 0.5; for any
          // other unit the step is 0.05 and the minimum 0.2.
-         polygonEdgeLengthSpinner.Increment = (decimal)(ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? 1.0 / 10.0 : 1.0 / 20.0);
+         polygonEdgeLengthSpinner.Increment = (decimal)(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? 1.0 / 10.0 : 1.0 / 20.0);
          // The minimum depends on the measurement unit read at the moment this runs. Changing
          // ProgramSettings.MeasurementUnit later does not change this minimum unless this code
          // runs again.
-         polygonEdgeLengthSpinner.MinValue = (decimal)(ProgramSettings.MeasurementUnit == MeasurementUnit.Millimeter ? 0.5 : 0.2);
+         polygonEdgeLengthSpinner.MinValue = (decimal)(ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? 0.5 : 0.2);
          // The corner size spinner keeps the increment and minimum set by the measurement helper.
          // Unlike the edge length spinner, they are not overridden here.
          cornerSizeSpinner = InitMeasurementRibbonSpinner(RibbonMarkupCommands.cmdSpinnerCornerSize, cornerSizeSpinner_ExecuteEvent);

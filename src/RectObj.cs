@@ -1087,7 +1087,7 @@ namespace SAS
 
         protected string GetToolTipText()
         {
-            if (MeasurementUnit == MeasurementUnitEnum.Cm)
+            if (MeasurementUnit == MeasurementUnitEnum.CM)
             {
                 toolTipText = string.Format(Properties.Resources.RectObj_PositionCM, leftMM, topMM, widthMM, heightMM);
             }

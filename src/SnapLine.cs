@@ -308,7 +308,7 @@ namespace SAS
         /// </summary>
         protected string GetToolTipText()
         {
-            if (MeasurementUnit == MeasurementUnitEnum.mu_inch)
+            if (MeasurementUnit == MeasurementUnitEnum.INCH)
                 return string.Format("{0:n2}\"", Util.MMToInch((float)positionMM));
             else
                 return string.Format("{0:n1}mm", (float)positionMM);

@@ -356,7 +356,7 @@ namespace SAS
         /// </summary>
         protected string GetToolTipText()
         {
-            if (this.MeasurementUnit == MeasurementUnitEnum.Metric)
+            if (this.MeasurementUnit == MeasurementUnitEnum.CM)
             {
                 return string.Format("{0:n1}mm", this.positionMM);
             }

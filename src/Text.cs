@@ -1059,7 +1059,7 @@ namespace SAS
 
       if (text != null)
       {
-        if ((rectObjCopy == RectObjCopyEnum.roTemplate) || !canBeSelected)
+        if ((rectObjCopy == RectObjCopyEnum.cpTemplate) || !canBeSelected)
         {
           text.GrayOutText(true);
         }
@@ -1975,7 +1975,7 @@ namespace SAS
         : StringComparison.InvariantCultureIgnoreCase;
 
       if ((e.FindDirection == FindDirectionEnum.All) ||
-        (e.FindDirection == FindDirectionEnum.Next))
+        (e.FindDirection == FindDirectionEnum.Forwards))
       {
         return IsEditing
           ? TextString.IndexOf(e.SearchString,

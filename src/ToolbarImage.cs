@@ -144,7 +144,7 @@ namespace SAS
             float w = this.ScanItem.IsStamp ? this.FrameWidthMM : this.StampWidthMM - this.ScanItem.PerforationSizeLeftMM - this.ScanItem.PerforationSizeRightMM;
             float h = this.ScanItem.IsStamp ? this.FrameHeightMM : this.StampHeightMM - this.ScanItem.PerforationSizeTopMM - this.ScanItem.PerforationSizeBottomMM;
             string value;
-            if (this.MeasurementUnit == MeasurementUnitEnum.Millimeter)
+            if (this.MeasurementUnit == MeasurementUnitEnum.CM)
             {
                 value = String.Format(Properties.Resources.ToolbarImage_ToolTipTextMM, w, h);
             }

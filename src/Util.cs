@@ -88,7 +88,7 @@ namespace SAS
         /// <param name="dpi">The dpi.</param>
         /// <param name="scale">The scale.</param>
         /// <returns></returns>
-        public static float PixelToMM(float pixels, float dpi, float scale)
+        public static float PixelToMM(float pixels, float dpi, float scale = 1)
         {
             return (float)(pixels * 25.4 / (dpi * scale));
         }
