@@ -854,7 +854,7 @@ namespace SAS
 						}
 						else
 						{
-							deltaX = Math.Max(deltaCenterX, totalBounds.Left - left);
+							deltaX = Math.Max(deltaCenterX, left - totalBounds.Left);
 						}
 						blockList.MoveAll(deltaX, 0);
 						break;
