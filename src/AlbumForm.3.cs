@@ -533,7 +533,7 @@ namespace SAS
                 // rulers belong to the current page.
                 if ((sender as Page).IsSelected)
                 {
-                    if (e.SnapLine.Orientation == SnapLine.OrientationEnum.soVertical)
+                    if (e.SnapLine.Orientation == Orientation.Vertical)
                     {
                         this.rulerVert.AddSnapLineMarker(e.PositionFromMM);
                     }
@@ -708,7 +708,7 @@ namespace SAS
             // no markers from the previous page remain.
             foreach (SnapLine sl in (sender as Page).GetAllSnapLines())
             {
-                if (sl.Orientation == SnapLine.OrientationEnum.soVertical)
+                if (sl.Orientation == Orientation.Vertical)
                 {
                     this.rulerVert.AddSnapLineMarker(sl.PositionMM);
                 }

@@ -14,7 +14,7 @@ namespace SAS
             // Every wrapper below is tied to its markup element through the RibbonMarkupCommands
             // id cast to uint. An id missing from the ribbon markup gives a wrapper that nothing
             // on screen ever drives.
-            ribbonQuickAccessToolbar = new RibbonQuickAccessToolbar(ribbon, (uint)RibbonMarkupCommands.cmdQuickAccessToolbar);
+            ribbonQuickAccessToolbar = new RibbonQuickAccessToolbar(ribbon, (uint)RibbonMarkupCommands.cmdQAT);
 
          // Init menu groups
          InitRibbonMenuGroup(RibbonMarkupCommands.cmdMenuGroupNew);
