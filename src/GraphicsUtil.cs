@@ -386,7 +386,8 @@ namespace SAS
             float zoom = rtb.ZoomFactor > 0 ? rtb.ZoomFactor : 1;
             using (Font pixelFont = new Font(font.FontFamily, Math.Max(1, font.SizeInPoints * layoutDpi / 72 * zoom), font.Style, GraphicsUnit.Pixel))
             {
-                if (backColor.A > 0 && backColor != rtb.BackColor)
+                // Text without a highlight reports the box's own or a system colour.
+                if (backColor.A > 0 && !backColor.IsSystemColor && backColor.ToArgb() != rtb.BackColor.ToArgb())
                 {
                     SizeF size = g.MeasureString(s, pixelFont, PointF.Empty, StringFormat.GenericTypographic);
                     using (Brush backBrush = new SolidBrush(backColor))
