@@ -59,9 +59,10 @@ namespace SAS
             { 14, Lines(CornerShapeEnum.Square, CornerShapeEnum.InverseSquare) },
             { 15, Lines(CornerShapeEnum.Square, CornerShapeEnum.Round) },
             { 16, Lines(CornerShapeEnum.Square, CornerShapeEnum.InverseRound) },
-            { 17, Lines(CornerShapeEnum.Diagonal, CornerShapeEnum.Square) },
-            { 18, Lines(CornerShapeEnum.Round, CornerShapeEnum.Square) },
-            { 19, Lines(CornerShapeEnum.InverseRound, CornerShapeEnum.Square) },
+            // A square inner line inside a shaped outer one keeps clear of its corners.
+            { 17, Inner(CornerShapeEnum.Diagonal) },
+            { 18, Inner(CornerShapeEnum.Round) },
+            { 19, Inner(CornerShapeEnum.InverseRound) },
             { 20, Lines(CornerShapeEnum.Square, CornerShapeEnum.Square, CornerShapeEnum.Square) },
             { 21, Lines(CornerShapeEnum.Round, CornerShapeEnum.Round, CornerShapeEnum.Round) },
             { 22, Lines(CornerShapeEnum.Diagonal, CornerShapeEnum.Diagonal, CornerShapeEnum.Diagonal) }
@@ -75,6 +76,13 @@ namespace SAS
                 result[i] = new KeyValuePair<int, CornerShapeEnum>(i, shapes[i]);
             }
             return result;
+        }
+
+        protected static KeyValuePair<int, CornerShapeEnum>[] Inner(CornerShapeEnum shape)
+        {
+            return new KeyValuePair<int, CornerShapeEnum>[] {
+                new KeyValuePair<int, CornerShapeEnum>(0, shape),
+                new KeyValuePair<int, CornerShapeEnum>(3, CornerShapeEnum.Square) };
         }
 
         protected static KeyValuePair<int, CornerShapeEnum>[] Ornament(CornerShapeEnum shape)
