@@ -3,6 +3,83 @@ namespace SAS
     using System.Collections.Generic;
 
     /// <summary>
+    /// The undo and redo list of an album. Items up to ItemIndex are done and can be undone; the
+    /// items after it were undone and can be redone until a new item is added.
+    /// </summary>
+    public class History : IEnumerable<HistoryItem>
+    {
+        protected List<HistoryItem> itemList = new List<HistoryItem>();
+
+        /// <summary>
+        /// Index of the last done item, -1 when there is nothing to undo.
+        /// </summary>
+        public int ItemIndex { get; protected set; } = -1;
+
+        /// <summary>
+        /// Set by every change, undo and redo; cleared by the owner when the album is saved.
+        /// </summary>
+        public bool HasChanges { get; set; }
+
+        public bool CanUndo { get { return ItemIndex >= 0; } }
+
+        public bool CanRedo { get { return ItemIndex < itemList.Count - 1; } }
+
+        /// <summary>
+        /// The last done item, which later steps of the same operation are appended to.
+        /// </summary>
+        public HistoryItem CurrentItem { get { return CanUndo ? itemList[ItemIndex] : null; } }
+
+        public OperationEnum GetUndoAction()
+        {
+            return CanUndo ? itemList[ItemIndex].Operation : OperationEnum.opNone;
+        }
+
+        public OperationEnum GetRedoAction()
+        {
+            return CanRedo ? itemList[ItemIndex + 1].Operation : OperationEnum.opNone;
+        }
+
+        /// <summary>
+        /// Adds a done item; the undone items after ItemIndex can no longer be redone.
+        /// </summary>
+        public void Add(HistoryItem item)
+        {
+            itemList.RemoveRange(ItemIndex + 1, itemList.Count - ItemIndex - 1);
+            itemList.Add(item);
+            ItemIndex = itemList.Count - 1;
+            HasChanges = true;
+        }
+
+        /// <summary>
+        /// Returns the item to undo and steps back; the caller replays it.
+        /// </summary>
+        public HistoryItem Undo()
+        {
+            HasChanges = true;
+            return itemList[ItemIndex--];
+        }
+
+        /// <summary>
+        /// Returns the item to redo and steps forward; the caller replays it.
+        /// </summary>
+        public HistoryItem Redo()
+        {
+            HasChanges = true;
+            return itemList[++ItemIndex];
+        }
+
+        public IEnumerator<HistoryItem> GetEnumerator()
+        {
+            return itemList.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return itemList.GetEnumerator();
+        }
+    }
+
+    /// <summary>
     /// One step of a history entry; delegates are kept by method name only, so the invoked methods
     /// must be found by name on whatever receives the replay.
     /// </summary>

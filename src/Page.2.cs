@@ -85,6 +85,7 @@ namespace SAS
             (e.Control as RectObj).OnRectObjMouseDown -= new EventHandler<MouseEventArgs>(rectObj_OnMouseDown);
             (e.Control as RectObj).MouseMove -= new MouseEventHandler(rectObj_MouseMove);
             (e.Control as RectObj).OnRectObjMouseUp -= new EventHandler<MouseEventArgs>(rectObj_OnMouseUp);
+            (e.Control as RectObj).OnRectObjMouseClick -= new EventHandler<MouseEventArgs>(rectObj_OnMouseClick);
             (e.Control as RectObj).OnMouseHandleMouseDown -= new EventHandler<MouseEventArgs>(rectObj_OnMouseHandleMouseDown);
             (e.Control as RectObj).OnMouseHandleDragDrop -= new EventHandler<MouseHandleEventArgs>(rectObj_OnMouseHandleDragDrop);
             (e.Control as RectObj).DragEnter -= new DragEventHandler(rectObj_DragEnter);

@@ -60,6 +60,9 @@ namespace SAS
         public Orientation Orientation { get => orientation; set => orientation = value; }
         public float PageScale { get => pageScale; set { pageScale = value; SetLocation(); } }
         public float PositionMM { get => positionMM; set { positionMM = value; SetLocation(); } }
+        // The pixel distance from the page's edge to the origin of PositionMM; the page sets it
+        // when its margins or scale change.
+        public int OffsetPixels { get => offsetPixels; set { offsetPixels = value; SetLocation(); } }
         public float Position { get => Util.MMToPixel(PositionMM, DPI, PageScale);
             set => PositionMM = Util.PixelToMM(value, DPI, PageScale);
         }

@@ -229,7 +229,7 @@ namespace SAS {
                 // decimal, as SaveCharacters writes it. They are added last to first, the reverse
                 // of the saved order. A missing file throws, is logged, and leaves the defaults in
                 // place.
-                foreach (string item in File.ReadAllText(recentFullPath).Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).Reverse()) {
+                foreach (string item in File.ReadAllText(recentFullPath).Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).AsEnumerable().Reverse()) {
                     string[] items = item.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     int cc;
                     // Entries with fewer than two fields, a non-decimal code, or a font not

@@ -109,8 +109,8 @@ namespace SAS
                 // Each load counts as a new revision: a stored 4 becomes 5, and a missing value
                 // gives 2.
                 RevisionNumber = Util.TryParseInt(reader, "RevisionNumber", 1, enUS) + 1;
-                // The stored value is read as ticks, so 10,000,000 becomes one second.
-                TotalEditingTime = new TimeSpan(Util.TryParseInt(reader, "TotalEditingTime", 0, enUS));
+                // The stored value is in seconds, as WriteXml writes it.
+                TotalEditingTime = TimeSpan.FromSeconds(Util.TryParseInt(reader, "TotalEditingTime", 0, enUS));
                 StartEditingDateTime = DateTime.Now;
 
                 // Now we read the Filename element
