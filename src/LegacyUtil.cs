@@ -3949,18 +3949,28 @@ namespace SAS
 
         /// <summary>
         /// Looks up the paper by name among the sizes of the default printer, so the result depends
-        /// on the printer installed.
+        /// on the printer installed; with no printer installed no paper is known.
         /// </summary>
         protected static PaperSize GetPaperSize(Album a)
         {
-            return new PrinterSettings().PaperSizes.Cast<PaperSize>()
-                .FirstOrDefault((p) => p.PaperName == a.PaperName);
+            return PrinterPaperSizes().FirstOrDefault((p) => p.PaperName == a.PaperName);
         }
 
         protected static PaperSize GetPaperSize(int width, int height)
         {
-            return new PrinterSettings().PaperSizes.Cast<PaperSize>()
-                .FirstOrDefault((p) => p.Width == width && p.Height == height);
+            return PrinterPaperSizes().FirstOrDefault((p) => p.Width == width && p.Height == height);
+        }
+
+        protected static IEnumerable<PaperSize> PrinterPaperSizes()
+        {
+            try
+            {
+                return new PrinterSettings().PaperSizes.Cast<PaperSize>().ToList();
+            }
+            catch (InvalidPrinterException)
+            {
+                return new List<PaperSize>();
+            }
         }
 
         /// <summary>

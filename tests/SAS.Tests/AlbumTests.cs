@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using SAS;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+
+namespace SAS.Tests
+{
+    public class AlbumTests
+    {
+        static string TempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+        }
+
+        static void Save(Album album, string fileName)
+        {
+            using (Stream stream = File.Create(fileName))
+            {
+                new XmlSerializer(album.GetType()).Serialize(stream, album);
+            }
+        }
+
+        static StampRect AddStamp(Page page, Album album, float left, float top)
+        {
+            StampRect stamp = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(stamp);
+            stamp.LeftMM = left;
+            stamp.TopMM = top;
+            stamp.WidthMM = 30;
+            stamp.HeightMM = 25;
+            return stamp;
+        }
+
+        // What a page shows: each top-level object's type, place, size (texts size themselves to
+        // their text) and text, its labels and its picture. Mono's RichTextBox ends a text read
+        // from RTF with a line break.
+        static List<string> Describe(Page page)
+        {
+            return page.RectObjList.Where(r => r.ParentRectObj == null).OrderBy(r => r.Id).Select(r =>
+                string.Format("{0} {1:0.0} {2:0.0} {3} {4} [{5}] {6}", r.GetType().Name, r.LeftMM, r.TopMM,
+                    r is Text ? "" : string.Format("{0:0.0} {1:0.0}", r.WidthMM, r.HeightMM), (r as Text)?.TextString.TrimEnd('\n'),
+                    string.Join(",", r.ChildRectObjList.OfType<Text>().Select(t => t.TextString.TrimEnd('\n'))),
+                    r.Image == null ? "" : r.Image.Width + "x" + r.Image.Height)).ToList();
+        }
+
+        [Fact]
+        public void ProgramSettingsAreWrittenAndReadBack()
+        {
+            ProgramSettings settings = new ProgramSettings();
+            settings.MeasurementUnit = MeasurementUnitEnum.INCH;
+            settings.Culture = new CultureInfo("nl");
+            settings.AlbumPath = "/data/albums";
+            settings.ImagePath = "/data/images";
+            settings.CatalogFormDockState = DockState.Float;
+            settings.ImageToolbarFormDockState = DockState.DockLeft;
+            settings.FormWidth = 800;
+            settings.FormHeight = 600;
+            StringWriter writer = new StringWriter();
+            XmlSerializer serializer = new XmlSerializer(typeof(ProgramSettings));
+            serializer.Serialize(writer, settings);
+
+            ProgramSettings read = (ProgramSettings)serializer.Deserialize(new StringReader(writer.ToString()));
+            Assert.Equal(MeasurementUnitEnum.INCH, read.MeasurementUnit);
+            Assert.Equal("nl", read.Culture.TwoLetterISOLanguageName);
+            Assert.Equal("/data/albums", read.AlbumPath);
+            Assert.Equal("/data/images", read.ImagePath);
+            Assert.Equal(DockState.Float, read.CatalogFormDockState);
+            Assert.Equal(DockState.DockLeft, read.ImageToolbarFormDockState);
+
+            // A file without an optional element gives its default and reads on after it.
+            string withoutFormWidth = writer.ToString().Replace("<FormWidth>800</FormWidth>", "");
+            read = (ProgramSettings)serializer.Deserialize(new StringReader(withoutFormWidth));
+            Assert.Equal(-1, read.FormWidth);
+            Assert.Equal(600, read.FormHeight);
+            Assert.Equal(DockState.Float, read.CatalogFormDockState);
+        }
+
+        [Fact]
+        public void AlbumSavedAsAlbxIsReadBackEqual()
+        {
+            Album album = new Album();
+            album.Title = "My stamps";
+            Page page = album.AddPage(true, false);
+            StampRect stamp = AddStamp(page, album, 10, 20);
+            page.AddStampLabel(album.DefaultLabelTopSettings, stamp, false, false).TextString = "1850";
+            Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
+            page.AddRectObj(border);
+            border.LeftMM = 5; border.TopMM = 5; border.WidthMM = 100; border.HeightMM = 60;
+            Line line = new Line(album.DefaultLineSettings, 0, 0, 1f);
+            line.UpdateEndPoint(new Point(200, 0));
+            page.AddRectObj(line);
+            Text text = new Text(album.DefaultTextSettings, 0, 0, 1f, null);
+            page.AddRectObj(text);
+            text.TextString = "Netherlands";
+            text.TopMM = 80;
+            Bitmap bitmap = new Bitmap(40, 20);
+            bitmap.SetResolution(96, 96);
+            Picture picture = new Picture(album.DefaultPictureSettings, 0, 0, 1f, bitmap);
+            page.AddRectObj(picture);
+            picture.TopMM = 100;
+            page.AddPageNumber(PageNumberLocationEnum.BottomCenter, false);
+            Page page2 = album.AddPage(true, false);
+            AddStamp(page2, album, 50, 50);
+
+            string fileName = TempFile(".albx");
+            Save(album, fileName);
+            Album read = Album.FromFile(fileName, true);
+            File.Delete(fileName);
+
+            Assert.Equal("My stamps", read.Title);
+            Assert.Equal(2, read.PageList.Count);
+            Assert.Equal(6, Describe(read.PageList[0]).Count);
+            Assert.Equal(Describe(page), Describe(read.PageList[0]));
+            Assert.Equal(Describe(page2), Describe(read.PageList[1]));
+            Assert.Equal("2", read.PageList[1].PageNumber);
+        }
+
+        [Fact]
+        public void TemplateSavedAndLoadedIntoAnAlbumShowsItsObjects()
+        {
+            Template template = new Template();
+            Page templatePage = template.AddPage(true, false);
+            Border border = new Border(template.DefaultBorderSettings, 0, 0, 1f);
+            templatePage.AddRectObj(border);
+            border.LeftMM = 5; border.TopMM = 6; border.WidthMM = 150; border.HeightMM = 200;
+            string fileName = TempFile(".tplx");
+            Save(template, fileName);
+
+            Album album = new Album();
+            album.AddPage(true, false);
+            album.AddPage(true, false);
+            album.Template = Template.FromFile(fileName, true);
+            File.Delete(fileName);
+
+            foreach (Page page in album.PageList)
+            {
+                Border shown = page.RectObjList.OfType<Border>().Single();
+                Assert.True(shown.IsTemplateRectObj);
+                Assert.False(shown.CanBeSelected);
+                Assert.Equal(new RectangleF(5, 6, 150, 200), new RectangleF(shown.LeftMM, shown.TopMM, shown.WidthMM, shown.HeightMM));
+            }
+            // A page added later shows them too.
+            Assert.Single(album.AddPage(false, false).RectObjList.OfType<Border>());
+        }
+
+        [Fact]
+        public void MoveAndDeleteAreUndoneAndRedone()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            StampRect stamp = AddStamp(page, album, 10, 20);
+            int id = stamp.Id;
+            stamp.IsSelected = true;
+
+            page.MoveSelected(40, 0);
+            float movedLeft = stamp.LeftMM;
+            Assert.True(movedLeft > 10);
+            album.Undo();
+            Assert.Equal(10, page.FindRectObjById(id).LeftMM, 3);
+            album.Redo();
+            Assert.Equal(movedLeft, page.FindRectObjById(id).LeftMM, 3);
+
+            stamp = (StampRect)page.FindRectObjById(id);
+            RectangleF bounds = stamp.ActiveClientRectangleLocationMM;
+            stamp.IsSelected = true;
+            page.DeleteSelected();
+            Assert.Null(page.FindRectObjById(id));
+            album.Undo();
+            RectObj restored = page.FindRectObjById(id);
+            Assert.IsType<StampRect>(restored);
+            Assert.Equal(bounds, restored.ActiveClientRectangleLocationMM);
+            album.Redo();
+            Assert.Null(page.FindRectObjById(id));
+            Assert.False(album.History.CanRedo);
+        }
+
+        #region old binary album
+
+        static void Pad(Stream stream, int size, long start)
+        {
+            stream.Write(new byte[(size - (stream.Position - start) % size) % size], 0, (int)((size - (stream.Position - start) % size) % size));
+        }
+
+        static void Write(Stream stream, byte[] bytes)
+        {
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        // The inverse of LegacyUtil.ReadStruct: the public fields in order, ints and colours on 4
+        // bytes, doubles on 8 bytes (aligned from the struct's start), strings in the byte count
+        // their name ends with, bools, bytes and enums in one byte.
+        static void WriteStruct(Stream stream, object data)
+        {
+            long start = stream.Position;
+            foreach (FieldInfo field in data.GetType().GetFields())
+            {
+                object value = field.GetValue(data);
+                if (field.FieldType == typeof(int))
+                {
+                    Pad(stream, 4, start);
+                    Write(stream, BitConverter.GetBytes((int)value));
+                }
+                else if (field.FieldType == typeof(double))
+                {
+                    Pad(stream, 8, start);
+                    Write(stream, BitConverter.GetBytes((double)value));
+                }
+                else if (field.FieldType == typeof(string))
+                {
+                    byte[] bytes = new byte[int.Parse(field.Name.Split('_')[1])];
+                    Encoding.UTF8.GetBytes((string)value ?? "").CopyTo(bytes, 0);
+                    Write(stream, bytes);
+                }
+                else if (field.FieldType == typeof(bool))
+                {
+                    stream.WriteByte((bool)value ? (byte)1 : (byte)0);
+                }
+                else if (field.FieldType == typeof(Color))
+                {
+                    Pad(stream, 4, start);
+                    Color color = (Color)value;
+                    Write(stream, new byte[] { color.R, color.G, color.B, 0 });
+                }
+                else
+                {
+                    stream.WriteByte(Convert.ToByte(value));
+                }
+            }
+        }
+
+        // A tagged block as ReadVersion finds it: the tag, five bytes, the version, the struct.
+        static void WriteBlock(Stream stream, string tag, object data)
+        {
+            Write(stream, Encoding.UTF8.GetBytes(tag));
+            Write(stream, new byte[5]);
+            Write(stream, BitConverter.GetBytes(1));
+            if (data != null)
+            {
+                WriteStruct(stream, data);
+            }
+        }
+
+        static LegacyUtil.RectObjData_1 Rect(double left, double top, double right, double bottom)
+        {
+            return new LegacyUtil.RectObjData_1 { ul_x = (int)left, ul_x_diff = left % 1, ul_y = (int)top, ul_y_diff = top % 1, dr_x = (int)right, dr_x_diff = right % 1, dr_y = (int)bottom, dr_y_diff = bottom % 1, LineWidth = 1, FScaleFactor = 1, AspectRatio = 1 };
+        }
+
+        [Fact]
+        public void OldBinaryAlbumIsReadThroughLegacyUtil()
+        {
+            float dpi;
+            using (Control control = new Control())
+            using (Graphics g = control.CreateGraphics())
+            {
+                dpi = g.DpiX;
+            }
+            Func<double, double> px = mm => mm * dpi / 25.4;
+            string fileName = TempFile(".alb");
+            using (Stream stream = File.Create(fileName))
+            {
+                WriteBlock(stream, "AlbumData", new LegacyUtil.AlbumData_1
+                {
+                    Name_256 = "Old album", PaperWidth = px(210), PaperHeight = px(297), Scale = 1,
+                    MarginLeft = px(20), MarginTop = px(15), MarginRight = px(10), MarginBottom = px(12),
+                    FirstPage = LegacyUtil.PageTypeEnum.ptRight, NumberOfPages = 1, ShowGrid = true,
+                    TextFontName_80 = "Arial", TextFontSize = 12, PagenrFontName_80 = "Arial", PagenrFontSize = 10
+                });
+                WriteBlock(stream, "PageData", new LegacyUtil.PageData_1 { ScaleFactor = 1, PageType = LegacyUtil.PageTypeEnum.ptRight, ShowPagenumber = true, RO_Count = 1 });
+                // The page number: its rectangle, its text "7", its own block.
+                WriteBlock(stream, "RectObjData", Rect(px(90), px(270), px(100), px(276)));
+                long textStart = stream.Position + "TextData".Length + 9;
+                WriteBlock(stream, "TextData", new LegacyUtil.TextData_1 { FontName_80 = "Arial", FontSize = 10, NumberOfStrings = 1 });
+                Pad(stream, 8, textStart);
+                Write(stream, Encoding.UTF8.GetBytes("7\0"));
+                WriteBlock(stream, "PagenrData", null);
+                // One rectangular stamp of 30 x 25 mm at 10, 20 mm.
+                Write(stream, Encoding.UTF8.GetBytes("TPF0\u000bTStampRect\0"));
+                WriteBlock(stream, "RectObjData", Rect(px(10), px(20), px(40), px(45)));
+                WriteBlock(stream, "StampData", new LegacyUtil.StampData_1 { PictureVisible = true });
+                WriteBlock(stream, "StampRectData", new LegacyUtil.StampRectData_2());
+            }
+
+            // The paper is unknown here (no printer), so the reader asks for the page width;
+            // cancelling keeps the screen DPI.
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) => Application.OpenForms.OfType<DPIWarningForm>().ToList().ForEach(f => f.DialogResult = DialogResult.Cancel);
+            timer.Start();
+            Album album = Album.FromFile(fileName, false);
+            timer.Stop();
+            File.Delete(fileName);
+
+            Assert.NotNull(album);
+            Assert.Equal(210, album.DefaultAlbumSettings.PageWidth, 0);
+            Assert.Equal(20, album.MarginLeft, 1);
+            Assert.Equal(12, album.MarginBottom, 1);
+            Page page = Assert.Single(album.PageList);
+            Assert.Equal("7", page.PageNumber);
+            Assert.Equal(15, page.MarginTop, 1);
+            StampRect stamp = page.RectObjList.OfType<StampRect>().Single();
+            Assert.Equal(new RectangleF(10, 20, 30, 25), new RectangleF((float)Math.Round(stamp.LeftMM, 1), (float)Math.Round(stamp.TopMM, 1), (float)Math.Round(stamp.WidthMM, 1), (float)Math.Round(stamp.HeightMM, 1)));
+            Assert.False(album.History.CanUndo);
+        }
+
+        #endregion
+    }
+}
