@@ -22,6 +22,25 @@ namespace SAS.Forms
             }
         }
 
+        /// <summary>
+        /// Mono's RichTextBox reads the paragraph mark that ends every RTF it writes as a line break
+        /// of its own, so each copy, undo or load of a text would add an empty line; there that
+        /// break is taken off again.
+        /// </summary>
+        public new string Rtf
+        {
+            get { return base.Rtf; }
+            set
+            {
+                base.Rtf = value;
+                if (Type.GetType("Mono.Runtime") != null && TextLength > 0 && Text[TextLength - 1] == '\n')
+                {
+                    Select(TextLength - 1, 1);
+                    SelectedText = string.Empty;
+                }
+            }
+        }
+
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);

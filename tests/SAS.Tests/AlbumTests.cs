@@ -41,14 +41,13 @@ namespace SAS.Tests
         }
 
         // What a page shows: each top-level object's type, place, size (texts size themselves to
-        // their text) and text, its labels and its picture. Mono's RichTextBox ends a text read
-        // from RTF with a line break.
+        // their text) and text, its labels and its picture.
         static List<string> Describe(Page page)
         {
             return page.RectObjList.Where(r => r.ParentRectObj == null).OrderBy(r => r.Id).Select(r =>
                 string.Format("{0} {1:0.0} {2:0.0} {3} {4} [{5}] {6}", r.GetType().Name, r.LeftMM, r.TopMM,
-                    r is Text ? "" : string.Format("{0:0.0} {1:0.0}", r.WidthMM, r.HeightMM), (r as Text)?.TextString.TrimEnd('\n'),
-                    string.Join(",", r.ChildRectObjList.OfType<Text>().Select(t => t.TextString.TrimEnd('\n'))),
+                    r is Text ? "" : string.Format("{0:0.0} {1:0.0}", r.WidthMM, r.HeightMM), (r as Text)?.TextString,
+                    string.Join(",", r.ChildRectObjList.OfType<Text>().Select(t => t.TextString)),
                     r.Image == null ? "" : r.Image.Width + "x" + r.Image.Height)).ToList();
         }
 
