@@ -540,7 +540,7 @@ namespace SAS
 
         /// <summary>
         /// After the prefix of a page's number changed, the pages after it that carried the old
-        /// prefix take the new one.
+        /// prefix take the new one; pages that skip renumbering keep their number.
         /// </summary>
         public void UpdatePageNumberPrefix(Page page, string oldPageNumber)
         {
@@ -551,9 +551,9 @@ namespace SAS
             {
                 return;
             }
-            for (int i = pageList.IndexOf(page) + 1; i < pageList.Count; i++)
+            foreach (Page p in pageList.Skip(pageList.IndexOf(page) + 1).Where(p => !p.SkipRenumbering))
             {
-                Page p = pageList[i];
+                int i = pageList.IndexOf(p);
                 string prefix;
                 int number = SplitPageNumber(p.PageNumber, out prefix);
                 if (prefix != oldPrefix)

@@ -182,6 +182,124 @@ namespace SAS.Tests
             Assert.False(album.History.CanRedo);
         }
 
+        [Fact]
+        public void StampDrawnWithTheMouseIsAddedAndUndone()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            page.DrawAction = Page.DrawActionEnum.daStampRect;
+            MethodInfo[] handlers = new[] { "drawPanel_MouseDown", "drawPanel_MouseMove", "drawPanel_MouseUp" }
+                .Select(n => typeof(Page).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance)).ToArray();
+            handlers[0].Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 40, 40, 0) });
+            handlers[1].Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Left, 0, 200, 150, 0) });
+            handlers[2].Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0) });
+
+            StampRect stamp = page.RectObjList.OfType<StampRect>().Single();
+            Assert.True(stamp.IsSelected);
+            Assert.True(stamp.WidthMM > 30);
+            Assert.Equal(Page.DrawActionEnum.daSelect, page.DrawAction);
+            Assert.Equal(OperationEnum.opStampRect, album.History.GetUndoAction());
+            album.Undo();
+            Assert.Empty(page.RectObjList);
+        }
+
+        [Fact]
+        public void PageAddedAndDeletedAreUndoneWithTheirPageTypesAndMirroring()
+        {
+            Album album = new Album();
+            album.DefaultAlbumSettings.MirrorMargins = true;
+            Page first = album.AddPage(false, false);
+            Page second = album.AddPage(false, false);
+            Assert.Equal(new[] { PageTypeEnum.ptRight, PageTypeEnum.ptLeft }, album.PageList.Select(p => p.PageType).ToArray());
+            Assert.Equal(new[] { "1", "2" }, album.PageList.Select(p => p.PageNumber).ToArray());
+            StampRect stamp = AddStamp(second, album, 10, 20);
+            stamp.IsMirrorable = true;
+            float printableWidth = second.PageWidth - second.MarginLeft - second.MarginRight;
+
+            // The second page becomes the first, a right page: its objects are mirrored.
+            album.DeletePage(first, false);
+            Assert.Equal(PageTypeEnum.ptRight, second.PageType);
+            Assert.Equal(printableWidth - 40, stamp.LeftMM, 1);
+            album.Undo();
+            Assert.Equal(2, album.PageList.Count);
+            Assert.Same(second, album.PageList[1]);
+            Assert.Equal(10, stamp.LeftMM, 1);
+            album.Undo();
+            Assert.Single(album.PageList);
+            album.Redo();
+            Assert.Equal(PageTypeEnum.ptLeft, album.PageList[1].PageType);
+        }
+
+        [Fact]
+        public void EditedPageNumberRenumbersTheNextPagesInOneUndoStep()
+        {
+            Album album = new Album();
+            for (int i = 0; i < 4; i++)
+            {
+                // As the window does, the page added becomes the current page.
+                album.AddPage(false, false).IsSelected = true;
+            }
+            Page second = album.PageList[1];
+            album.PageList[2].SetCustomPageSettings("3", true, true, true);
+
+            second.SetCustomPageSettings("A-7", false, true, false);
+            album.UpdatePageNumberPrefix(second, "2");
+            album.RenumberPages(2, true);
+            // The page that skips renumbering keeps its number; the prefix is carried on.
+            Assert.Equal(new[] { "1", "A-7", "3", "A-8" }, album.PageList.Select(p => p.PageNumber).ToArray());
+            album.Undo();
+            Assert.Equal(new[] { "1", "2", "3", "4" }, album.PageList.Select(p => p.PageNumber).ToArray());
+            Assert.Equal(OperationEnum.opNewPage, album.History.GetUndoAction());
+        }
+
+        [Fact]
+        public void TemplateEditOnOnePageReachesTheTemplateAndTheOtherPages()
+        {
+            Template template = new Template();
+            Border border = new Border(template.DefaultBorderSettings, 0, 0, 1f);
+            template.AddPage(true, false).AddRectObj(border);
+            border.LeftMM = 5; border.TopMM = 5; border.WidthMM = 50; border.HeightMM = 50;
+            Album album = new Album();
+            album.AddPage(false, false);
+            album.AddPage(false, false);
+            album.Template = template;
+            album.IsTemplateEditing = true;
+
+            Border shown = album.PageList[0].RectObjList.OfType<Border>().Single();
+            Assert.True(shown.CanBeSelected);
+            shown.IsSelected = true;
+            album.PageList[0].MoveSelected(38, 0);
+            float left = shown.LeftMM;
+            Assert.Equal(left, template.PageList[0].RectObjList.OfType<Border>().Single().LeftMM);
+            Assert.Equal(left, album.PageList[1].RectObjList.OfType<Border>().Single().LeftMM);
+            Assert.True(template.History.HasChanges);
+
+            album.Undo();
+            Assert.Equal(5, template.PageList[0].RectObjList.OfType<Border>().Single().LeftMM, 3);
+            Assert.All(album.PageList, p => Assert.Equal(5, p.RectObjList.OfType<Border>().Single().LeftMM, 3));
+        }
+
+        [Fact]
+        public void SavedAlbumCountsItsRevisionAndEditingTimeAndReadsOlderFiles()
+        {
+            Album album = new Album();
+            album.AddPage(true, false);
+            album.RevisionNumber = 4;
+            album.TotalEditingTime = TimeSpan.FromHours(2);
+            StringWriter writer = new StringWriter();
+            new XmlSerializer(typeof(Album)).Serialize(writer, album);
+
+            Album read = (Album)new XmlSerializer(typeof(Album)).Deserialize(new StringReader(writer.ToString()));
+            Assert.Equal(5, read.RevisionNumber);
+            Assert.Equal(2, Math.Floor(read.TotalEditingTime.TotalHours));
+            Assert.Equal(Environment.UserName, read.LastSavedBy);
+
+            // Files of older versions lack the document properties.
+            string older = writer.ToString().Replace("<Title />", "").Replace("<Subject />", "").Replace("<Author />", "").Replace("<Description />", "");
+            read = (Album)new XmlSerializer(typeof(Album)).Deserialize(new StringReader(older));
+            Assert.Single(read.PageList);
+        }
+
         #region old binary album
 
         static void Pad(Stream stream, int size, long start)
