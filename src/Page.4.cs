@@ -351,6 +351,7 @@ namespace SAS
                 SnapToGrid = Util.TryParseBool(reader, "SnapToGrid", true);
                 ShowSnapLines = Util.TryParseBool(reader, "ShowSnapLines", true);
                 _pageNumberVisible = Util.TryParseBool(reader, "PageNumberVisible", true);
+                _skipRenumbering = Util.TryParseBool(reader, "SkipRenumbering", false);
 
                 SetPageNumber(reader["PageNumber"]);
 
@@ -408,6 +409,7 @@ namespace SAS
             writer.WriteAttributeString("ShowSnapLines", ShowSnapLines ? "true" : "false");
             writer.WriteAttributeString("PageNumber", PageNumber);
             writer.WriteAttributeString("PageNumberVisible", PageNumberVisible ? "true" : "false");
+            writer.WriteAttributeString("SkipRenumbering", SkipRenumbering ? "true" : "false");
 
             // Only top-level, non-template items are written. Child items and template items are
             // not listed here.
@@ -546,7 +548,8 @@ namespace SAS
             // afterwards runs once they are done.
             CheckGaps(e.Graphics, dpi, scale);
 
-            foreach (RectObj ro in drawPanel.Controls.Cast<Control>().OfType<RectObj>())
+            // Page numbers the page hides are not printed either.
+            foreach (RectObj ro in drawPanel.Controls.Cast<Control>().OfType<RectObj>().Where(r => PageNumberVisible || !(r is PageNumber)))
             {
                 ro.Print(e, dpi, scale, offset);
             }

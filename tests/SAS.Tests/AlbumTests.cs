@@ -109,6 +109,7 @@ namespace SAS.Tests
             page.AddPageNumber(PageNumberLocationEnum.BottomCenter, false);
             Page page2 = album.AddPage(true, false);
             AddStamp(page2, album, 50, 50);
+            page2.SetCustomPageSettings("ii", true, false, true);
 
             string fileName = TempFile(".albx");
             Save(album, fileName);
@@ -120,7 +121,9 @@ namespace SAS.Tests
             Assert.Equal(6, Describe(read.PageList[0]).Count);
             Assert.Equal(Describe(page), Describe(read.PageList[0]));
             Assert.Equal(Describe(page2), Describe(read.PageList[1]));
-            Assert.Equal("2", read.PageList[1].PageNumber);
+            Assert.Equal("ii", read.PageList[1].PageNumber);
+            Assert.True(read.PageList[1].SkipRenumbering);
+            Assert.False(read.PageList[1].PageNumberVisible);
         }
 
         [Fact]
