@@ -716,7 +716,7 @@ namespace SAS
             }
 
             // when there is nothing in the clipboard that we can use, leave
-            if ( dragDropList == null || dragDropList.RectObjList.Count > 0 )
+            if ( dragDropList == null || dragDropList.RectObjList.Count == 0 )
             {
                 e.Effect = DragDropEffects.None;
             }

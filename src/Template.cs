@@ -19,15 +19,15 @@ namespace SAS
         /// <summary>
         /// Adds a page only while the template has none, since a template holds a single page
         /// </summary>
-        /// <param name="preventHistory">Ignored; the page is always added with history enabled</param>
-        /// <param name="append">Ignored; the page is never appended</param>
+        /// <param name="preventHistory">True when the page is read from a file, so it is no step to undo</param>
+        /// <param name="append">Whether the step joins the last history item</param>
         /// <returns>The newly-created Page object, or null if the template already has a page</returns>
         public override Page AddPage(bool? preventHistory = false, bool? append = false)
         {
             // A second page is refused with null, so callers must handle a null result.
             if (PageList.Count == 0)
             {
-                return base.AddPage(false, false);
+                return base.AddPage(preventHistory, append);
             }
             return null;
         }
