@@ -151,7 +151,13 @@ namespace SAS
             if (bitmap != null)
             {
                 result.SourceIsExternal = true;
-                result.RectObjList.Add(new Picture(new PictureSettings(), 0, 0, pageScale, new Bitmap(bitmap)));
+                Bitmap copy = new Bitmap(bitmap);
+                // A bitmap without a resolution is taken at the usual screen resolution.
+                if (copy.HorizontalResolution <= 0 || copy.VerticalResolution <= 0)
+                {
+                    copy.SetResolution(96, 96);
+                }
+                result.RectObjList.Add(new Picture(new PictureSettings(), 0, 0, pageScale, copy));
             }
         }
 
@@ -214,7 +220,7 @@ namespace SAS
         public static Image ResizeImage(Image image, int width, int height)
         {
             Bitmap result = new Bitmap(Math.Max(1, width), Math.Max(1, height));
-            result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            CopyResolution(image, result);
             using (Graphics g = Graphics.FromImage(result))
             {
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -238,7 +244,7 @@ namespace SAS
             int height = (int)Math.Ceiling((bmp.Width * sin) + (bmp.Height * cos) - 0.0001);
 
             Bitmap result = new Bitmap(Math.Max(1, width), Math.Max(1, height), PixelFormat.Format24bppRgb);
-            result.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+            CopyResolution(bmp, result);
             using (Graphics g = Graphics.FromImage(result))
             {
                 g.Clear(Color.White);
@@ -249,6 +255,17 @@ namespace SAS
                 g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
             }
             return result;
+        }
+
+        /// <summary>
+        /// A bitmap made in memory may have no resolution (Mono gives 0); it then keeps its own.
+        /// </summary>
+        private static void CopyResolution(Image from, Bitmap to)
+        {
+            if (from.HorizontalResolution > 0 && from.VerticalResolution > 0)
+            {
+                to.SetResolution(from.HorizontalResolution, from.VerticalResolution);
+            }
         }
 
         #endregion Bitmaps
@@ -303,29 +320,38 @@ namespace SAS
         #region Rich text
 
         /// <summary>
-        /// Draws the text of the rich text box on g, laid out as the box lays it out and scaled
-        /// into r, the unrotated frame in pixels, then turned angle degrees about the frame's
-        /// centre (against the clock). Runs of equal font and colour on one line are drawn
-        /// together, each at the place the box gives its first character.
+        /// Box on which rich text is laid out for drawing: one line per paragraph, no border.
+        /// </summary>
+        private static RichTextBox layoutBox;
+
+        /// <summary>
+        /// Draws the rich text of the box on g: laid out as one line per paragraph, in the box's
+        /// size scaled into r, the unrotated frame in pixels, then turned angle degrees about the
+        /// frame's centre (against the clock). Runs of equal font and colour on one line are drawn
+        /// together, each at the place the layout gives its first character.
         /// </summary>
         public static void RtbToBitmap2(Graphics g, RichTextBox rtb, float dpi, RectangleF r, TextPositionHorzEnum textPositionHorz, float angle, bool onPrinter)
         {
-            string text = rtb.Text;
-            float layoutWidth = Math.Max(1, rtb.ClientSize.Width);
-            float layoutHeight = Math.Max(1, rtb.ClientSize.Height);
-            if (text.Length == 0 || r.Width <= 0 || r.Height <= 0)
+            if (rtb.TextLength == 0 || r.Width <= 0 || r.Height <= 0)
             {
                 return;
             }
 
-            float layoutDpi;
-            using (Graphics rg = rtb.CreateGraphics())
+            if (layoutBox == null)
             {
-                layoutDpi = rg.DpiY;
+                layoutBox = new RichTextBox { WordWrap = false, ScrollBars = RichTextBoxScrollBars.None, BorderStyle = BorderStyle.None };
+                layoutBox.CreateControl();
+            }
+            layoutBox.Rtf = rtb.Rtf;
+            string text = layoutBox.Text;
+            float layoutWidth = Math.Max(1, rtb.Width);
+            float layoutHeight = Math.Max(1, rtb.Height);
+            float layoutDpi;
+            using (Graphics lg = layoutBox.CreateGraphics())
+            {
+                layoutDpi = lg.DpiY;
             }
 
-            int selectionStart = rtb.SelectionStart;
-            int selectionLength = rtb.SelectionLength;
             GraphicsState state = g.Save();
             try
             {
@@ -349,14 +375,14 @@ namespace SAS
                     Point position = Point.Empty;
                     if (!lineBreak)
                     {
-                        rtb.Select(i, 1);
-                        font = rtb.SelectionFont ?? rtb.Font;
-                        color = rtb.SelectionColor;
-                        backColor = rtb.SelectionBackColor;
-                        position = rtb.GetPositionFromCharIndex(i);
+                        layoutBox.Select(i, 1);
+                        font = layoutBox.SelectionFont ?? layoutBox.Font;
+                        color = layoutBox.SelectionColor;
+                        backColor = layoutBox.SelectionBackColor;
+                        position = layoutBox.GetPositionFromCharIndex(i);
                     }
 
-                    if (runStart >= 0 && (lineBreak || position.Y != runPosition.Y || !font.Equals(runFont) || color != runColor || backColor != runBackColor))
+                    if (runStart >= 0 && (lineBreak || position.Y != runPosition.Y || !font.Equals(runFont) || color.ToArgb() != runColor.ToArgb() || backColor.ToArgb() != runBackColor.ToArgb()))
                     {
                         DrawRun(g, text.Substring(runStart, i - runStart), runFont, runColor, runBackColor, rtb, runPosition, layoutDpi);
                         runStart = -1;
@@ -375,16 +401,14 @@ namespace SAS
             finally
             {
                 g.Restore(state);
-                rtb.Select(selectionStart, selectionLength);
             }
         }
 
         private static void DrawRun(Graphics g, string s, Font font, Color color, Color backColor, RichTextBox rtb, Point position, float layoutDpi)
         {
-            // The font is sized in the box's own pixels, so the transform scales it with the
+            // The font is sized in the layout's own pixels, so the transform scales it with the
             // layout.
-            float zoom = rtb.ZoomFactor > 0 ? rtb.ZoomFactor : 1;
-            using (Font pixelFont = new Font(font.FontFamily, Math.Max(1, font.SizeInPoints * layoutDpi / 72 * zoom), font.Style, GraphicsUnit.Pixel))
+            using (Font pixelFont = new Font(font.FontFamily, Math.Max(1, font.SizeInPoints * layoutDpi / 72), font.Style, GraphicsUnit.Pixel))
             {
                 // Text without a highlight reports the box's own or a system colour.
                 if (backColor.A > 0 && !backColor.IsSystemColor && backColor.ToArgb() != rtb.BackColor.ToArgb())

@@ -6,10 +6,19 @@ namespace SAS.Forms
 {
     /// <summary>
     /// A RichTextBox whose background keeps the colour it was given when it is disabled or made
-    /// read-only, instead of turning to the system's grey.
+    /// read-only, instead of turning to the system's grey. Under Mono it also reports the size of
+    /// its contents, at its zoom, as the Windows box does.
     /// </summary>
     public class RichTextBoxFixedBackGroundColor : RichTextBox
     {
+        /// <summary>
+        /// Mono's RichTextBox never raises ContentsResized, by which a Text sizes itself to its
+        /// contents. There the contents are measured after each change of the text and reported
+        /// the same way.
+        /// </summary>
+        private static readonly bool raisesContentsResized = Type.GetType("Mono.Runtime") == null;
+        private static RichTextBox measureBox;
+
         protected Color fixedBackColor = SystemColors.Window;
 
         public override Color BackColor
@@ -39,6 +48,59 @@ namespace SAS.Forms
                     SelectedText = string.Empty;
                 }
             }
+        }
+
+        public new float ZoomFactor
+        {
+            get { return base.ZoomFactor; }
+            set
+            {
+                base.ZoomFactor = value;
+                if (!raisesContentsResized)
+                {
+                    OnContentsResized(new ContentsResizedEventArgs(MeasureContents()));
+                }
+            }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (!raisesContentsResized)
+            {
+                OnContentsResized(new ContentsResizedEventArgs(MeasureContents()));
+            }
+        }
+
+        /// <summary>
+        /// The size the contents need at the box's zoom, laid out on a copy: the widest line end,
+        /// and the top of the line that follows the last one.
+        /// </summary>
+        protected Rectangle MeasureContents()
+        {
+            if (measureBox == null)
+            {
+                measureBox = new RichTextBox { WordWrap = false, ScrollBars = RichTextBoxScrollBars.None, BorderStyle = BorderStyle.None };
+                measureBox.CreateControl();
+            }
+            measureBox.Rtf = Rtf;
+            if (!measureBox.Text.EndsWith("\n"))
+            {
+                measureBox.Select(measureBox.TextLength, 0);
+                measureBox.SelectedText = "\n";
+            }
+
+            string text = measureBox.Text;
+            int width = 0;
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] == '\n')
+                {
+                    width = Math.Max(width, measureBox.GetPositionFromCharIndex(i).X);
+                }
+            }
+            // Mono lays out without the zoom, so the size is zoomed here.
+            return new Rectangle(0, 0, (int)Math.Ceiling((width + 1) * ZoomFactor), (int)Math.Ceiling(measureBox.GetPositionFromCharIndex(text.Length).Y * ZoomFactor));
         }
 
         protected override void OnEnabledChanged(EventArgs e)
