@@ -105,6 +105,9 @@ namespace StandIn
                     Send(context, "OK");
                     break;
                 default:
+                    // The catalogue's actions and images (CatalogStandIn.cs).
+                    if (CatalogStandIn.Answer(context, dataPath))
+                        break;
                     // Any other path is a file of the data folder (the upgrade text, the download).
                     string file = Path.Combine(dataPath, Path.GetFileName(request.Url.AbsolutePath));
                     if (File.Exists(file))
