@@ -1027,11 +1027,13 @@ namespace SAS
 
             using (Bitmap original = new Bitmap(fileName))
             {
-                // Preserve size and PixelFormat
-                result = new Bitmap(original.Width, original.Height, original.PixelFormat);
+                // Preserve size and PixelFormat (an indexed one, as of every GIF, cannot be drawn on:
+                // such an image becomes 32 bits a pixel)
+                result = new Bitmap(original.Width, original.Height, (original.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : original.PixelFormat);
 
-                // Set DPI same as original
-                result.SetResolution(original.HorizontalResolution, original.VerticalResolution);
+                // Set DPI same as original; one without a resolution (libgdiplus reads none from a
+                // BMP) is taken at the usual screen resolution
+                result.SetResolution(original.HorizontalResolution > 0 ? original.HorizontalResolution : 96, original.VerticalResolution > 0 ? original.VerticalResolution : 96);
 
                 // Copy content
                 using (Graphics g = Graphics.FromImage(result))
