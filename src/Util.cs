@@ -975,7 +975,16 @@ namespace SAS
         public static void ShowHelp(string helpPage)
         {
             var language = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower();
-            System.Diagnostics.Process.Start(string.Format(Constants.HELP_PATH, language, helpPage));
+            // Where no program opens web addresses (Mono without a browser), the failure is only
+            // logged, as the other web calls do.
+            try
+            {
+                System.Diagnostics.Process.Start(string.Format(Constants.HELP_PATH, language, helpPage));
+            }
+            catch (Exception exc)
+            {
+                WriteToLog(exc);
+            }
         }
 
         /// <summary>
