@@ -361,7 +361,7 @@ namespace SAS
             // pnlOptions
             // 
             this.pnlOptions.Location = new System.Drawing.Point(560, 8);
-            this.pnlOptions.Size = new System.Drawing.Size(320, 352);
+            this.pnlOptions.Size = new System.Drawing.Size(320, 358);
             this.pnlOptions.TabIndex = 29;
             this.pnlOptions.Visible = false;
             this.pnlOptions.Name = "pnlOptions";
@@ -411,7 +411,7 @@ namespace SAS
             // gbAlignment
             // 
             this.gbAlignment.Location = new System.Drawing.Point(0, 98);
-            this.gbAlignment.Size = new System.Drawing.Size(316, 140);
+            this.gbAlignment.Size = new System.Drawing.Size(316, 146);
             this.gbAlignment.TabIndex = 34;
             this.gbAlignment.TabStop = false;
             this.gbAlignment.Text = "Alignment";
@@ -493,7 +493,7 @@ namespace SAS
             // cbxBelowTitleOnly
             // 
             this.cbxBelowTitleOnly.AutoSize = true;
-            this.cbxBelowTitleOnly.Location = new System.Drawing.Point(10, 116);
+            this.cbxBelowTitleOnly.Location = new System.Drawing.Point(10, 122);
             this.cbxBelowTitleOnly.TabIndex = 43;
             this.cbxBelowTitleOnly.Text = "Below the title only";
             this.cbxBelowTitleOnly.UseVisualStyleBackColor = true;
@@ -501,7 +501,7 @@ namespace SAS
             // 
             // gbDistances
             // 
-            this.gbDistances.Location = new System.Drawing.Point(0, 244);
+            this.gbDistances.Location = new System.Drawing.Point(0, 250);
             this.gbDistances.Size = new System.Drawing.Size(316, 108);
             this.gbDistances.TabIndex = 44;
             this.gbDistances.TabStop = false;

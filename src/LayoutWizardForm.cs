@@ -171,12 +171,22 @@ namespace SAS
         /// </summary>
         protected void ApplyLayoutWizardSettings()
         {
-            layoutWizardSettings.DistanceBetweenBorderAndStampHorizontal = nuBorderHorz.Measure;
-            layoutWizardSettings.DistanceBetweenBorderAndStampVertical = nuBorderVert.Measure;
-            layoutWizardSettings.DistanceBetweenGroupsHorizontal = nuGroupsHorz.Measure;
-            layoutWizardSettings.DistanceBetweenGroupsVertical = nuGroupsVert.Measure;
-            layoutWizardSettings.DistanceBetweenStampsHorizontal = nuStampsHorz.Measure;
-            layoutWizardSettings.DistanceBetweenStampsVertical = nuStampsVert.Measure;
+            layoutWizardSettings.DistanceBetweenBorderAndStampHorizontal = EnteredDistance(nuBorderHorz, layoutWizardSettings.DistanceBetweenBorderAndStampHorizontal);
+            layoutWizardSettings.DistanceBetweenBorderAndStampVertical = EnteredDistance(nuBorderVert, layoutWizardSettings.DistanceBetweenBorderAndStampVertical);
+            layoutWizardSettings.DistanceBetweenGroupsHorizontal = EnteredDistance(nuGroupsHorz, layoutWizardSettings.DistanceBetweenGroupsHorizontal);
+            layoutWizardSettings.DistanceBetweenGroupsVertical = EnteredDistance(nuGroupsVert, layoutWizardSettings.DistanceBetweenGroupsVertical);
+            layoutWizardSettings.DistanceBetweenStampsHorizontal = EnteredDistance(nuStampsHorz, layoutWizardSettings.DistanceBetweenStampsHorizontal);
+            layoutWizardSettings.DistanceBetweenStampsVertical = EnteredDistance(nuStampsVert, layoutWizardSettings.DistanceBetweenStampsVertical);
+        }
+
+        /// <summary>
+        /// The distance entered, or the old one while the field still shows it (rounded to the
+        /// field's unit), so that showing 5 mm as 0.20 inch does not make it 5.08 mm.
+        /// </summary>
+        protected float EnteredDistance(MeasurementNumericUpDown nu, float oldDistance)
+        {
+            decimal shown = Math.Round((decimal)(measurementUnit == MeasurementUnitEnum.CM ? oldDistance : Util.MMToInch(oldDistance)), nu.DecimalPlaces);
+            return nu.Value == shown ? oldDistance : nu.Measure;
         }
 
         private void btnOk_Click(object sender, EventArgs e)
