@@ -51,10 +51,10 @@ namespace SAS {
 		public static string HELP_PATH							= "http://www.album-publisher.example/online-help/{0}/StampAlbumStudio.htm?a={1}";
 		public static string HELP_INTRODUCTION_PATH				= "http://www.album-publisher.example/online-introduction/{0}/StampAlbumStudioIntroduction.htm";
 
-		public static string CHECK_VERSION_PATH					= "http://www.album-publisher.example/CheckVersion.php?{0}";
-		public static string SEND_START_MESSAGE_PATH			= "http://www.album-publisher.example/SendStartMessage.php?{0}";
-		public static string SEND_EXIT_MESSAGE_PATH				= "http://www.album-publisher.example/SendExitMessage.php?{0}";
-		public static string SEND_ERROR_PATH					= "http://www.album-publisher.example/SendError.php";
+		public static string CHECK_VERSION_PATH					= ServiceAddress("http://www.album-publisher.example/CheckVersion.php?{0}");
+		public static string SEND_START_MESSAGE_PATH			= ServiceAddress("http://www.album-publisher.example/SendStartMessage.php?{0}");
+		public static string SEND_EXIT_MESSAGE_PATH				= ServiceAddress("http://www.album-publisher.example/SendExitMessage.php?{0}");
+		public static string SEND_ERROR_PATH					= ServiceAddress("http://www.album-publisher.example/SendError.php");
 
 		public static string COLNECT_CAPI_KEY					= "YOUR_COLNECT_API_KEY";
 		public static string COLNECT_COUNTRIES					= "countries";
@@ -86,6 +86,15 @@ namespace SAS {
 		/// Text values tested against page setup names to detect a user-defined paper size.
 		/// </summary>
 		public static string[] PAGE_SETUP_CUSTOM_TEST			= { "user", "custom" };
+
+		/// <summary>
+		/// The "ServiceUrl" appSetting of the exe's config, when set, takes the place of the scheme
+		/// and host of a web service address (e.g. a stand-in server on 127.0.0.1).
+		/// </summary>
+		static string ServiceAddress(string address) {
+			string url = System.Configuration.ConfigurationManager.AppSettings["ServiceUrl"];
+			return String.IsNullOrEmpty(url) ? address : System.Text.RegularExpressions.Regex.Replace(address, "^[a-z]+://[^/]+", url);
+		}
 	}
 
 	/// <summary>
