@@ -19,15 +19,15 @@ namespace SAS
         /// <summary>
         /// Adds a page only while the template has none, since a template holds a single page
         /// </summary>
-        /// <param name="preventHistory">Ignored; the page is always added with history enabled</param>
-        /// <param name="append">Ignored; the page is never appended</param>
+        /// <param name="preventHistory">True when the page is read from a file, so it is no step to undo</param>
+        /// <param name="append">Whether the step joins the last history item</param>
         /// <returns>The newly-created Page object, or null if the template already has a page</returns>
         public override Page AddPage(bool? preventHistory = false, bool? append = false)
         {
             // A second page is refused with null, so callers must handle a null result.
             if (PageList.Count == 0)
             {
-                return base.AddPage(false, false);
+                return base.AddPage(preventHistory, append);
             }
             return null;
         }
@@ -109,8 +109,8 @@ namespace SAS
                 // Each load counts as a new revision: a stored 4 becomes 5, and a missing value
                 // gives 2.
                 RevisionNumber = Util.TryParseInt(reader, "RevisionNumber", 1, enUS) + 1;
-                // The stored value is read as ticks, so 10,000,000 becomes one second.
-                TotalEditingTime = new TimeSpan(Util.TryParseInt(reader, "TotalEditingTime", 0, enUS));
+                // The stored value is in seconds, as WriteXml writes it.
+                TotalEditingTime = TimeSpan.FromSeconds(Util.TryParseInt(reader, "TotalEditingTime", 0, enUS));
                 StartEditingDateTime = DateTime.Now;
 
                 // Now we read the Filename element
