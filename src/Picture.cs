@@ -23,10 +23,10 @@ namespace SAS
 			this.toolTip.ToolTipTitle = Properties.Resources.Picture_ToolTip;
 			this.Image = img;
 			// Ratio of the image's own resolution to the page DPI; dividing pixel sizes by it
-			// gives the size at page DPI, e.g. a 600 dpi image on a 300 DPI page halves its width.
+			// gives the size at page DPI (times the page's zoom, as every pixel size on the page), e.g. a 600 dpi image on a 300 DPI page halves its width.
 			float m = image.HorizontalResolution / this.DPI;
-			int width = (int)Math.Round(this.image.Width / m, MidpointRounding.AwayFromZero);
-			int height = (int)Math.Round(this.image.Height / m, MidpointRounding.AwayFromZero);
+			int width = (int)Math.Round(this.image.Width * scale / m, MidpointRounding.AwayFromZero);
+			int height = (int)Math.Round(this.image.Height * scale / m, MidpointRounding.AwayFromZero);
 			// Inner margins are in millimetres, so they are converted with the same DPI and scale
 			// and added on top of the image size.
 			width += Util.MMToPixel((this.InnerMarginLeft + this.InnerMarginRight), this.DPI, scale);

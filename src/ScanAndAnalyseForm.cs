@@ -158,12 +158,15 @@ namespace SAS
         /// </summary>
         public void AddToPage(Page page, bool isTemplateEditing)
         {
-            List<string> files = scanAndAnalyseControl.SaveImages(scanAndAnalyseControl.SelectedItems, ProgramSettings.ImagePath);
+            List<ToolbarImage> items = scanAndAnalyseControl.SelectedItems;
+            List<string> files = scanAndAnalyseControl.SaveImages(items, ProgramSettings.ImagePath);
             if (files == null || files.Count == 0)
             {
                 return;
             }
-            List<Image> images = files.Select(f => Util.LoadImage(f)).ToList();
+            // Taken from memory rather than read back: a file saved under Mono carries no
+            // resolution, and the page sizes pictures by it.
+            List<Image> images = items.Select(i => (Image)i.GetPerfBitmap()).ToList();
             List<Stamp> stamps = page.GetSelected().OfType<Stamp>().ToList();
             if (stamps.Count > 0)
             {

@@ -52,10 +52,18 @@ namespace SAS.Tests
                 Assert.Equal(0, items[0].ScanItem.Angle);
                 Assert.InRange(Math.Abs(items[2].ScanItem.Angle), 5.5f, 6.5f);
 
+                // At half zoom the pictures still have the stamps' own size.
                 Album album = new Album();
                 Page page = album.AddPage(true, false);
+                album.PageScale = 0.5f;
                 form.AddToPage(page, false);
-                Assert.Equal(3, page.RectObjList.OfType<Picture>().Count());
+                float[] widths = page.RectObjList.OfType<Picture>().Select(p => p.WidthMM).OrderBy(w => w).ToArray();
+                float[] stampWidths = items.Select(i => Util.PixelToMM(i.ExtractedBmp.Width, i.ExtractedBmp.HorizontalResolution)).OrderBy(w => w).ToArray();
+                Assert.Equal(3, widths.Length);
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.InRange(widths[i], stampWidths[i] - 0.5f, stampWidths[i] + 0.5f);
+                }
                 Assert.Equal(3, Directory.GetFiles(form.ProgramSettings.ImagePath, "sheet_*.png").Length);
                 Assert.True(album.History.CanUndo);
             }
