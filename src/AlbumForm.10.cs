@@ -62,6 +62,7 @@ namespace SAS
             {
                 scanAndAnalyseForm.ProgramSettings = ProgramSettings;
                 scanAndAnalyseForm.AddToPage(CurrentPage, Album.IsTemplateEditing);
+                UpdateObjectsStatusLabel();
                 InitRibbonState();
             }
         }
@@ -112,6 +113,7 @@ namespace SAS
             else if (CurrentPage != null)
             {
                 ScanAndAnalyseForm.AddPictures(CurrentPage, new List<Image> { e.Image }, Album.IsTemplateEditing);
+                UpdateObjectsStatusLabel();
                 InitRibbonState();
             }
         }

@@ -175,9 +175,12 @@ namespace SAS
                             fileName = Path.Combine(folder, string.Format("{0}_{1:000}.png", ScanName, number++));
                         }
                         while (File.Exists(fileName));
+                        // Written through a stream: the folder may be written with a Windows
+                        // separator (Constants.IMAGE_PATH), which Mono maps for streams only.
                         using (Bitmap bmp = item.GetPerfBitmap())
+                        using (FileStream stream = File.Create(fileName))
                         {
-                            bmp.Save(fileName, ImageFormat.Png);
+                            bmp.Save(stream, ImageFormat.Png);
                         }
                         item.FileName = fileName;
                     }
