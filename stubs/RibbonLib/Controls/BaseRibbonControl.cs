@@ -92,7 +92,7 @@ namespace RibbonLib.Controls
         {
             if (items.Count > 0)
             {
-                items[0].Text = DisplayText;
+                items[0].Text = DisplayText.Replace("&", "&&");
             }
         }
 
