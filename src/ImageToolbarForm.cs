@@ -93,9 +93,24 @@ namespace SAS
                 toolbarImage.Dispose();
             }
 
-            if (!String.IsNullOrEmpty(imagePath) && Directory.Exists(imagePath))
+            // The default folder is written with Windows separators, which only managed file access
+            // maps elsewhere (not the image library, nor the folder watcher).
+            string folder = String.IsNullOrEmpty(imagePath) ? null : imagePath.Replace('\\', Path.DirectorySeparatorChar);
+            if (folder != null && !Directory.Exists(folder))
             {
-                foreach (string fileName in Directory.GetFiles(imagePath).Where(f => IMAGE_EXTENSIONS.Contains(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f))
+                // Made when it is not there yet, so that what is saved into it later (e.g. scanned
+                // stamps) shows.
+                try
+                {
+                    Directory.CreateDirectory(folder);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            if (folder != null && Directory.Exists(folder))
+            {
+                foreach (string fileName in Directory.GetFiles(folder).Where(f => IMAGE_EXTENSIONS.Contains(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f))
                 {
                     Bitmap bmp;
                     try
@@ -119,7 +134,7 @@ namespace SAS
                     imagePanel.Controls.Add(toolbarImage);
                 }
 
-                this.folderWatcher.Path = imagePath;
+                this.folderWatcher.Path = folder;
                 this.folderWatcher.EnableRaisingEvents = true;
             }
         }
