@@ -134,6 +134,12 @@ namespace SAS
                     imagePanel.Controls.Add(toolbarImage);
                 }
 
+                // The watcher hands its events to the pane's thread through the pane's window, which a
+                // pane not shown yet does not have.
+                if (!IsHandleCreated)
+                {
+                    CreateHandle();
+                }
                 this.folderWatcher.Path = folder;
                 this.folderWatcher.EnableRaisingEvents = true;
             }
