@@ -13,7 +13,6 @@ using Microsoft.Win32;
 using System.IO;
 using System.Drawing.Printing;
 using SAS.Properties;
-using SAS.Shapes;
 using TwainDotNet;
 using TwainDotNet.WinFroms;
 
