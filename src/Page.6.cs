@@ -161,9 +161,10 @@ namespace SAS
                 OperationModifyStart(OperationEnum.opAssignProperties, rectObjList);
                 foreach (RectObj r in rectObjList)
                 {
-                    // The copy runs from PropertiesRectObj onto each selected object. A null
-                    // source leaves the page untouched and reports nothing.
-                    PropertiesRectObj.AssignProperties(r, RectObjCopyEnum.cpNormal, r.CanBeSelected);
+                    // The copy runs from PropertiesRectObj onto each selected object, which keeps
+                    // its place, size and text. A null source leaves the page untouched and
+                    // reports nothing.
+                    PropertiesRectObj.AssignProperties(r, RectObjCopyEnum.cpNormal, r.CanBeSelected, true);
                 }
                 OperationModifyDone(OperationEnum.opAssignProperties, rectObjList);
             }
