@@ -114,7 +114,7 @@ namespace SAS
             }
             else
             {
-                if (printPreviewControl.Visible)
+                if (printPreviewControl != null && printPreviewControl.Visible)
                 {
                     if (e.Delta > 0)
                     {
@@ -533,7 +533,7 @@ namespace SAS
                 // rulers belong to the current page.
                 if ((sender as Page).IsSelected)
                 {
-                    if (e.SnapLine.Orientation == Orientation.Vertical)
+                    if (e.SnapLine.Orientation == Orientation.Horizontal)
                     {
                         this.rulerVert.AddSnapLineMarker(e.PositionFromMM);
                     }
@@ -708,7 +708,7 @@ namespace SAS
             // no markers from the previous page remain.
             foreach (SnapLine sl in (sender as Page).GetAllSnapLines())
             {
-                if (sl.Orientation == Orientation.Vertical)
+                if (sl.Orientation == Orientation.Horizontal)
                 {
                     this.rulerVert.AddSnapLineMarker(sl.PositionMM);
                 }

@@ -32,7 +32,7 @@ namespace SAS
         public event EventHandler<SnapLineEventArgs> OnMoved;
         public event EventHandler OnPropertiesClick;
 
-        protected RibbonLib.Ribbon _ribbon { get; set; }
+        protected internal RibbonLib.Ribbon _ribbon { get; set; }
         protected Point oldMousePos = new Point(0, 0);
         protected float pageScale = 1.0f;
         protected float? dpi { get; set; }
