@@ -2037,7 +2037,11 @@ namespace SAS
         {
             if (Image != null)
             {
-                Image.RotateFlip(rotateFlipType);
+                // A copy is flipped: Mono's libgdiplus leaves a 32-bit bitmap that a Graphics has
+                // drawn on (a loaded or greyed image) unflipped.
+                Image flipped = (Image)Image.Clone();
+                flipped.RotateFlip(rotateFlipType);
+                Image = flipped;
             }
             InvalidateEx();
         }
