@@ -63,6 +63,22 @@ namespace SAS.Forms
             }
         }
 
+        /// <summary>
+        /// A change of font changes the size of the contents as a change of text does.
+        /// </summary>
+        public new Font SelectionFont
+        {
+            get { return base.SelectionFont; }
+            set
+            {
+                base.SelectionFont = value;
+                if (!raisesContentsResized)
+                {
+                    OnContentsResized(new ContentsResizedEventArgs(MeasureContents()));
+                }
+            }
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);

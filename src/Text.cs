@@ -1619,7 +1619,7 @@ namespace SAS
 
       if (HorizontalAlignment == HorizontalAlignment.Right)
       {
-        var rtbTemp = new RichTextBox
+        var rtbTemp = new RichTextBoxFixedBackGroundColor
         {
           ZoomFactor = 1,
           BorderStyle = BorderStyle.None,
