@@ -46,7 +46,7 @@ namespace SAS
                     if (settings != null)
                     {
                         twoLetterISOLanguageName = settings.Culture.TwoLetterISOLanguageName;
-                        Thread.CurrentThread.CurrentCulture = new CultureInfo(twoLetterISOLanguageName);
+                        Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(twoLetterISOLanguageName);
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(twoLetterISOLanguageName);
                     }
 
@@ -95,7 +95,7 @@ namespace SAS
 
                     // The culture is set again because setup may have chosen a different language
                     // than the splash used.
-                    Thread.CurrentThread.CurrentCulture = new CultureInfo(twoLetterISOLanguageName);
+                    Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(twoLetterISOLanguageName);
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo(twoLetterISOLanguageName);
 
                     CheckVersion.SendStartMessage();
