@@ -26,6 +26,18 @@ namespace SAS
 
         protected void SaveAsPdf()
         {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Title = GetRibbonLabelTitle(RibbonMarkupCommands.cmdButtonSaveAsPdf);
+                dialog.Filter = "PDF (*.pdf)|*.pdf";
+                dialog.DefaultExt = ".pdf";
+                dialog.InitialDirectory = ProgramSettings.AlbumPath;
+                dialog.FileName = AlbumTitle;
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    SaveToPdf(dialog.FileName);
+                }
+            }
         }
 
         protected void saveTemplateRibbonButton_ExecuteEvent(object sender, RibbonLib.Controls.Events.ExecuteEventArgs e)

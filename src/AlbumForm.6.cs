@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using RibbonLib.Controls.Events;
+using PdfSharp.Drawing;
+using PdfSharp.Pdf;
 using RibbonLib.Interop;
 using SAS.Properties;
 
@@ -127,6 +132,70 @@ namespace SAS
         protected void printPreviewCloseButton_ExecuteEvent(object sender, ExecuteEventArgs e)
         {
             ClosePrintPreview();
+        }
+
+        // Resolution the pages are drawn in for a PDF
+        protected const float PDF_DPI = 150.0f;
+
+        /// <summary>
+        /// Writes every page, drawn as it prints (evaluation text included while unregistered),
+        /// as a page of the PDF file.
+        /// </summary>
+        public bool SaveToPdf(string fileName)
+        {
+            string regText = !IsRegistered ? Resources.AlbumForm_MsgEvaluationVersion : string.Empty;
+            float savedScale = PageScale;
+            Cursor = Cursors.WaitCursor;
+            try
+            {
+                // Drawn at scale 1, as for the printer
+                PageScale = 1;
+                using (PdfDocument document = new PdfDocument())
+                {
+                    document.Info.Title = AlbumTitle;
+                    foreach (Page page in album.PageList)
+                    {
+                        float widthMM = page.PageWidthCorrectedForLandscape;
+                        float heightMM = page.PageHeightCorrectedForLandscape;
+                        using (Bitmap bmp = new Bitmap(Util.MMToPixel(widthMM, PDF_DPI, 1), Util.MMToPixel(heightMM, PDF_DPI, 1)))
+                        {
+                            bmp.SetResolution(PDF_DPI, PDF_DPI);
+                            using (Graphics g = Graphics.FromImage(bmp))
+                            {
+                                g.Clear(Color.White);
+                                Rectangle bounds = new Rectangle(0, 0, bmp.Width, bmp.Height);
+                                page.Print(new PrintPageEventArgs(g, bounds, bounds, new PageSettings()), PDF_DPI, 1, Point.Empty, regText);
+                            }
+                            PdfPage pdfPage = document.AddPage();
+                            pdfPage.Width = XUnit.FromMillimeter(widthMM);
+                            pdfPage.Height = XUnit.FromMillimeter(heightMM);
+                            using (MemoryStream stream = new MemoryStream())
+                            {
+                                bmp.Save(stream, ImageFormat.Png);
+                                stream.Position = 0;
+                                using (XGraphics gfx = XGraphics.FromPdfPage(pdfPage))
+                                using (XImage image = XImage.FromStream(stream))
+                                {
+                                    gfx.DrawImage(image, 0, 0, pdfPage.Width.Point, pdfPage.Height.Point);
+                                }
+                            }
+                        }
+                    }
+                    document.Save(fileName);
+                }
+                return true;
+            }
+            catch (Exception exc)
+            {
+                Util.WriteToLog(exc);
+                MessageBox.Show(string.Format(Resources.AlbumForm_MsgSaveFile, fileName), Constants.APPLICATION_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            finally
+            {
+                PageScale = savedScale;
+                Cursor = Cursors.Default;
+            }
         }
 
         #endregion
