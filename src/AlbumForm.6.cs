@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -163,8 +162,7 @@ namespace SAS
                             using (Graphics g = Graphics.FromImage(bmp))
                             {
                                 g.Clear(Color.White);
-                                Rectangle bounds = new Rectangle(0, 0, bmp.Width, bmp.Height);
-                                page.Print(new PrintPageEventArgs(g, bounds, bounds, new PageSettings()), PDF_DPI, 1, Point.Empty, regText);
+                                PrintPageToPdf(page, g, regText);
                             }
                             PdfPage pdfPage = document.AddPage();
                             pdfPage.Width = XUnit.FromMillimeter(widthMM);
@@ -196,6 +194,35 @@ namespace SAS
                 PageScale = savedScale;
                 Cursor = Cursors.Default;
             }
+        }
+
+        /// <summary>
+        /// Draws the page as Page.Print does for the printer, on the whole sheet: the objects at
+        /// their place inside the page margins, no printer margins (Page.Print asks them of the
+        /// printer's page settings, which need an installed printer).
+        /// </summary>
+        protected void PrintPageToPdf(Page page, Graphics g, string watermark)
+        {
+            page.EndEdit();
+            if (!string.IsNullOrEmpty(watermark))
+            {
+                using (Font font = new Font("Arial", 18, FontStyle.Bold))
+                {
+                    SizeF size = g.MeasureString(watermark, font);
+                    float left = (g.VisibleClipBounds.Width - size.Width) / 2F;
+                    foreach (float top in new float[] { size.Height, (g.VisibleClipBounds.Height - size.Height) / 2F, g.VisibleClipBounds.Height - 2 * size.Height })
+                    {
+                        g.DrawString(watermark, font, Brushes.LightGray, left, top);
+                    }
+                }
+            }
+            Point offset = new Point(-Util.MMToPixel(page.MarginLeft, PDF_DPI, 1), -Util.MMToPixel(page.MarginTop, PDF_DPI, 1));
+            page.CheckGaps(g, PDF_DPI, 1);
+            foreach (RectObj ro in page.RectObjList.Where(r => page.PageNumberVisible || !(r is PageNumber)))
+            {
+                ro.Print(g, PDF_DPI, 1, offset, Point.Empty);
+            }
+            page.CheckGaps();
         }
 
         #endregion
