@@ -319,7 +319,7 @@ namespace SAS
                 // Allowing one server instance means a second running copy that fails to create
                 // the pipe only logs the exception; clients then reach the first copy.
                 NamedPipeServerStream pipeServer = new NamedPipeServerStream(SAS_PIPE, PipeDirection.InOut, 1, 
-                    PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                    PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                 while (true)
                 {
                     pipeServer.WaitForConnection();
