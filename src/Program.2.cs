@@ -330,8 +330,10 @@ namespace SAS
                     //create a new album
                     NewFormEventArgs e = new NewFormEventArgs(typeof(Album), null);
                     // Each message from a client opens a new album window first, then opens the
-                    // passed file in the same way as at startup.
-                    SASAApplicationContext.Instance.NewForm(null, e);
+                    // passed file in the same way as at startup. A connection that brought no
+                    // line is no client (Mono on Unix reports one after each client): it opens nothing.
+                    if (line1 != null)
+                        SASAApplicationContext.Instance.NewForm(null, e);
                     //handle the arguments as well
                     List<string> args = new List<string>();
                     // Empty lines are skipped, so an empty first line with a filled second one
