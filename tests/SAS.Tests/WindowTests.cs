@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SAS;
+using Xunit;
+
+namespace SAS.Tests
+{
+    /// <summary>
+    /// The album window as Main builds it: through SASAApplicationContext and Program.HandleArgs.
+    /// Every file the program keeps (settings, recent list, ...) goes to a fresh temp folder.
+    /// </summary>
+    public class WindowTests : IDisposable
+    {
+        readonly string folder = Path.Combine(Path.GetTempPath(), "SASWindowTests" + Guid.NewGuid().ToString("N"));
+
+        public WindowTests()
+        {
+            Directory.CreateDirectory(folder);
+            // Every kept path of the program lies under Constants.SAS_PATH: moved to the folder
+            string oldPath = Constants.SAS_PATH;
+            foreach (FieldInfo field in typeof(AlbumForm).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => f.FieldType == typeof(string) && !f.IsLiteral && !f.IsInitOnly && !f.DeclaringType.IsGenericTypeDefinition))
+            {
+                string value = field.GetValue(null) as string;
+                if (value != null && value.StartsWith(oldPath))
+                {
+                    field.SetValue(null, folder + value.Substring(oldPath.Length));
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (AlbumForm form in SASAApplicationContext.Instance.Forms)
+            {
+                form.Album.History.HasChanges = false;
+                form.Close();
+            }
+            Application.DoEvents();
+        }
+
+        static AlbumForm NewForm()
+        {
+            SASAApplicationContext.Instance.NewForm(null, new NewFormEventArgs(typeof(Album), null));
+            Application.DoEvents();
+            return SASAApplicationContext.Instance.Forms.Last();
+        }
+
+        static StampRect AddStamp(AlbumForm form, Page page, float left)
+        {
+            StampRect stamp = new StampRect(form.Album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(stamp);
+            stamp.LeftMM = left;
+            stamp.TopMM = 30;
+            stamp.WidthMM = 25;
+            stamp.HeightMM = 20;
+            return stamp;
+        }
+
+        static string Describe(Album album)
+        {
+            return string.Join(";", album.PageList.Select(p => string.Join(",", p.RectObjList.Select(r => string.Format("{0} {1:0.0} {2:0.0}", r.GetType().Name, r.LeftMM, r.WidthMM)))));
+        }
+
+        [Fact]
+        public void NewAlbumWindowHasOnePage()
+        {
+            AlbumForm form = NewForm();
+
+            Assert.Single(form.Album.PageList);
+            Assert.Same(form.Album.PageList[0], form.CurrentPage);
+            Assert.False(form.Album.History.HasChanges);
+        }
+
+        [Fact]
+        public void SavedAlbumOpensWithTheSamePages()
+        {
+            AlbumForm form = NewForm();
+            form.AddPage();
+            AddStamp(form, form.Album.PageList[0], 20);
+            AddStamp(form, form.Album.PageList[1], 60);
+            string file = Path.Combine(folder, "album" + Constants.ALBUM_XML_FILE_EXTENSION);
+
+            Assert.True(form.SaveToFile(form.Album, file, false));
+            Assert.False(form.Album.History.HasChanges);
+            AlbumForm other = NewForm();
+            Assert.True(other.OpenAlbum(file));
+
+            Assert.Equal(Describe(form.Album), Describe(other.Album));
+            Assert.Equal(2, other.Album.PageList.Count);
+            Assert.Equal(file, SASAApplicationContext.RecentList[0].FileName);
+        }
+
+        [Fact]
+        public void FileNamedOnTheCommandLineOpensInTheNewWindow()
+        {
+            AlbumForm saved = NewForm();
+            AddStamp(saved, saved.CurrentPage, 40);
+            string file = Path.Combine(folder, "start" + Constants.ALBUM_XML_FILE_EXTENSION);
+            saved.SaveToFile(saved.Album, file, false);
+            saved.Close();
+
+            // As Main: a new window, then the arguments
+            AlbumForm form = NewForm();
+            int windows = SASAApplicationContext.Instance.Forms.Count;
+            typeof(AlbumForm).Assembly.GetType("SAS.Program").GetMethod("HandleArgs", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { new string[] { file } });
+
+            Assert.Equal(windows, SASAApplicationContext.Instance.Forms.Count);
+            Assert.Equal(file, form.Album.Filename);
+            Assert.Equal("StampRect 40.0 25.0", Describe(form.Album));
+        }
+
+        [Fact]
+        public void ClosingTheLastWindowEndsTheProgram()
+        {
+            bool ended = false;
+            EventHandler onExit = (s, e) => ended = true;
+            SASAApplicationContext.Instance.ThreadExit += onExit;
+            try
+            {
+                foreach (AlbumForm open in SASAApplicationContext.Instance.Forms)
+                {
+                    open.Close();
+                }
+                AlbumForm first = NewForm();
+                AlbumForm second = NewForm();
+                Assert.Equal(new[] { first, second }, SASAApplicationContext.Instance.Forms);
+
+                first.Close();
+                Assert.False(ended);
+                second.Close();
+                Assert.True(ended);
+                Assert.Empty(SASAApplicationContext.Instance.Forms);
+            }
+            finally
+            {
+                SASAApplicationContext.Instance.ThreadExit -= onExit;
+            }
+        }
+
+        [Fact]
+        public void ProgramSettingsExistOnlyAfterTheFirstSetup()
+        {
+            Assert.Null(AlbumForm.GetProgramSettings(false));
+            Assert.Equal(MeasurementUnitEnum.CM, AlbumForm.GetProgramSettings(true).MeasurementUnit);
+
+            ProgramSettings settings = new ProgramSettings();
+            settings.MeasurementUnit = MeasurementUnitEnum.INCH;
+            AlbumForm.SetProgramSettings(settings);
+
+            Assert.Equal(MeasurementUnitEnum.INCH, AlbumForm.GetProgramSettings(false).MeasurementUnit);
+        }
+    }
+}
