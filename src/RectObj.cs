@@ -653,10 +653,50 @@ namespace SAS
         }
 
         /// <summary>
-        /// Left empty so the transparent control does not erase what lies beneath it.
+        /// Left empty so the transparent control does not erase what lies beneath it. Mono's X11
+        /// driver knows no WS_EX_TRANSPARENT and paints nothing beneath: there the page and the
+        /// objects behind this one are painted here.
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs e)
         {
+            if (isMono && Parent != null)
+            {
+                PaintBeneath(e.Graphics, e.ClipRectangle);
+            }
+        }
+
+        protected static readonly bool isMono = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Paints the parent and, from the back, the objects behind this one into this object's
+        /// area, as a transparent window shows them.
+        /// </summary>
+        protected void PaintBeneath(Graphics g, Rectangle clip)
+        {
+            List<Control> beneath = new List<Control>() { Parent };
+            for (int i = Parent.Controls.Count - 1; i > Parent.Controls.GetChildIndex(this); i--)
+            {
+                Control c = Parent.Controls[i];
+                if (c is RectObj && c.Visible && c.Bounds.IntersectsWith(Bounds))
+                {
+                    beneath.Add(c);
+                }
+            }
+            foreach (Control c in beneath)
+            {
+                Point origin = c == Parent ? Point.Empty : c.Location;
+                GraphicsState state = g.Save();
+                g.TranslateTransform(origin.X - Left, origin.Y - Top);
+                using (PaintEventArgs pe = new PaintEventArgs(g, new Rectangle(clip.X + Left - origin.X, clip.Y + Top - origin.Y, clip.Width, clip.Height)))
+                {
+                    if (c == Parent)
+                    {
+                        InvokePaintBackground(c, pe);
+                    }
+                    InvokePaint(c, pe);
+                }
+                g.Restore(state);
+            }
         }
 
         #endregion
