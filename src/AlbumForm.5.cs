@@ -376,6 +376,8 @@ namespace SAS
             pageSetupDialog2 = new SASPageSetupDialog();
 
             InitRibbon();
+            // Registering is offered while the program is not registered
+            registerRibbonButton.Enabled = !IsRegistered;
             InitPanes();
 
             newAlbumName = SASAApplicationContext.NewAlbumName(albumType);
