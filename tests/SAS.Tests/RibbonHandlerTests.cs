@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RibbonLib.Controls;
+using RibbonLib.Interop;
+using SAS;
+using Xunit;
+
+namespace SAS.Tests
+{
+    // The ribbon handlers of pages, objects and their appearance (AlbumForm.7.cs), run as the ribbon
+    // runs them, in a window made as Main makes it, on objects the test puts on its page.
+    public class RibbonHandlerTests
+    {
+        static AlbumForm NewWindow()
+        {
+            SASAApplicationContext.Instance.NewForm(null, new NewFormEventArgs(typeof(Album), null));
+            return SASAApplicationContext.Instance.Forms.Last();
+        }
+
+        static void Close(AlbumForm form)
+        {
+            form.Album.History.HasChanges = false;
+            form.Close();
+        }
+
+        static void Execute(AlbumForm form, string handler)
+        {
+            typeof(AlbumForm).GetMethod(handler + "_ExecuteEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, null });
+        }
+
+        static T Field<T>(AlbumForm form, string name)
+        {
+            return (T)typeof(AlbumForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        static StampRect AddStamp(AlbumForm form, float left)
+        {
+            StampRect stamp = new StampRect(form.Album.DefaultStampRectSettings, 0, 0, form.Album.PageScale);
+            form.CurrentPage.AddRectObj(stamp);
+            stamp.LeftMM = left;
+            stamp.TopMM = 20;
+            stamp.WidthMM = 10 + left / 2;
+            stamp.HeightMM = 25;
+            return stamp;
+        }
+
+        // The unit as the settings set it: the spinner takes the unit's range, its value stays.
+        static void SetUnit(AlbumForm form, RibbonSpinner spinner, MeasurementUnitEnum unit)
+        {
+            form.ProgramSettings.MeasurementUnit = unit;
+            typeof(AlbumForm).GetMethod("SetMeasurementSettingsForRibbonSpinner", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { spinner });
+        }
+
+        // Runs the action and answers every modal dialog it shows; gives the dialogs' captions.
+        static List<string> Answering(DialogResult answer, Action action)
+        {
+            List<string> shown = new List<string>();
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        shown.Add(dialog.Text);
+                        dialog.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void SelectAllThenAlignLeftMovesTheStampsToTheFirstSelected()
+        {
+            AlbumForm form = NewWindow();
+            StampRect first = AddStamp(form, 20);
+            AddStamp(form, 50);
+            AddStamp(form, 80);
+            first.IsSelected = true;
+
+            Execute(form, "selectAllRibbonButton");
+            Execute(form, "alignLeftRibbonButton");
+
+            Assert.Equal(new[] { 20f, 20f, 20f }, form.CurrentPage.RectObjList.OfType<StampRect>().Select(s => s.LeftMM));
+            Close(form);
+        }
+
+        [Fact]
+        public void WidthSpinnerReadsTheSetUnitAndRefusesAValueOutOfRange()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 20);
+            stamp.IsSelected = true;
+            RibbonSpinner widthSpinner = Field<RibbonSpinner>(form, "widthSpinner");
+            MeasurementUnitEnum savedUnit = form.ProgramSettings.MeasurementUnit;
+            SetUnit(form, widthSpinner, MeasurementUnitEnum.CM);
+
+            widthSpinner.DecimalValue = 12.5M;
+            Execute(form, "widthSpinner");
+            Assert.Equal(12.5f, stamp.WidthMM, 3);
+
+            // 150 mm stands in the spinner when the unit becomes inch, whose range ends at 40.
+            widthSpinner.DecimalValue = 150M;
+            SetUnit(form, widthSpinner, MeasurementUnitEnum.INCH);
+            List<string> messages = Answering(DialogResult.OK, () => Execute(form, "widthSpinner"));
+            Assert.Equal(new[] { Constants.APPLICATION_NAME }, messages);
+            Assert.Equal(12.5f, stamp.WidthMM, 3);
+
+            widthSpinner.DecimalValue = 12.5M;
+            Execute(form, "widthSpinner");
+            Assert.Equal(12.5f * 25.4f, stamp.WidthMM, 2);
+            form.ProgramSettings.MeasurementUnit = savedUnit;
+            Close(form);
+        }
+
+        [Fact]
+        public void UndoAfterDeleteBringsTheStampBack()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 20);
+            stamp.IsSelected = true;
+
+            Execute(form, "deleteRibbonButton");
+            Assert.Empty(form.CurrentPage.RectObjList.OfType<StampRect>());
+            Execute(form, "undoRibbonButton");
+            Assert.Equal(new[] { stamp.Id }, form.CurrentPage.RectObjList.OfType<StampRect>().Select(s => s.Id));
+            Execute(form, "redoRibbonButton");
+            Assert.Empty(form.CurrentPage.RectObjList.OfType<StampRect>());
+            Close(form);
+        }
+
+        [Fact]
+        public void PagesAreAddedNavigatedNumberedAndDeleted()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageRibbonButton");
+            Assert.Equal(2, form.Album.PageList.Count);
+            Assert.Same(form.Album.PageList[1], form.CurrentPage);
+            Execute(form, "firstPageRibbonButton");
+            Assert.Same(form.Album.PageList[0], form.CurrentPage);
+            Execute(form, "nextPageRibbonButton");
+            Assert.Same(form.Album.PageList[1], form.CurrentPage);
+
+            Execute(form, "addPageNumberBottomCenterRibbonButton");
+            Assert.Equal(new[] { "1", "2" }, form.Album.PageList.Select(p => p.RectObjList.OfType<PageNumber>().Single().TextString.Trim()));
+            Execute(form, "removePageNumbersRibbonButton");
+            Assert.Empty(form.Album.PageList.SelectMany(p => p.RectObjList.OfType<PageNumber>()));
+
+            Answering(DialogResult.Yes, () => Execute(form, "deletePageRibbonButton"));
+            Assert.Single(form.Album.PageList);
+            Close(form);
+        }
+
+        [Fact]
+        public void ColourPickersSetTheSelectedStampsLineAndFill()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 20);
+            stamp.IsSelected = true;
+            RibbonDropDownColorPicker line = Field<RibbonDropDownColorPicker>(form, "lineRibbonDropDownColorPicker");
+            RibbonDropDownColorPicker fill = Field<RibbonDropDownColorPicker>(form, "fillRibbonDropDownColorPicker");
+
+            line.Color = Color.Red;
+            line.ColorType = SwatchColorType.RGB;
+            Execute(form, "lineRibbonDropDownColorPicker");
+            // The picker's "no colour" takes the fill away.
+            fill.Color = Color.Blue;
+            fill.ColorType = SwatchColorType.NoColor;
+            Execute(form, "fillRibbonDropDownColorPicker");
+
+            Assert.Equal(Color.Red.ToArgb(), stamp.PenColor.ToArgb());
+            Assert.Equal(Color.Transparent.ToArgb(), stamp.BackColorRectObj.ToArgb());
+            Close(form);
+        }
+    }
+}
