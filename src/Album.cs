@@ -286,7 +286,7 @@ namespace SAS
 
         /// <summary>
         /// Adds newPage before or after page, or at the end when page is not in the album. A page
-        /// added by the user gets the album's page number object; a page being read gets none.
+        /// added by the user without one (a pasted or dropped page has its own) gets the album's page number object; a page being read gets none.
         /// </summary>
         public virtual Page AddPage(Page newPage, Page page, bool? before = false, bool? preventHistory = false, bool? append = false)
         {
@@ -298,7 +298,7 @@ namespace SAS
                 AddHistory(OperationEnum.opNewPage, append == true, index, null, new HistoryDelegate(UndoNewPage), newPage.Serialize(), new HistoryDelegate(UndoDeletePage));
             }
             InsertPage(newPage, index, byUser);
-            if (byUser && DefaultAlbumSettings.PageNumberLocation != PageNumberLocationEnum.None && !(this is Template))
+            if (byUser && DefaultAlbumSettings.PageNumberLocation != PageNumberLocationEnum.None && !(this is Template) && !newPage.RectObjList.OfType<PageNumber>().Any())
             {
                 newPage.AddPageNumber(DefaultAlbumSettings.PageNumberLocation, true);
             }

@@ -150,11 +150,16 @@ namespace SAS.Tests
 
             Execute(form, "addPageNumberBottomCenterRibbonButton");
             Assert.Equal(new[] { "1", "2" }, form.Album.PageList.Select(p => p.RectObjList.OfType<PageNumber>().Single().TextString.Trim()));
+            // A pasted page brings its own page number and gets no second one.
+            Execute(form, "copyPageRibbonButton");
+            Execute(form, "pastePageRibbonButton");
+            Assert.Equal(3, form.Album.PageList.Count);
+            Assert.Single(form.CurrentPage.RectObjList.OfType<PageNumber>());
             Execute(form, "removePageNumbersRibbonButton");
             Assert.Empty(form.Album.PageList.SelectMany(p => p.RectObjList.OfType<PageNumber>()));
 
             Answering(DialogResult.Yes, () => Execute(form, "deletePageRibbonButton"));
-            Assert.Single(form.Album.PageList);
+            Assert.Equal(2, form.Album.PageList.Count);
             Close(form);
         }
 
