@@ -362,6 +362,10 @@ namespace SAS
             get { return isDragDropCopy; }
             set
             {
+                // Mono has no hit-test transparency (WndProc's HTTRANSPARENT), so a drag copy under
+                // the mouse would take the drop itself: a copy takes none, the object dropped does.
+                allowDropUnlessCopy = isDragDropCopy ? allowDropUnlessCopy : AllowDrop;
+                AllowDrop = !value && allowDropUnlessCopy;
                 isDragDropCopy = value;
                 foreach (RectObj childRectObj in childRectObjList)
                 {
@@ -777,6 +781,7 @@ namespace SAS
         protected PointF mousePosForResizing = PointF.Empty;
 
         protected bool isDragDropCopy = false;
+        protected bool allowDropUnlessCopy;
         private RectangleF savedBounds;
         protected Image image;
 
