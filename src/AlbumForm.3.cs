@@ -26,6 +26,18 @@ namespace SAS
 
         protected void SaveAsPdf()
         {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Title = GetRibbonLabelTitle(RibbonMarkupCommands.cmdButtonSaveAsPdf);
+                dialog.Filter = "PDF (*.pdf)|*.pdf";
+                dialog.DefaultExt = ".pdf";
+                dialog.InitialDirectory = ProgramSettings.AlbumPath;
+                dialog.FileName = AlbumTitle;
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    SaveToPdf(dialog.FileName);
+                }
+            }
         }
 
         protected void saveTemplateRibbonButton_ExecuteEvent(object sender, RibbonLib.Controls.Events.ExecuteEventArgs e)
@@ -114,7 +126,7 @@ namespace SAS
             }
             else
             {
-                if (printPreviewControl.Visible)
+                if (printPreviewControl != null && printPreviewControl.Visible)
                 {
                     if (e.Delta > 0)
                     {
@@ -533,7 +545,7 @@ namespace SAS
                 // rulers belong to the current page.
                 if ((sender as Page).IsSelected)
                 {
-                    if (e.SnapLine.Orientation == Orientation.Vertical)
+                    if (e.SnapLine.Orientation == Orientation.Horizontal)
                     {
                         this.rulerVert.AddSnapLineMarker(e.PositionFromMM);
                     }
@@ -708,7 +720,7 @@ namespace SAS
             // no markers from the previous page remain.
             foreach (SnapLine sl in (sender as Page).GetAllSnapLines())
             {
-                if (sl.Orientation == Orientation.Vertical)
+                if (sl.Orientation == Orientation.Horizontal)
                 {
                     this.rulerVert.AddSnapLineMarker(sl.PositionMM);
                 }

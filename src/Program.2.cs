@@ -46,7 +46,7 @@ namespace SAS
                     if (settings != null)
                     {
                         twoLetterISOLanguageName = settings.Culture.TwoLetterISOLanguageName;
-                        Thread.CurrentThread.CurrentCulture = new CultureInfo(twoLetterISOLanguageName);
+                        Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(twoLetterISOLanguageName);
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(twoLetterISOLanguageName);
                     }
 
@@ -95,7 +95,7 @@ namespace SAS
 
                     // The culture is set again because setup may have chosen a different language
                     // than the splash used.
-                    Thread.CurrentThread.CurrentCulture = new CultureInfo(twoLetterISOLanguageName);
+                    Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(twoLetterISOLanguageName);
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo(twoLetterISOLanguageName);
 
                     CheckVersion.SendStartMessage();
@@ -319,7 +319,7 @@ namespace SAS
                 // Allowing one server instance means a second running copy that fails to create
                 // the pipe only logs the exception; clients then reach the first copy.
                 NamedPipeServerStream pipeServer = new NamedPipeServerStream(SAS_PIPE, PipeDirection.InOut, 1, 
-                    PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                    PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                 while (true)
                 {
                     pipeServer.WaitForConnection();
@@ -330,8 +330,10 @@ namespace SAS
                     //create a new album
                     NewFormEventArgs e = new NewFormEventArgs(typeof(Album), null);
                     // Each message from a client opens a new album window first, then opens the
-                    // passed file in the same way as at startup.
-                    SASAApplicationContext.Instance.NewForm(null, e);
+                    // passed file in the same way as at startup. A connection that brought no
+                    // line is no client (Mono on Unix reports one after each client): it opens nothing.
+                    if (line1 != null)
+                        SASAApplicationContext.Instance.NewForm(null, e);
                     //handle the arguments as well
                     List<string> args = new List<string>();
                     // Empty lines are skipped, so an empty first line with a filled second one

@@ -362,6 +362,10 @@ namespace SAS
             get { return isDragDropCopy; }
             set
             {
+                // Mono has no hit-test transparency (WndProc's HTTRANSPARENT), so a drag copy under
+                // the mouse would take the drop itself: a copy takes none, the object dropped does.
+                allowDropUnlessCopy = isDragDropCopy ? allowDropUnlessCopy : AllowDrop;
+                AllowDrop = !value && allowDropUnlessCopy;
                 isDragDropCopy = value;
                 foreach (RectObj childRectObj in childRectObjList)
                 {
@@ -653,10 +657,50 @@ namespace SAS
         }
 
         /// <summary>
-        /// Left empty so the transparent control does not erase what lies beneath it.
+        /// Left empty so the transparent control does not erase what lies beneath it. Mono's X11
+        /// driver knows no WS_EX_TRANSPARENT and paints nothing beneath: there the page and the
+        /// objects behind this one are painted here.
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs e)
         {
+            if (isMono && Parent != null)
+            {
+                PaintBeneath(e.Graphics, e.ClipRectangle);
+            }
+        }
+
+        protected static readonly bool isMono = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Paints the parent and, from the back, the objects behind this one into this object's
+        /// area, as a transparent window shows them.
+        /// </summary>
+        protected void PaintBeneath(Graphics g, Rectangle clip)
+        {
+            List<Control> beneath = new List<Control>() { Parent };
+            for (int i = Parent.Controls.Count - 1; i > Parent.Controls.GetChildIndex(this); i--)
+            {
+                Control c = Parent.Controls[i];
+                if (c is RectObj && c.Visible && c.Bounds.IntersectsWith(Bounds))
+                {
+                    beneath.Add(c);
+                }
+            }
+            foreach (Control c in beneath)
+            {
+                Point origin = c == Parent ? Point.Empty : c.Location;
+                GraphicsState state = g.Save();
+                g.TranslateTransform(origin.X - Left, origin.Y - Top);
+                using (PaintEventArgs pe = new PaintEventArgs(g, new Rectangle(clip.X + Left - origin.X, clip.Y + Top - origin.Y, clip.Width, clip.Height)))
+                {
+                    if (c == Parent)
+                    {
+                        InvokePaintBackground(c, pe);
+                    }
+                    InvokePaint(c, pe);
+                }
+                g.Restore(state);
+            }
         }
 
         #endregion
@@ -737,6 +781,7 @@ namespace SAS
         protected PointF mousePosForResizing = PointF.Empty;
 
         protected bool isDragDropCopy = false;
+        protected bool allowDropUnlessCopy;
         private RectangleF savedBounds;
         protected Image image;
 
@@ -2037,7 +2082,11 @@ namespace SAS
         {
             if (Image != null)
             {
-                Image.RotateFlip(rotateFlipType);
+                // A copy is flipped: Mono's libgdiplus leaves a 32-bit bitmap that a Graphics has
+                // drawn on (a loaded or greyed image) unflipped.
+                Image flipped = (Image)Image.Clone();
+                flipped.RotateFlip(rotateFlipType);
+                Image = flipped;
             }
             InvalidateEx();
         }
