@@ -744,7 +744,7 @@ namespace SAS
             {
                 e.Effect = DragDropEffects.None;
             }
-            else if ( ( e.KeyState & 8 ) == 8 && ( e.AllowedEffect & DragDropEffects.Copy ) == DragDropEffects.Copy )
+            else if ( ( DragKeyState( e.KeyState ) & 8 ) == 8 && ( e.AllowedEffect & DragDropEffects.Copy ) == DragDropEffects.Copy )
             {
                 e.Effect = DragDropEffects.Copy;
             }

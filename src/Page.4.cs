@@ -263,7 +263,9 @@ namespace SAS
 
         private void drawPanel_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
         {
-            if ((e.KeyState & 1) == 1)
+            // Mono asks after each drag event (a held button drops, as on Windows) and when a
+            // button is released, then with Drop where the page takes the drop: that Drop stands.
+            if ((DragKeyState(e.KeyState) & 1) == 1 || (isMono && e.Action == DragAction.Drop))
             {
                 e.Action = DragAction.Drop;
                 // this drag and drop is going to be finished
@@ -682,7 +684,7 @@ namespace SAS
             if (e.Data.GetDataPresent("SasPage"))
             {
                 // copy option only when control key is pressed
-                if ((e.KeyState & 8) == 8 && ((e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy))
+                if ((DragKeyState(e.KeyState) & 8) == 8 && ((e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy))
                 {
                     e.Effect = DragDropEffects.Copy;
                 }
@@ -715,7 +717,7 @@ namespace SAS
             if (e.Data.GetDataPresent("SasPage"))
             {
                 // copy option only when control key is pressed
-                if ((e.KeyState & 8) == 8 && ((e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy))
+                if ((DragKeyState(e.KeyState) & 8) == 8 && ((e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy))
                 {
                     e.Effect = DragDropEffects.Copy;
                 }

@@ -1011,6 +1011,9 @@ namespace SAS
         {
             if (e.Effect != DragDropEffects.Link)
             {
+                // The object's own drop handler has set None when it refused the drop: the page
+                // takes it with the effect its DragOver gave (move, or copy with Ctrl).
+                drawPanel_DetermineEffect(sender, e);
                 drawPanel_DragDrop(sender, e);
             }
         }
@@ -1018,6 +1021,23 @@ namespace SAS
         protected void rectObj_DragLeave(object sender, EventArgs e)
         {
             drawPanel_DragLeave(sender, e);
+        }
+
+        protected static readonly bool isMono = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// The key state of a drag as Windows gives it (1 left button, 8 Ctrl). Mono's X11 drag and
+        /// drop gives every drag event 0 and a QueryContinueDrag the modifier keys as Keys flags, so
+        /// there it is read from the mouse buttons and keys themselves.
+        /// </summary>
+        protected static int DragKeyState(int keyState)
+        {
+            if (!isMono)
+            {
+                return keyState;
+            }
+            return ((Control.MouseButtons & MouseButtons.Left) == MouseButtons.Left ? 1 : 0)
+                | ((Control.ModifierKeys & Keys.Control) == Keys.Control ? 8 : 0);
         }
 
         /// <summary>

@@ -1832,6 +1832,9 @@ namespace SAS
                 if (dragBoxFromMouseDown != Rectangle.Empty && !dragBoxFromMouseDown.Contains(e.X, e.Y))
                 {
                     this.dragBoxFromMouseDown = Rectangle.Empty;
+                    // No tooltip during the drag: under Mono it is a top-level window at the
+                    // pointer, which X11 drag and drop takes for the drop target (it refuses the drop).
+                    toolTip.Active = false;
                     if (OnRectObjDragDrop != null)
                     {
                         OnRectObjDragDrop(this, e);
