@@ -294,23 +294,9 @@ namespace SAS
             return ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM ? (float)spinner.DecimalValue : Util.InchToMM((float)spinner.DecimalValue);
         }
 
-        /// <summary>
-        /// Grouped stamps keep their places to each other, so one position for all is refused.
-        /// </summary>
-        protected bool CheckGroupPosition(RibbonSpinner spinner)
-        {
-            if (CurrentPage.GetSelected().OfType<Stamp>().Count(s => s.GroupId != 0) > 1)
-            {
-                MessageBox.Show(Resources.AlbumForm_GroupCannotBePositioned, Constants.APPLICATION_NAME, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                ResetSpinnerValue(spinner);
-                return false;
-            }
-            return true;
-        }
-
         protected void leftSpinner_ExecuteEvent(object sender, ExecuteEventArgs e)
         {
-            if (CheckSpinnerValue(leftSpinner) && CheckGroupPosition(leftSpinner))
+            if (CheckSpinnerValue(leftSpinner))
             {
                 CurrentPage.SetLeftMM(GetSpinnerValueMM(leftSpinner));
                 InitRibbonState();
@@ -319,7 +305,7 @@ namespace SAS
 
         protected void topSpinner_ExecuteEvent(object sender, ExecuteEventArgs e)
         {
-            if (CheckSpinnerValue(topSpinner) && CheckGroupPosition(topSpinner))
+            if (CheckSpinnerValue(topSpinner))
             {
                 CurrentPage.SetTopMM(GetSpinnerValueMM(topSpinner));
                 InitRibbonState();
