@@ -14,7 +14,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class AlbumTests
+    public class AlbumTests : TempFolderTests
     {
         static string TempFile(string extension)
         {

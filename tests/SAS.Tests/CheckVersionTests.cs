@@ -13,7 +13,7 @@ namespace SAS.Tests
     /// CheckVersion.Check against the publisher's service stand-in, started on a free loopback port
     /// with 4.26 as the latest version.
     /// </summary>
-    public class CheckVersionTests : IDisposable
+    public class CheckVersionTests : TempFolderTests
     {
         readonly ServiceStandIn server;
         readonly string baseUrl;
@@ -37,8 +37,9 @@ namespace SAS.Tests
             AlbumForm.SetProgramSettings(settings);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
+            base.Dispose();
             server.Stop();
             Constants.CHECK_VERSION_PATH = checkVersionPath;
             Constants.VERSION_MINOR = versionMinor;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class DialogTests
+    public class DialogTests : TempFolderTests
     {
         static T Control<T>(Form form, string name)
         {

@@ -8,7 +8,7 @@ using Xunit;
 namespace SAS.Tests
 {
     // Waits for the main window (AlbumForm.SetProgramSettings/GetProgramSettings, PageNumberChanged).
-    public class DialogWindowTests
+    public class DialogWindowTests : TempFolderTests
     {
         static T Control<T>(Form form, string name)
         {

@@ -10,7 +10,7 @@ namespace SAS.Tests
 {
     // DoDragDrop needs a real mouse, so these raise on the page's controls what the drag and drop
     // raises there, with the data the page hands DoDragDrop.
-    public class DragDropTests
+    public class DragDropTests : TempFolderTests
     {
         const BindingFlags Inner = BindingFlags.NonPublic | BindingFlags.Instance;
 

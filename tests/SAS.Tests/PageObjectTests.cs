@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class PageObjectTests
+    public class PageObjectTests : TempFolderTests
     {
         [Fact]
         public void FieldAndBorderKeepTheirKindThroughSaveAndLoad()

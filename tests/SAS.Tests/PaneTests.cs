@@ -14,7 +14,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class PaneTests
+    public class PaneTests : TempFolderTests
     {
         // The catalogue pane with its messages kept instead of shown.
         class TestCatalogForm : CatalogForm

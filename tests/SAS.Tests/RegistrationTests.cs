@@ -3,7 +3,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class RegistrationTests
+    public class RegistrationTests : TempFolderTests
     {
         [Fact]
         public void RegistrationRefusesMissingFieldsAndAWrongKeyAndKeepsNoLicence()

@@ -13,14 +13,8 @@ namespace SAS.Tests
 {
     // The ribbon handlers of pages, objects and their appearance (AlbumForm.7.cs), run as the ribbon
     // runs them, in a window made as Main makes it, on objects the test puts on its page.
-    public class RibbonHandlerTests
+    public class RibbonHandlerTests : TempFolderTests
     {
-        static AlbumForm NewWindow()
-        {
-            SASAApplicationContext.Instance.NewForm(null, new NewFormEventArgs(typeof(Album), null));
-            return SASAApplicationContext.Instance.Forms.Last();
-        }
-
         static void Close(AlbumForm form)
         {
             form.Album.History.HasChanges = false;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class ScanTests
+    public class ScanTests : TempFolderTests
     {
         [Fact]
         public void SheetGivesItsStampsStraightenedAndTheyGoOnThePage()

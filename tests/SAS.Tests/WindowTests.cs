@@ -10,45 +10,9 @@ namespace SAS.Tests
 {
     /// <summary>
     /// The album window as Main builds it: through SASAApplicationContext and Program.HandleArgs.
-    /// Every file the program keeps (settings, recent list, ...) goes to a fresh temp folder.
     /// </summary>
-    public class WindowTests : IDisposable
+    public class WindowTests : TempFolderTests
     {
-        readonly string folder = Path.Combine(Path.GetTempPath(), "SASWindowTests" + Guid.NewGuid().ToString("N"));
-
-        public WindowTests()
-        {
-            Directory.CreateDirectory(folder);
-            // Every kept path of the program lies under Constants.SAS_PATH: moved to the folder
-            string oldPath = Constants.SAS_PATH;
-            foreach (FieldInfo field in typeof(AlbumForm).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                .Where(f => f.FieldType == typeof(string) && !f.IsLiteral && !f.IsInitOnly && !f.DeclaringType.IsGenericTypeDefinition))
-            {
-                string value = field.GetValue(null) as string;
-                if (value != null && value.StartsWith(oldPath))
-                {
-                    field.SetValue(null, folder + value.Substring(oldPath.Length));
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            foreach (AlbumForm form in SASAApplicationContext.Instance.Forms)
-            {
-                form.Album.History.HasChanges = false;
-                form.Close();
-            }
-            Application.DoEvents();
-        }
-
-        static AlbumForm NewForm()
-        {
-            SASAApplicationContext.Instance.NewForm(null, new NewFormEventArgs(typeof(Album), null));
-            Application.DoEvents();
-            return SASAApplicationContext.Instance.Forms.Last();
-        }
-
         static StampRect AddStamp(AlbumForm form, Page page, float left)
         {
             StampRect stamp = new StampRect(form.Album.DefaultStampRectSettings, 0, 0, 1f);
@@ -68,7 +32,7 @@ namespace SAS.Tests
         [Fact]
         public void NewAlbumWindowHasOnePage()
         {
-            AlbumForm form = NewForm();
+            AlbumForm form = NewWindow();
 
             Assert.Single(form.Album.PageList);
             Assert.Same(form.Album.PageList[0], form.CurrentPage);
@@ -78,7 +42,7 @@ namespace SAS.Tests
         [Fact]
         public void SavedAlbumOpensWithTheSamePages()
         {
-            AlbumForm form = NewForm();
+            AlbumForm form = NewWindow();
             form.AddPage();
             AddStamp(form, form.Album.PageList[0], 20);
             AddStamp(form, form.Album.PageList[1], 60);
@@ -86,7 +50,7 @@ namespace SAS.Tests
 
             Assert.True(form.SaveToFile(form.Album, file, false));
             Assert.False(form.Album.History.HasChanges);
-            AlbumForm other = NewForm();
+            AlbumForm other = NewWindow();
             Assert.True(other.OpenAlbum(file));
 
             Assert.Equal(Describe(form.Album), Describe(other.Album));
@@ -97,14 +61,14 @@ namespace SAS.Tests
         [Fact]
         public void FileNamedOnTheCommandLineOpensInTheNewWindow()
         {
-            AlbumForm saved = NewForm();
+            AlbumForm saved = NewWindow();
             AddStamp(saved, saved.CurrentPage, 40);
             string file = Path.Combine(folder, "start" + Constants.ALBUM_XML_FILE_EXTENSION);
             saved.SaveToFile(saved.Album, file, false);
             saved.Close();
 
             // As Main: a new window, then the arguments
-            AlbumForm form = NewForm();
+            AlbumForm form = NewWindow();
             int windows = SASAApplicationContext.Instance.Forms.Count;
             typeof(AlbumForm).Assembly.GetType("SAS.Program").GetMethod("HandleArgs", BindingFlags.Static | BindingFlags.NonPublic)
                 .Invoke(null, new object[] { new string[] { file } });
@@ -126,8 +90,8 @@ namespace SAS.Tests
                 {
                     open.Close();
                 }
-                AlbumForm first = NewForm();
-                AlbumForm second = NewForm();
+                AlbumForm first = NewWindow();
+                AlbumForm second = NewWindow();
                 Assert.Equal(new[] { first, second }, SASAApplicationContext.Instance.Forms);
 
                 first.Close();

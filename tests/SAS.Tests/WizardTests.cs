@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    public class WizardTests
+    public class WizardTests : TempFolderTests
     {
         // An A4 page with 20 mm margins leaves 170 x 257 mm for the objects.
         static Page NewPage(Album album)
