@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RibbonLib.Controls;
+using RibbonLib.Interop;
+using SAS;
+using Xunit;
+
+namespace SAS.Tests
+{
+    // The ribbon handlers of groups, labels, texts, find, stored properties and images
+    // (AlbumForm.8.cs), run as the ribbon runs them, in a window made as Main makes it.
+    public class TextAndImageHandlerTests
+    {
+        static AlbumForm NewWindow()
+        {
+            // A pane shown at the start may report that it cannot reach its server.
+            Answering(DialogResult.OK, () => SASAApplicationContext.Instance.NewForm(null, new NewFormEventArgs(typeof(Album), null)));
+            AlbumForm form = SASAApplicationContext.Instance.Forms.Last();
+            Application.DoEvents();
+            return form;
+        }
+
+        static void Close(AlbumForm form)
+        {
+            form.Album.History.HasChanges = false;
+            form.Close();
+        }
+
+        static void Execute(AlbumForm form, string handler)
+        {
+            typeof(AlbumForm).GetMethod(handler + "_ExecuteEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, null });
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        static StampRect AddStamp(AlbumForm form, float left)
+        {
+            StampRect stamp = new StampRect(form.Album.DefaultStampRectSettings, 0, 0, form.Album.PageScale);
+            form.CurrentPage.AddRectObj(stamp);
+            stamp.LeftMM = left;
+            stamp.TopMM = 20;
+            stamp.WidthMM = 30;
+            stamp.HeightMM = 40;
+            return stamp;
+        }
+
+        static Text AddText(AlbumForm form, string s)
+        {
+            Text text = new Text(form.Album.DefaultTextSettings, 50, 400, form.Album.PageScale, null);
+            form.CurrentPage.AddRectObj(text);
+            text.SetTextString(s);
+            return text;
+        }
+
+        static void Select(AlbumForm form, RectObj rectObj)
+        {
+            form.CurrentPage.DeselectAllExceptFor(null);
+            rectObj.IsSelected = true;
+        }
+
+        // Answers every modal dialog the action shows.
+        static void Answering(DialogResult answer, Action action)
+        {
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = answer);
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        [Fact]
+        public void GroupThenSelectGroupSelectsAllThree()
+        {
+            AlbumForm form = NewWindow();
+            StampRect a = AddStamp(form, 10), b = AddStamp(form, 50), c = AddStamp(form, 90);
+            Execute(form, "selectAllRibbonButton");
+            Execute(form, "groupRibbonButton");
+            Select(form, b);
+            Execute(form, "selectGroupRibbonButton");
+            Assert.Equal(3, form.CurrentPage.GetSelected().Count);
+            // Taken out of the group, a stamp selects only the two left in it no more.
+            Select(form, c);
+            Execute(form, "removeFromGroupRibbonButton");
+            Select(form, a);
+            Execute(form, "selectGroupRibbonButton");
+            Assert.Equal(new RectObj[] { a, b }, form.CurrentPage.GetSelected().OrderBy(r => r.LeftMM));
+            Close(form);
+        }
+
+        [Fact]
+        public void LabelAddedAtTheBottomSitsUnderItsStampAndMovesToItsRight()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 40);
+            Select(form, stamp);
+            Execute(form, "labelBottomRibbonButton");
+            Text label = stamp.GetStampLabel(TextPositionVertEnum.pvBottom);
+            Assert.True(label.IsEditing);
+            label.Rtb.SelectedText = "Penny Black";
+            form.CurrentPage.EndEdit();
+
+            Assert.Equal(stamp.BottomMM + stamp.DistanceLabelBottomMM, label.TopMM, 1);
+            Assert.Equal(stamp.CenterHorzMM, label.CenterHorzMM, 0);
+            Select(form, label);
+            Execute(form, "labelPositionRightRibbonButton");
+            Assert.Equal(stamp.RightMM, label.RightMM, 1);
+            Close(form);
+        }
+
+        [Fact]
+        public void FontControlMakesTheSelectedTextBoldAndLargerAndTheTextGrows()
+        {
+            AlbumForm form = NewWindow();
+            Text text = AddText(form, "Hello stamps");
+            Select(form, text);
+            float width = text.WidthMM;
+            RibbonFontControl richFont = Field<RibbonFontControl>(form, "richFont");
+            richFont.Family = text.FontFamily;
+            richFont.Size = 20;
+            richFont.Bold = FontProperties.Set;
+            Execute(form, "richFont");
+
+            Assert.True(text.Bold);
+            Assert.Equal(20f, text.FontSize);
+            Assert.True(text.WidthMM > width * 1.5);
+            Close(form);
+        }
+
+        [Fact]
+        public void SymbolChosenInTheSymbolFormGoesWhereTheCaretOfTheEditedTextWas()
+        {
+            AlbumForm form = NewWindow();
+            Text text = AddText(form, "Price  each");
+            Select(form, text);
+            Execute(form, "editTextRibbonButton");
+            text.Rtb.Select(6, 0);
+            Execute(form, "insertSymbolRibbonButton");
+            SymbolForm symbolForm = Field<SymbolForm>(form, "symbolForm");
+            Application.DoEvents();
+            symbolForm.CharacterCode = 0x00A3;
+            typeof(SymbolForm).GetMethod("InsertCharacter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(symbolForm, null);
+            form.CurrentPage.EndEdit();
+
+            Assert.Equal("Price \u00A3 each", text.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
+        public void ReplaceAllFromTheReplaceCommandReplacesTheWordOnThePage()
+        {
+            AlbumForm form = NewWindow();
+            Text text = AddText(form, "Birds of Europe");
+            Execute(form, "replaceRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Assert.Equal(FindAndReplaceForm.FindOptionEnum.Replace, findForm.Find);
+            Field<TextBox>(findForm, "txtFind").Text = "Birds";
+            Field<TextBox>(findForm, "txtReplace").Text = "Flowers";
+            Answering(DialogResult.Yes, () => findForm.FindNext(FindActionEnum.ReplaceAll));
+
+            Assert.Equal("Flowers of Europe", text.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
+        public void StoreThenAssignPropertiesCopiesTheLineColourAndKeepsThePlace()
+        {
+            AlbumForm form = NewWindow();
+            StampRect a = AddStamp(form, 10), b = AddStamp(form, 80);
+            a.PenColor = Color.Red;
+            Select(form, a);
+            Execute(form, "storePropertiesRibbonButton");
+            Select(form, b);
+            Execute(form, "assignPropertiesRibbonButton");
+
+            Assert.Equal(Color.Red.ToArgb(), b.PenColor.ToArgb());
+            Assert.Equal(80f, b.LeftMM, 1);
+            form.Album.Undo();
+            Assert.NotEqual(Color.Red.ToArgb(), form.CurrentPage.RectObjList.Single(r => r.Id == b.Id).PenColor.ToArgb());
+            Close(form);
+        }
+
+        [Fact]
+        public void FlipHorizontalMirrorsAPictureAndGreyscaleTurnsItGrey()
+        {
+            AlbumForm form = NewWindow();
+            // A loaded image: drawn on by a Graphics, as Util.LoadImage makes it.
+            Bitmap bitmap = new Bitmap(40, 20);
+            bitmap.SetResolution(96, 96);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.Red);
+                g.FillRectangle(Brushes.Blue, 0, 0, 10, 20);
+            }
+            Picture picture = new Picture(form.Album.DefaultPictureSettings, 20, 20, form.Album.PageScale, bitmap);
+            form.CurrentPage.AddRectObj(picture);
+            Select(form, picture);
+
+            Execute(form, "flipHorizontalRibbonButton");
+            Bitmap image = (Bitmap)picture.Image;
+            Assert.Equal(Color.Red.ToArgb(), image.GetPixel(0, 10).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(39, 10).ToArgb());
+
+            Execute(form, "grayscaleRibbonButton");
+            Color c = ((Bitmap)picture.Image).GetPixel(0, 10);
+            Assert.True(c.R == c.G && c.G == c.B && c.R > 0);
+            Close(form);
+        }
+    }
+}
