@@ -15,22 +15,6 @@ namespace SAS.Tests
     // runs them, in a window made as Main makes it, on objects the test puts on its page.
     public class RibbonHandlerTests : TempFolderTests
     {
-        static void Close(AlbumForm form)
-        {
-            form.Album.History.HasChanges = false;
-            form.Close();
-        }
-
-        static void Execute(AlbumForm form, string handler)
-        {
-            typeof(AlbumForm).GetMethod(handler + "_ExecuteEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, null });
-        }
-
-        static T Field<T>(AlbumForm form, string name)
-        {
-            return (T)typeof(AlbumForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         static StampRect AddStamp(AlbumForm form, float left)
         {
             StampRect stamp = new StampRect(form.Album.DefaultStampRectSettings, 0, 0, form.Album.PageScale);
@@ -47,27 +31,6 @@ namespace SAS.Tests
         {
             form.ProgramSettings.MeasurementUnit = unit;
             typeof(AlbumForm).GetMethod("SetMeasurementSettingsForRibbonSpinner", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { spinner });
-        }
-
-        // Runs the action and answers every modal dialog it shows; gives the dialogs' captions.
-        static List<string> Answering(DialogResult answer, Action action)
-        {
-            List<string> shown = new List<string>();
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 100;
-                timer.Tick += delegate
-                {
-                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        shown.Add(dialog.Text);
-                        dialog.DialogResult = answer;
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return shown;
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -55,6 +56,47 @@ namespace SAS.Tests
             SASAApplicationContext.Instance.NewForm(null, new NewFormEventArgs(typeof(Album), null));
             Application.DoEvents();
             return SASAApplicationContext.Instance.Forms.Last();
+        }
+        protected static void Close(AlbumForm form)
+        {
+            form.Album.History.HasChanges = false;
+            form.Close();
+        }
+
+        /// <summary>
+        /// Runs a ribbon handler of the window as the ribbon runs it.
+        /// </summary>
+        protected static void Execute(AlbumForm form, string handler)
+        {
+            typeof(AlbumForm).GetMethod(handler + "_ExecuteEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, null });
+        }
+
+        protected static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
+        /// Runs the action and answers every modal dialog it shows; gives the dialogs' captions.
+        /// </summary>
+        protected static List<string> Answering(DialogResult answer, Action action)
+        {
+            List<string> shown = new List<string>();
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        shown.Add(dialog.Text);
+                        dialog.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
         }
     }
 }
