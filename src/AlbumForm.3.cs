@@ -608,6 +608,8 @@ namespace SAS
             if (CurrentPage != null)
             {
                 UpdateObjectsStatusLabel();
+                // The commands follow the selection made with the mouse as well.
+                InitRibbonState();
             }
         }
 
