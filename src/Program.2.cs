@@ -245,6 +245,8 @@ namespace SAS
         {
             if (Directory.Exists(sourcePath))
             {
+                // On the first run the new folders do not exist yet
+                Directory.CreateDirectory(destPath);
                 foreach (string srcFile in Directory.GetFiles(sourcePath, "*" + ext))
                 {
                     string fileName = Path.GetFileName(srcFile);

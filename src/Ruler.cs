@@ -10,7 +10,8 @@ namespace CanvasElements
 {
     /// <summary>
     /// Ruler along the top (horizontal) or the left (vertical) edge of the page view. It shows the
-    /// page in millimetres or inches from RulerOrigin on, its margins (which can be dragged), the
+    /// page (from RulerOrigin on) in millimetres or inches counted from its first margin, as the
+    /// page measures its objects, the mouse and its snap lines; its margins (which can be dragged), the
     /// mouse position and the edges of the selected objects (RulerMarker), of the objects being
     /// dragged (RulerMarkerShadow), and the snap lines of the page (SnapLineMarker). A click on the
     /// page part of the ruler asks for a new snap line there.
@@ -82,6 +83,11 @@ namespace CanvasElements
             Shapes.Add(mouseMarker);
 
             snapLineMarkerPanel.BackColor = Color.Transparent;
+            // The panel lies over the page part of the ruler: its mouse is the ruler's (a click
+            // adds a snap line, a drag moves a margin)
+            snapLineMarkerPanel.MouseDown += (s, e) => OnMouseDown(PanelToRuler(e));
+            snapLineMarkerPanel.MouseMove += (s, e) => OnMouseMove(PanelToRuler(e));
+            snapLineMarkerPanel.MouseUp += (s, e) => OnMouseUp(PanelToRuler(e));
             Controls.Add(snapLineMarkerPanel);
             SetSnapLineMarkerPanelBounds();
         }
@@ -175,7 +181,8 @@ namespace CanvasElements
                 if (margin1 != value)
                 {
                     margin1 = value;
-                    Invalidate();
+                    SetSnapLineMarkerPanelBounds();
+                    Invalidate(true);
                 }
             }
         }
@@ -197,7 +204,7 @@ namespace CanvasElements
         }
 
         /// <summary>
-        /// Position of the mouse on the page in millimetres, shown by a marker line.
+        /// Position of the mouse on the page in millimetres from the first margin, shown by a marker line.
         /// </summary>
         public float MousePos
         {
@@ -343,14 +350,16 @@ namespace CanvasElements
 
         protected void SetSnapLineMarkerPanelBounds()
         {
-            int extent = Util.MMToPixel(pageExtent, DPI, pageScale) + 1;
+            // Snap lines lie from the first margin to the end of the page
+            int start = MMToRulerPixel(0);
+            int extent = Util.MMToPixel(pageExtent - margin1, DPI, pageScale) + 1;
             if (orientation == Orientation.Horizontal)
             {
-                snapLineMarkerPanel.SetBounds(rulerOrigin, 0, extent, RULER_SIZE);
+                snapLineMarkerPanel.SetBounds(start, 0, extent, RULER_SIZE);
             }
             else
             {
-                snapLineMarkerPanel.SetBounds(0, rulerOrigin, RULER_SIZE, extent);
+                snapLineMarkerPanel.SetBounds(0, start, RULER_SIZE, extent);
             }
         }
 
@@ -358,14 +367,22 @@ namespace CanvasElements
 
         #region Conversions
 
+        /// <summary>
+        /// Pixel of the ruler at mm from the first margin.
+        /// </summary>
         protected int MMToRulerPixel(float mm)
         {
-            return rulerOrigin + Util.MMToPixel(mm, DPI, pageScale);
+            return rulerOrigin + Util.MMToPixel(margin1 + mm, DPI, pageScale);
         }
 
         protected float RulerPixelToMM(int pixel)
         {
-            return Util.PixelToMM(pixel - rulerOrigin, DPI, pageScale);
+            return Util.PixelToMM(pixel - rulerOrigin, DPI, pageScale) - margin1;
+        }
+
+        protected MouseEventArgs PanelToRuler(MouseEventArgs e)
+        {
+            return new MouseEventArgs(e.Button, e.Clicks, e.X + snapLineMarkerPanel.Left, e.Y + snapLineMarkerPanel.Top, e.Delta);
         }
 
         protected int AlongRuler(Point p)
@@ -381,10 +398,10 @@ namespace CanvasElements
         {
             Graphics g = e.Graphics;
             int length = orientation == Orientation.Horizontal ? Width : Height;
-            int pageStart = MMToRulerPixel(0);
-            int pageEnd = MMToRulerPixel(pageExtent);
-            int marginStart = MMToRulerPixel(margin1);
-            int marginEnd = MMToRulerPixel(pageExtent - margin2);
+            int pageStart = MMToRulerPixel(-margin1);
+            int pageEnd = MMToRulerPixel(pageExtent - margin1);
+            int marginStart = MMToRulerPixel(0);
+            int marginEnd = MMToRulerPixel(pageExtent - margin1 - margin2);
 
             // The page is white, its margins light grey, the rest the ruler's colour
             FillAlong(g, Brushes.LightGray, pageStart, pageEnd);
@@ -490,11 +507,11 @@ namespace CanvasElements
         protected int MarginUnderMouse(Point p)
         {
             int pos = AlongRuler(p);
-            if (Math.Abs(pos - MMToRulerPixel(margin1)) <= MARGIN_GRIP)
+            if (Math.Abs(pos - MMToRulerPixel(0)) <= MARGIN_GRIP)
             {
                 return 1;
             }
-            if (Math.Abs(pos - MMToRulerPixel(pageExtent - margin2)) <= MARGIN_GRIP)
+            if (Math.Abs(pos - MMToRulerPixel(pageExtent - margin1 - margin2)) <= MARGIN_GRIP)
             {
                 return 2;
             }
@@ -518,8 +535,8 @@ namespace CanvasElements
                 Cursor = MarginUnderMouse(e.Location) != 0 ? (orientation == Orientation.Horizontal ? Cursors.VSplit : Cursors.HSplit) : Cursors.Default;
                 return;
             }
-            // A margin stays on the page and clear of the other margin
-            float mm = Math.Max(0, Math.Min(pageExtent, RulerPixelToMM(AlongRuler(e.Location))));
+            // A margin stays on the page and clear of the other margin (mm from the page's edge)
+            float mm = Math.Max(0, Math.Min(pageExtent, RulerPixelToMM(AlongRuler(e.Location)) + margin1));
             SplitterEventArgs args = new SplitterEventArgs(e.X, e.Y, e.X, e.Y);
             if (draggedMargin == 1)
             {
@@ -566,7 +583,7 @@ namespace CanvasElements
             else
             {
                 float mm = RulerPixelToMM(AlongRuler(e.Location));
-                if (mm >= 0 && mm <= pageExtent && OnSnapLineAdd != null)
+                if (mm >= 0 && mm <= pageExtent - margin1 && OnSnapLineAdd != null)
                 {
                     OnSnapLineAdd(this, new SnapLineEventArgs() { Orientation = SnapLineOrientation, PositionFromMM = mm });
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -104,6 +105,21 @@ namespace SAS.Tests
             {
                 SASAApplicationContext.Instance.ThreadExit -= onExit;
             }
+        }
+
+        [Fact]
+        public void ClickOnTheRulerAddsASnapLineWhereThePageMeasuresIt()
+        {
+            AlbumForm form = NewWindow();
+            Control ruler = Field<Control>(form, "rulerHorz");
+            Control drawPanel = Field<Control>(form.CurrentPage, "drawPanel");
+            int x = drawPanel.PointToScreen(Point.Empty).X - ruler.PointToScreen(Point.Empty).X + 100;
+
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(ruler, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0) });
+
+            SnapLine line = form.CurrentPage.Controls.OfType<SnapLine>().Single();
+            Assert.Equal(Util.PixelToMM(100, form.DPI, form.CurrentPage.PageScale), line.PositionMM, 1);
         }
 
         [Fact]
