@@ -45,6 +45,7 @@ namespace RibbonLib.Controls
             set
             {
                 tooltipTitle = value;
+                ShowLabel();
                 ShowTooltip();
             }
         }
@@ -70,11 +71,12 @@ namespace RibbonLib.Controls
         }
 
         /// <summary>
-        /// The text the label item shows: the label, or the command id where there is none.
+        /// The text the label item shows: the label, else the tooltip title (a ribbon shows an icon
+        /// alone there), or the command id where there is neither.
         /// </summary>
         protected virtual string DisplayText
         {
-            get { return label ?? "#" + CommandID; }
+            get { return label ?? (tooltipTitle != null ? tooltipTitle.Trim() : "#" + CommandID); }
         }
 
         /// <summary>
