@@ -907,7 +907,10 @@ namespace SAS
             if (printPreviewControl == null)
             {
                 printPreviewControl = new PrintPreviewControl();
-                printPreviewControl.Dock = DockStyle.Fill;
+                // Over the whole view, rulers too: they stay shown beneath it, since the rulers'
+                // toggle button is set from their visibility whenever the ribbon is refreshed
+                printPreviewControl.Bounds = viewPanel.ClientRectangle;
+                printPreviewControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                 printPreviewControl.UseAntiAlias = true;
                 viewPanel.Controls.Add(printPreviewControl);
                 printPreviewControl.BringToFront();
@@ -917,8 +920,6 @@ namespace SAS
             int startPage = Math.Max(0, album.PageList.IndexOf(CurrentPage));
             printPreviewControl.Document = CreatePrintDocument();
             printPreviewControl.StartPage = startPage;
-            rulerHorz.Visible = false;
-            rulerVert.Visible = false;
             scrollPanel.Visible = false;
             printPreviewControl.Visible = true;
             printPreviewRibbonButton.BooleanValue = true;
@@ -950,8 +951,6 @@ namespace SAS
                 printPreviewControl.Dispose();
                 printPreviewControl = null;
             }
-            rulerHorz.Visible = showRulersRibbonToggleButton.BooleanValue;
-            rulerVert.Visible = showRulersRibbonToggleButton.BooleanValue;
             scrollPanel.Visible = true;
             printPreviewRibbonButton.BooleanValue = false;
             printPreviewPreviousPageButton.Enabled = true;

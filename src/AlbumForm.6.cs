@@ -336,12 +336,13 @@ namespace SAS
                     Directory.GetFiles(ProgramSettings.TemplatePath).Where(f => IsTemplateFile(f)).OrderBy(f => f).ToList() : new List<string>();
             }
             templatePreviewControl = new TemplatePreviewControl();
-            templatePreviewControl.Dock = DockStyle.Fill;
+            // Over the whole view, rulers too: they stay shown beneath it, since the rulers'
+            // toggle button is set from their visibility whenever the ribbon is refreshed
+            templatePreviewControl.Bounds = viewPanel.ClientRectangle;
+            templatePreviewControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             templatePreviewControl.OnTemplateSelect += new EventHandler<OpenFormEventArgs>(templatePreviewControl_OnTemplateSelect);
             viewPanel.Controls.Add(templatePreviewControl);
             templatePreviewControl.BringToFront();
-            rulerHorz.Visible = false;
-            rulerVert.Visible = false;
             scrollPanel.Visible = false;
             templatePreviewControl.Init(fileNames, recent ? Resources.AlbumForm_RecentTemplates : Resources.AlbumForm_AvailableTemplates);
             newAlbumWithTemplateRibbonButton.BooleanValue = true;
@@ -359,8 +360,6 @@ namespace SAS
                 viewPanel.Controls.Remove(templatePreviewControl);
                 templatePreviewControl.Dispose();
                 templatePreviewControl = null;
-                rulerHorz.Visible = showRulersRibbonToggleButton.BooleanValue;
-                rulerVert.Visible = showRulersRibbonToggleButton.BooleanValue;
                 scrollPanel.Visible = true;
             }
             newAlbumWithTemplateRibbonButton.BooleanValue = false;

@@ -212,6 +212,9 @@ namespace SAS
             {
                 return;
             }
+            // Under Mono the program's folders keep their Windows '\\' (Constants), which the file
+            // dialogs give back as '/': one name for both, or a file stands twice in the list
+            fileName = fileName.Replace('\\', Path.DirectorySeparatorChar);
             RecentItem item = RecentList.FirstOrDefault(r => string.Equals(r.FileName, fileName, StringComparison.OrdinalIgnoreCase));
             if (item == null)
             {

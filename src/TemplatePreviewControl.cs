@@ -182,6 +182,9 @@ namespace SAS
                 // Centres the image in the cell, e.g. 142 x 190 lands at (9, 5); the size is
                 // reduced by one so the border falls on the image's last pixel.
                 Rectangle rect = new Rectangle((IMAGE_WIDTH - w) / 2, (IMAGE_HEIGHT - h) / 2, w - 1, h - 1);
+                // A smooth shrink: the default one keeps only some pixel rows, so most of the
+                // page's thin lines were lost from the small image (seen under Mono)
+                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 g.DrawImage(bmp, rect);
                 using (Pen pen = new Pen(Color.Gray))
                 {
