@@ -133,7 +133,7 @@ namespace SAS
             paperSizes.Clear();
             try
             {
-                paperSizes.AddRange(new PrinterSettings().PaperSizes.Cast<PaperSize>().Where(p => p.RawKind > 0));
+                paperSizes.AddRange(Util.PrinterPaperSizes().Where(p => p.RawKind > 0));
             }
             catch (InvalidPrinterException e)
             {

@@ -969,6 +969,23 @@ namespace SAS
         }
 
         /// <summary>
+        /// The papers of the default printer, each with its kind. Mono (CUPS) gives most of them,
+        /// A4 too, none (RawKind 0): there the paper's name tells it.
+        /// </summary>
+        public static IEnumerable<System.Drawing.Printing.PaperSize> PrinterPaperSizes()
+        {
+            foreach (System.Drawing.Printing.PaperSize paperSize in new System.Drawing.Printing.PrinterSettings().PaperSizes)
+            {
+                System.Drawing.Printing.PaperKind kind;
+                if (paperSize.RawKind == 0 && Enum.TryParse(paperSize.PaperName, out kind))
+                {
+                    paperSize.RawKind = (int)kind;
+                }
+                yield return paperSize;
+            }
+        }
+
+        /// <summary>
         /// Opens the web browser, pointing to the correct help page depending on the application language.
         /// </summary>
         /// <param name="helpPage">The help page.</param>
