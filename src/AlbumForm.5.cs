@@ -591,7 +591,16 @@ namespace SAS
             openAlbumDialog.FileName = string.Empty;
             if (openAlbumDialog.ShowDialog() == DialogResult.OK)
             {
-                ProgramSettings.AlbumPath = Path.GetDirectoryName(openAlbumDialog.FileName);
+                // The folder is remembered as that of its kind, as saving does: a template opened
+                // made the templates' folder the album folder
+                if (IsTemplateFile(openAlbumDialog.FileName))
+                {
+                    ProgramSettings.TemplatePath = Path.GetDirectoryName(openAlbumDialog.FileName);
+                }
+                else
+                {
+                    ProgramSettings.AlbumPath = Path.GetDirectoryName(openAlbumDialog.FileName);
+                }
                 if (IsNewAndUnchanged)
                 {
                     OpenAlbum(openAlbumDialog.FileName);
