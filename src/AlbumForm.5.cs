@@ -591,7 +591,16 @@ namespace SAS
             openAlbumDialog.FileName = string.Empty;
             if (openAlbumDialog.ShowDialog() == DialogResult.OK)
             {
-                ProgramSettings.AlbumPath = Path.GetDirectoryName(openAlbumDialog.FileName);
+                // The folder is remembered as that of its kind, as saving does: a template opened
+                // made the templates' folder the album folder
+                if (IsTemplateFile(openAlbumDialog.FileName))
+                {
+                    ProgramSettings.TemplatePath = Path.GetDirectoryName(openAlbumDialog.FileName);
+                }
+                else
+                {
+                    ProgramSettings.AlbumPath = Path.GetDirectoryName(openAlbumDialog.FileName);
+                }
                 if (IsNewAndUnchanged)
                 {
                     OpenAlbum(openAlbumDialog.FileName);
@@ -907,7 +916,10 @@ namespace SAS
             if (printPreviewControl == null)
             {
                 printPreviewControl = new PrintPreviewControl();
-                printPreviewControl.Dock = DockStyle.Fill;
+                // Over the whole view, rulers too: they stay shown beneath it, since the rulers'
+                // toggle button is set from their visibility whenever the ribbon is refreshed
+                printPreviewControl.Bounds = viewPanel.ClientRectangle;
+                printPreviewControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                 printPreviewControl.UseAntiAlias = true;
                 viewPanel.Controls.Add(printPreviewControl);
                 printPreviewControl.BringToFront();
@@ -917,8 +929,6 @@ namespace SAS
             int startPage = Math.Max(0, album.PageList.IndexOf(CurrentPage));
             printPreviewControl.Document = CreatePrintDocument();
             printPreviewControl.StartPage = startPage;
-            rulerHorz.Visible = false;
-            rulerVert.Visible = false;
             scrollPanel.Visible = false;
             printPreviewControl.Visible = true;
             printPreviewRibbonButton.BooleanValue = true;
@@ -950,8 +960,6 @@ namespace SAS
                 printPreviewControl.Dispose();
                 printPreviewControl = null;
             }
-            rulerHorz.Visible = showRulersRibbonToggleButton.BooleanValue;
-            rulerVert.Visible = showRulersRibbonToggleButton.BooleanValue;
             scrollPanel.Visible = true;
             printPreviewRibbonButton.BooleanValue = false;
             printPreviewPreviousPageButton.Enabled = true;
