@@ -46,6 +46,12 @@ namespace SAS.Forms
                 {
                     Select(TextLength - 1, 1);
                     SelectedText = string.Empty;
+                    // Emptied so, Mono's box throws on reading SelectionFont until the caret is
+                    // set again.
+                    if (TextLength == 0)
+                    {
+                        Select(0, 0);
+                    }
                 }
             }
         }

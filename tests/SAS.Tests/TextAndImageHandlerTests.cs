@@ -118,6 +118,22 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void EmptyFieldDroppedOnThePageIsSelectedAndTakesItsValueLater()
+        {
+            // Insert description with no description yet: the page drops a copy of an empty field.
+            AlbumForm form = NewWindow();
+            Field field = new Field(form.Album.DefaultTextSettings, FieldTypeEnum.Description, 50, 400, form.Album.PageScale);
+            field.TextString = form.Album.Description;
+            Field copy = (Field)field.CreateCopy(true, RectObjCopyEnum.cpNormal, true);
+            form.CurrentPage.AddRectObj(copy);
+            Select(form, copy);
+            Assert.Same(copy, form.CurrentPage.GetSelected().Single());
+            form.CurrentPage.UpdateFields(FieldTypeEnum.Description, "Birds of Europe");
+            Assert.Equal("Birds of Europe", copy.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
         public void ReplaceAllFromTheReplaceCommandReplacesTheWordOnThePage()
         {
             AlbumForm form = NewWindow();
