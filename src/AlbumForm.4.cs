@@ -278,6 +278,7 @@ namespace SAS
             album.GoToPage(e);
             // Scrolls after GoToPage so CurrentPage is already the target page.
             scrollPanel.ForceScrollControlIntoView(CurrentPage);
+            InitRibbonState();
         }
 
         protected void frm_OnFindNext(object sender, FindEventArgs e)

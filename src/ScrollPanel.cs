@@ -47,9 +47,13 @@ namespace SAS
         /// <param name="control">The control.</param>
         public void ForceScrollControlIntoView(Control control)
         {
+            int oldValue = VerticalScroll.Value;
             scrollControlIntoViewEnabled = true;
             ScrollControlIntoView(control);
             scrollControlIntoViewEnabled = false;
+            // Scrolling from code raises no Scroll event of itself; those that follow the view
+            // (the rulers' origin) are told as by a scroll of the user.
+            OnScroll(new ScrollEventArgs(ScrollEventType.ThumbPosition, oldValue, VerticalScroll.Value, ScrollOrientation.VerticalScroll));
         }
 
         /// <summary>

@@ -150,6 +150,26 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void GoToPageShowsThePageAndTheRulersAndPageCommandsFollow()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageRibbonButton");
+            Execute(form, "addPageRibbonButton");
+            Execute(form, "goToPageRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtGoToPage").Text = "1";
+            typeof(FindAndReplaceForm).GetMethod("btnGoTo_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(findForm, new object[] { null, EventArgs.Empty });
+
+            Page first = form.Album.PageList[0];
+            Assert.Same(first, form.CurrentPage);
+            // The vertical ruler counts from the top of the page now in view.
+            Assert.Equal(first.Top + 2 + Field<CanvasElements.Ruler>(form, "rulerHorz").Height, Field<CanvasElements.Ruler>(form, "rulerVert").RulerOrigin);
+            Assert.False(Field<RibbonButton>(form, "previousPageRibbonButton").Enabled);
+            Assert.True(Field<RibbonButton>(form, "nextPageRibbonButton").Enabled);
+            Close(form);
+        }
+
+        [Fact]
         public void StoreThenAssignPropertiesCopiesTheLineColourAndKeepsThePlace()
         {
             AlbumForm form = NewWindow();
