@@ -281,7 +281,9 @@ namespace SAS
             if ( ro != null )
             {
                 DeselectAllExceptFor( ro );
-                Clipboard.SetImage( ro.Image );
+                // Mono's clipboard keeps the image given, not a copy of it as Windows does, and the
+                // box disposes its image when it changes (greyscale, rotate, resize...).
+                Clipboard.SetImage( new Bitmap( ro.Image ) );
                 OnOperationCopyToClipboardDone?.Invoke( this, null );
             }
         }

@@ -213,5 +213,22 @@ namespace SAS.Tests
             Assert.True(c.R == c.G && c.G == c.B && c.R > 0);
             Close(form);
         }
+
+        [Fact]
+        public void ImageCopiedToTheClipboardThenGreyedLeavesTheRibbonWorking()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 40);
+            Bitmap bitmap = new Bitmap(40, 20);
+            bitmap.SetResolution(96, 96);
+            stamp.Image = bitmap;
+            Select(form, stamp);
+            Execute(form, "copyImageToClipboarRibbonButton");
+            // The stamp disposes the image it had; the ribbon then asks the clipboard what it holds.
+            Execute(form, "grayscaleRibbonButton");
+            Assert.Equal(new Size(40, 20), stamp.Image.Size);
+            Assert.True(Clipboard.ContainsImage());
+            Close(form);
+        }
     }
 }
