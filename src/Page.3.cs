@@ -224,7 +224,7 @@ namespace SAS
                 EndEdit();
                 var bitmap = Util.LoadImage( fileName );
                 // If loading gives null, nothing is changed and no undo step is recorded. Every
-                // selected stamp then shares the same bitmap instance.
+                // selected stamp gets its own copy, since a stamp disposes its image when it changes.
                 if ( bitmap != null )
                 {
                     var stampList = GetSelected().OfType<Stamp>().ToList();
@@ -232,7 +232,7 @@ namespace SAS
 
                     foreach ( var stamp in stampList )
                     {
-                        stamp.Image = bitmap;
+                        stamp.Image = (Image)bitmap.Clone();
                     }
 
                     OperationModifyDone(OperationEnum.opSetImage, stampList );
@@ -260,7 +260,7 @@ namespace SAS
 
                     foreach ( var stamp in stampList )
                     {
-                        stamp.Image = bitmap;
+                        stamp.Image = (Image)bitmap.Clone();
                     }
 
                     OperationModifyDone(OperationEnum.opSetImageFromClipboard, stampList );

@@ -215,6 +215,30 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ImageAddedToTwoStampsThenGreyedGreysBoth()
+        {
+            AlbumForm form = NewWindow();
+            StampRect a = AddStamp(form, 10), b = AddStamp(form, 80);
+            string file = System.IO.Path.Combine(folder, "red.png");
+            using (Bitmap bitmap = new Bitmap(40, 20))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Red);
+                }
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Execute(form, "selectAllRibbonButton");
+            // The file chosen in the add image from file dialog.
+            form.CurrentPage.SetImage(file);
+            Execute(form, "grayscaleRibbonButton");
+
+            Color c = ((Bitmap)b.Image).GetPixel(0, 0);
+            Assert.True(c.R == c.G && c.G == c.B && c.R > 0);
+            Close(form);
+        }
+
+        [Fact]
         public void ImageCopiedToTheClipboardThenGreyedLeavesTheRibbonWorking()
         {
             AlbumForm form = NewWindow();
