@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -48,9 +49,21 @@ namespace SAS
         public void ForceScrollControlIntoView(Control control)
         {
             int oldValue = VerticalScroll.Value;
-            scrollControlIntoViewEnabled = true;
-            ScrollControlIntoView(control);
-            scrollControlIntoViewEnabled = false;
+            if (control.Parent != this && Type.GetType("Mono.Runtime") != null)
+            {
+                // Mono scrolls only to a child of the panel itself and leaves a control inside one
+                // (a text on a page) where it is; such a control is scrolled into view here.
+                Rectangle bounds = RectangleToClient(control.RectangleToScreen(control.ClientRectangle));
+                int dx = bounds.Left < 0 || bounds.Width > ClientSize.Width ? bounds.Left : Math.Max(0, bounds.Right - ClientSize.Width);
+                int dy = bounds.Top < 0 || bounds.Height > ClientSize.Height ? bounds.Top : Math.Max(0, bounds.Bottom - ClientSize.Height);
+                AutoScrollPosition = new Point(dx - AutoScrollPosition.X, dy - AutoScrollPosition.Y);
+            }
+            else
+            {
+                scrollControlIntoViewEnabled = true;
+                ScrollControlIntoView(control);
+                scrollControlIntoViewEnabled = false;
+            }
             // Scrolling from code raises no Scroll event of itself; those that follow the view
             // (the rulers' origin) are told as by a scroll of the user.
             OnScroll(new ScrollEventArgs(ScrollEventType.ThumbPosition, oldValue, VerticalScroll.Value, ScrollOrientation.VerticalScroll));

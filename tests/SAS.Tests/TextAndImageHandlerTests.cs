@@ -170,6 +170,26 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void FindNextOnALaterPageScrollsTheTextFoundIntoView()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageRibbonButton");
+            Execute(form, "addPageRibbonButton");
+            Text text = AddText(form, "Alpha three");
+            text.TopMM = 250;
+            Execute(form, "firstPageRibbonButton");
+            Execute(form, "findRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtFind").Text = "Alpha";
+            findForm.FindNext(FindActionEnum.Find);
+
+            Assert.True(text.IsEditing);
+            ScrollPanel scrollPanel = Field<ScrollPanel>(form, "scrollPanel");
+            Assert.True(scrollPanel.ClientRectangle.Contains(scrollPanel.RectangleToClient(text.RectangleToScreen(text.ClientRectangle))));
+            Close(form);
+        }
+
+        [Fact]
         public void StoreThenAssignPropertiesCopiesTheLineColourAndKeepsThePlace()
         {
             AlbumForm form = NewWindow();
