@@ -224,7 +224,7 @@ namespace SAS
                 EndEdit();
                 var bitmap = Util.LoadImage( fileName );
                 // If loading gives null, nothing is changed and no undo step is recorded. Every
-                // selected stamp then shares the same bitmap instance.
+                // selected stamp gets its own copy, since a stamp disposes its image when it changes.
                 if ( bitmap != null )
                 {
                     var stampList = GetSelected().OfType<Stamp>().ToList();
@@ -232,7 +232,7 @@ namespace SAS
 
                     foreach ( var stamp in stampList )
                     {
-                        stamp.Image = bitmap;
+                        stamp.Image = (Image)bitmap.Clone();
                     }
 
                     OperationModifyDone(OperationEnum.opSetImage, stampList );
@@ -260,7 +260,7 @@ namespace SAS
 
                     foreach ( var stamp in stampList )
                     {
-                        stamp.Image = bitmap;
+                        stamp.Image = (Image)bitmap.Clone();
                     }
 
                     OperationModifyDone(OperationEnum.opSetImageFromClipboard, stampList );
@@ -281,7 +281,9 @@ namespace SAS
             if ( ro != null )
             {
                 DeselectAllExceptFor( ro );
-                Clipboard.SetImage( ro.Image );
+                // Mono's clipboard keeps the image given, not a copy of it as Windows does, and the
+                // box disposes its image when it changes (greyscale, rotate, resize...).
+                Clipboard.SetImage( new Bitmap( ro.Image ) );
                 OnOperationCopyToClipboardDone?.Invoke( this, null );
             }
         }

@@ -118,6 +118,22 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void EmptyFieldDroppedOnThePageIsSelectedAndTakesItsValueLater()
+        {
+            // Insert description with no description yet: the page drops a copy of an empty field.
+            AlbumForm form = NewWindow();
+            Field field = new Field(form.Album.DefaultTextSettings, FieldTypeEnum.Description, 50, 400, form.Album.PageScale);
+            field.TextString = form.Album.Description;
+            Field copy = (Field)field.CreateCopy(true, RectObjCopyEnum.cpNormal, true);
+            form.CurrentPage.AddRectObj(copy);
+            Select(form, copy);
+            Assert.Same(copy, form.CurrentPage.GetSelected().Single());
+            form.CurrentPage.UpdateFields(FieldTypeEnum.Description, "Birds of Europe");
+            Assert.Equal("Birds of Europe", copy.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
         public void ReplaceAllFromTheReplaceCommandReplacesTheWordOnThePage()
         {
             AlbumForm form = NewWindow();
@@ -130,6 +146,46 @@ namespace SAS.Tests
             Answering(DialogResult.Yes, () => findForm.FindNext(FindActionEnum.ReplaceAll));
 
             Assert.Equal("Flowers of Europe", text.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
+        public void GoToPageShowsThePageAndTheRulersAndPageCommandsFollow()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageRibbonButton");
+            Execute(form, "addPageRibbonButton");
+            Execute(form, "goToPageRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtGoToPage").Text = "1";
+            typeof(FindAndReplaceForm).GetMethod("btnGoTo_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(findForm, new object[] { null, EventArgs.Empty });
+
+            Page first = form.Album.PageList[0];
+            Assert.Same(first, form.CurrentPage);
+            // The vertical ruler counts from the top of the page now in view.
+            Assert.Equal(first.Top + 2 + Field<CanvasElements.Ruler>(form, "rulerHorz").Height, Field<CanvasElements.Ruler>(form, "rulerVert").RulerOrigin);
+            Assert.False(Field<RibbonButton>(form, "previousPageRibbonButton").Enabled);
+            Assert.True(Field<RibbonButton>(form, "nextPageRibbonButton").Enabled);
+            Close(form);
+        }
+
+        [Fact]
+        public void FindNextOnALaterPageScrollsTheTextFoundIntoView()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageRibbonButton");
+            Execute(form, "addPageRibbonButton");
+            Text text = AddText(form, "Alpha three");
+            text.TopMM = 250;
+            Execute(form, "firstPageRibbonButton");
+            Execute(form, "findRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtFind").Text = "Alpha";
+            findForm.FindNext(FindActionEnum.Find);
+
+            Assert.True(text.IsEditing);
+            ScrollPanel scrollPanel = Field<ScrollPanel>(form, "scrollPanel");
+            Assert.True(scrollPanel.ClientRectangle.Contains(scrollPanel.RectangleToClient(text.RectangleToScreen(text.ClientRectangle))));
             Close(form);
         }
 
@@ -175,6 +231,47 @@ namespace SAS.Tests
             Execute(form, "grayscaleRibbonButton");
             Color c = ((Bitmap)picture.Image).GetPixel(0, 10);
             Assert.True(c.R == c.G && c.G == c.B && c.R > 0);
+            Close(form);
+        }
+
+        [Fact]
+        public void ImageAddedToTwoStampsThenGreyedGreysBoth()
+        {
+            AlbumForm form = NewWindow();
+            StampRect a = AddStamp(form, 10), b = AddStamp(form, 80);
+            string file = System.IO.Path.Combine(folder, "red.png");
+            using (Bitmap bitmap = new Bitmap(40, 20))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Red);
+                }
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Execute(form, "selectAllRibbonButton");
+            // The file chosen in the add image from file dialog.
+            form.CurrentPage.SetImage(file);
+            Execute(form, "grayscaleRibbonButton");
+
+            Color c = ((Bitmap)b.Image).GetPixel(0, 0);
+            Assert.True(c.R == c.G && c.G == c.B && c.R > 0);
+            Close(form);
+        }
+
+        [Fact]
+        public void ImageCopiedToTheClipboardThenGreyedLeavesTheRibbonWorking()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 40);
+            Bitmap bitmap = new Bitmap(40, 20);
+            bitmap.SetResolution(96, 96);
+            stamp.Image = bitmap;
+            Select(form, stamp);
+            Execute(form, "copyImageToClipboarRibbonButton");
+            // The stamp disposes the image it had; the ribbon then asks the clipboard what it holds.
+            Execute(form, "grayscaleRibbonButton");
+            Assert.Equal(new Size(40, 20), stamp.Image.Size);
+            Assert.True(Clipboard.ContainsImage());
             Close(form);
         }
     }
