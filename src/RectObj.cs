@@ -1794,7 +1794,15 @@ namespace SAS
 
         private void RectObj_MouseDown(object sender, MouseEventArgs e)
         {
-            if (this.ClickableClientRectangle.Contains(e.X, e.Y))
+            // Mono has no hit-test transparency (WndProc's HTTRANSPARENT), so a shape still being
+            // drawn (a polyline under the mouse) takes the presses meant for the page: hand them on,
+            // and let the release not deselect the shape that press finished.
+            if (isMono && !CanBeSelected && !IsDragDropCopy && this.OnRectObjMouseDown != null)
+            {
+                justSelected = true;
+                this.OnRectObjMouseDown(sender, e);
+            }
+            else if (this.ClickableClientRectangle.Contains(e.X, e.Y))
             {
                 // create possible DoDragDropEvent (see RectObj_MouseMove(...))
                 Size dragSize = SystemInformation.DragSize;

@@ -1,6 +1,9 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using SAS;
 using Xunit;
@@ -38,6 +41,41 @@ namespace SAS.Tests
             // The read field still follows its album property.
             read.UpdateFields(FieldTypeEnum.Subject, "Flowers");
             Assert.Equal("Flowers", readField.TextString.TrimEnd('\n'));
+        }
+
+        [Fact]
+        public void PolylineIsDrawnByClicksOnItselfAndClosesOnItsFirstPoint()
+        {
+            Page page = new Album().AddPage(true, false);
+            page.SnapToGrid = false;
+            page.DrawAction = Page.DrawActionEnum.daStampPolyline;
+            BindingFlags inner = BindingFlags.NonPublic | BindingFlags.Instance;
+            Panel drawPanel = (Panel)typeof(Page).GetField("drawPanel", inner).GetValue(page);
+            Action<Control, Point> press = (control, p) =>
+            {
+                foreach (string onEvent in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(onEvent, inner).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+                }
+            };
+
+            // The first press on the page starts the shape; the next ones land on the shape itself,
+            // which lies under the mouse while it is drawn; the last release leaves it selected.
+            press(drawPanel, new Point(100, 100));
+            StampPolyline polyline = page.RectObjList.OfType<StampPolyline>().Single();
+            // (a shape that lost its points would be refused as too small, in a message box)
+            Assert.Empty(Answering(DialogResult.OK, delegate
+            {
+                foreach (Point p in new[] { new Point(200, 110), new Point(180, 200), new Point(101, 101) })
+                {
+                    polyline.UpdateEndPoint(p);
+                    press(polyline, polyline.PointToClient(drawPanel.PointToScreen(p)));
+                }
+            }));
+
+            Assert.True(polyline.IsClosed);
+            Assert.Equal(Page.DrawActionEnum.daSelect, page.DrawAction);
+            Assert.True(polyline.IsSelected);
         }
     }
 }
