@@ -50,6 +50,8 @@ namespace SAS
             scrollControlIntoViewEnabled = true;
             ScrollControlIntoView(control);
             scrollControlIntoViewEnabled = false;
+            // Reported as a scroll by the user is, so what follows the view (the rulers) follows it
+            OnScroll(new ScrollEventArgs(ScrollEventType.ThumbPosition, VerticalScroll.Value, ScrollOrientation.VerticalScroll));
         }
 
         /// <summary>

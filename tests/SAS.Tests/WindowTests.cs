@@ -123,6 +123,19 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void RulersFollowThePageScrolledIntoView()
+        {
+            AlbumForm form = NewWindow();
+            form.Album.AddPage(false, false);
+            form.Album.AddPage(false, false);
+            Execute(form, "firstPageRibbonButton");
+            Application.DoEvents();
+
+            CanvasElements.Ruler ruler = Field<CanvasElements.Ruler>(form, "rulerVert");
+            Assert.Equal(form.CurrentPage.Top + 2 + Field<Control>(form, "rulerHorz").Height, ruler.RulerOrigin);
+        }
+
+        [Fact]
         public void ProgramSettingsExistOnlyAfterTheFirstSetup()
         {
             Assert.Null(AlbumForm.GetProgramSettings(false));
