@@ -79,6 +79,18 @@ namespace SAS.Forms
             }
         }
 
+        /// <summary>
+        /// The Windows box reports its size once it is made, so an empty text has its line's height.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (!raisesContentsResized)
+            {
+                OnContentsResized(new ContentsResizedEventArgs(MeasureContents()));
+            }
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);

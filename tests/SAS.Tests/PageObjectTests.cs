@@ -77,5 +77,16 @@ namespace SAS.Tests
             Assert.Equal(Page.DrawActionEnum.daSelect, page.DrawAction);
             Assert.True(polyline.IsSelected);
         }
+
+        [Fact]
+        public void PageNumbersLieTwoMillimetresInsideTheMargins()
+        {
+            Page page = new Album().AddPage(true, false);
+            PageNumber top = page.AddPageNumber(PageNumberLocationEnum.TopLeft, false);
+            PageNumber bottom = page.AddPageNumber(PageNumberLocationEnum.BottomCenter, false);
+
+            Assert.Equal(2, top.TopMM, 1);
+            Assert.Equal(page.PageHeightCorrectedForLandscape - page.PageSettings.MarginTop - page.PageSettings.MarginBottom - 2, bottom.BottomMM, 1);
+        }
     }
 }
