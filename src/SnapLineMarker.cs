@@ -139,6 +139,9 @@ namespace SAS
                 : "SAS.Images.SnapLineMarkerVert.png");
 
             this.Image = new System.Drawing.Bitmap(st);
+            // Mono's PictureBox takes its AutoSize size only at its next layout, so SetLocation and
+            // the ruler would place the marker by the default size: the image's size is taken now.
+            this.Size = this.Image.Size;
 
             // DPI and PageScale must be set before PositionMM. Each setter calls SetLocation, and
             // only the last one places the marker correctly.

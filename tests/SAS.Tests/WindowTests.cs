@@ -123,6 +123,15 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void SnapLineMarkerLiesOnTheRulerAtItsSnapLine()
+        {
+            SnapLineMarker marker = new SnapLineMarker(Orientation.Horizontal, 25.4f, 96, 1, MeasurementUnitEnum.CM);
+
+            // centred on its position (25.4 mm is 96 px), the size of its image
+            Assert.Equal(new Rectangle(91, 0, 11, 7), marker.Bounds);
+        }
+
+        [Fact]
         public void RulersFollowThePageScrolledIntoView()
         {
             AlbumForm form = NewWindow();
