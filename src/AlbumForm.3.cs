@@ -429,6 +429,11 @@ namespace SAS
             page.OnTextSelectionChanged += new EventHandler<EventArgs>(page_OnTextSelectionChanged);
             page.OnPageMouseClick += new EventHandler<MouseEventArgs>(page_OnPageMouseClick);
             page.OnScrollCheck += new EventHandler<MouseEventArgs>(page_OnScrollCheck);
+            // After the album's own handlers, which record the history: undo and paste follow
+            page.OnOperationNewDone += new EventHandler<Page.OperationEventArgs>(page_OnOperationDone);
+            page.OnOperationModifyDone += new EventHandler<Page.OperationEventArgs>(page_OnOperationDone);
+            page.OnOperationDeleteDone += new EventHandler<Page.OperationEventArgs>(page_OnOperationDone);
+            page.OnOperationCopyToClipboardDone += new EventHandler<EventArgs>(page_OnOperationDone);
             this.scrollPanel.Controls.Add(page);
             // Snap lines that already exist on the page get their handlers here, because only
             // lines added later raise OnPageSnapLineAdded.
@@ -611,6 +616,11 @@ namespace SAS
                 // The commands follow the selection made with the mouse as well.
                 InitRibbonState();
             }
+        }
+
+        protected void page_OnOperationDone(object sender, EventArgs e)
+        {
+            InitRibbonState();
         }
 
         protected void UpdateRulerMarkers()

@@ -49,6 +49,10 @@ namespace SAS
                 page.OnTextSelectionChanged -= new EventHandler<EventArgs>(page_OnTextSelectionChanged);
                 page.OnPageMouseClick -= new EventHandler<MouseEventArgs>(page_OnPageMouseClick);
                 page.OnScrollCheck -= new EventHandler<MouseEventArgs>(page_OnScrollCheck);
+                page.OnOperationNewDone -= new EventHandler<Page.OperationEventArgs>(page_OnOperationDone);
+                page.OnOperationModifyDone -= new EventHandler<Page.OperationEventArgs>(page_OnOperationDone);
+                page.OnOperationDeleteDone -= new EventHandler<Page.OperationEventArgs>(page_OnOperationDone);
+                page.OnOperationCopyToClipboardDone -= new EventHandler<EventArgs>(page_OnOperationDone);
                 album.DeletePage(page, false);
             }
         }

@@ -94,6 +94,22 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void StampDrawnWithTheMouseCanBeUndoneAtOnce()
+        {
+            AlbumForm form = NewWindow();
+            form.CurrentPage.DrawAction = Page.DrawActionEnum.daStampRect;
+            Control drawPanel = Field<Control>(form.CurrentPage, "drawPanel");
+            foreach (string onEvent in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+            {
+                int at = onEvent == "OnMouseDown" ? 50 : 150;
+                typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(drawPanel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at, at, 0) });
+            }
+
+            Assert.Single(form.CurrentPage.RectObjList.OfType<StampRect>());
+            Assert.True(Field<RibbonButton>(form, "undoRibbonButton").Enabled);
+        }
+
+        [Fact]
         public void PagesAreAddedNavigatedNumberedAndDeleted()
         {
             AlbumForm form = NewWindow();
