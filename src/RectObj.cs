@@ -672,13 +672,45 @@ namespace SAS
         protected static readonly bool isMono = Type.GetType("Mono.Runtime") != null;
 
         /// <summary>
+        /// The page keeps its objects from the back (index 0) to the front (the last index: new
+        /// objects, Bring to front), as Windows shows transparent siblings. Mono's X11 driver
+        /// stacks index 0 on top instead, so under Mono the parent's objects are restacked from
+        /// the back after each layout that may change the order (adds, z-order, visibility).
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (isMono && Parent != null)
+            {
+                Parent.Layout -= Parent_LayoutMono;
+                Parent.Layout += Parent_LayoutMono;
+            }
+        }
+
+        private static readonly System.Reflection.MethodInfo setZOrderMono = isMono ? typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SetZOrder", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) : null;
+
+        private static void Parent_LayoutMono(object sender, LayoutEventArgs e)
+        {
+            if (e.AffectedProperty != "Bounds")
+            {
+                foreach (Control c in (sender as Control).Controls)
+                {
+                    if (c is RectObj && c.IsHandleCreated && c.Visible)
+                    {
+                        setZOrderMono.Invoke(null, new object[] { c.Handle, IntPtr.Zero, true, false });
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Paints the parent and, from the back, the objects behind this one into this object's
         /// area, as a transparent window shows them.
         /// </summary>
         protected void PaintBeneath(Graphics g, Rectangle clip)
         {
             List<Control> beneath = new List<Control>() { Parent };
-            for (int i = Parent.Controls.Count - 1; i > Parent.Controls.GetChildIndex(this); i--)
+            for (int i = 0; i < Parent.Controls.GetChildIndex(this); i++)
             {
                 Control c = Parent.Controls[i];
                 if (c is RectObj && c.Visible && c.Bounds.IntersectsWith(Bounds))

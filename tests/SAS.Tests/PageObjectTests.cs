@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
@@ -38,6 +39,32 @@ namespace SAS.Tests
             // The read field still follows its album property.
             read.UpdateFields(FieldTypeEnum.Subject, "Flowers");
             Assert.Equal("Flowers", readField.TextString.TrimEnd('\n'));
+        }
+        [Fact]
+        public void AnObjectBroughtToFrontShowsTheObjectBehindItInItsArea()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            StampRect first = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            StampRect second = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(first);
+            page.AddRectObj(second);
+            foreach (StampRect s in new[] { first, second })
+            {
+                s.LeftMM = 10; s.TopMM = 10; s.WidthMM = 40; s.HeightMM = 30;
+            }
+            second.BackColorRectObj = Color.Red;
+            first.BackColorRectObj = Color.Transparent;
+            first.IsSelected = true;
+            page.BringRectObjsToFront();
+
+            // The page keeps its objects from the back to the front; the transparent stamp in
+            // front shows the red one behind it (under Mono it paints what lies beneath itself).
+            using (Bitmap bitmap = new Bitmap(first.Width, first.Height))
+            {
+                first.DrawToBitmap(bitmap, new Rectangle(0, 0, first.Width, first.Height));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(first.Width / 2, first.Height / 2).ToArgb());
+            }
         }
     }
 }
