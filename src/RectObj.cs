@@ -1665,7 +1665,8 @@ namespace SAS
             }
 
             GraphicsPath path = new GraphicsPath();
-            path.AddLines(newPoints.ToArray());
+            // A closed figure: libgdiplus (Mono) makes an empty region of open lines.
+            path.AddPolygon(newPoints.ToArray());
             return path;
         }
 
@@ -1682,7 +1683,8 @@ namespace SAS
         {
             PointF[] points = GetPoints(dpi, scale, offset);
             GraphicsPath path = new GraphicsPath();
-            path.AddLines(points);
+            // A closed figure: libgdiplus (Mono) makes an empty region of open lines.
+            path.AddPolygon(points);
             Region region = new Region(path);
             return region;
         }
@@ -1731,7 +1733,8 @@ namespace SAS
             newPoints.Add(newPoints[0]);
 
             GraphicsPath path = new GraphicsPath();
-            path.AddLines(newPoints.ToArray());
+            // A closed figure: libgdiplus (Mono) makes an empty region of open lines.
+            path.AddPolygon(newPoints.ToArray());
             return path;
         }
 

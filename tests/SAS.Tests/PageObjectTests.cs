@@ -66,5 +66,28 @@ namespace SAS.Tests
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(first.Width / 2, first.Height / 2).ToArgb());
             }
         }
+        [Fact]
+        public void AStampThatHidesBordersOnOverlapCutsTheBorderBehindItWithItsMargin()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
+            StampRect stamp = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(border);
+            page.AddRectObj(stamp);
+            border.WidthMM = 40; border.HeightMM = 40;
+            stamp.LeftMM = 35; stamp.TopMM = 10; stamp.WidthMM = 20; stamp.HeightMM = 20;
+            stamp.HideBorderOnOverlap = true;
+            stamp.BorderOverlapMargin = 5;
+            page.CheckGaps();
+
+            // The border's right line is drawn well above the stamp and left out 5 mm beside it.
+            using (Bitmap bitmap = new Bitmap(border.Width, border.Height))
+            {
+                border.DrawToBitmap(bitmap, new Rectangle(0, 0, border.Width, border.Height));
+                int x = Enumerable.Range(0, border.Width).Last(i => bitmap.GetPixel(i, border.Height / 16).ToArgb() == Color.Black.ToArgb());
+                Assert.NotEqual(Color.Black.ToArgb(), bitmap.GetPixel(x, border.Height * 9 / 40).ToArgb());
+            }
+        }
     }
 }
