@@ -1550,6 +1550,13 @@ namespace SAS
                 // creating a copy of the DrawingGap field to locally adapt the copy's coordinates with hardMargin
                 Region gap = DrawingGap.Clone();
                 gap.Translate(-offset.X, -offset.Y);
+                // libgdiplus (Mono) runs out of memory excluding a region from an infinite clip (a
+                // printer's or a PDF page's): there each object's clip is the page's bounds.
+                if (isMono)
+                {
+                    g.ResetClip();
+                    g.SetClip(g.VisibleClipBounds);
+                }
                 g.SetClip(gap, CombineMode.Exclude);
 
                 // The print pen is built from PenColor only, so drag copies and unselectable boxes

@@ -67,7 +67,7 @@ namespace SAS.Tests
             }
         }
         [Fact]
-        public void AStampThatHidesBordersOnOverlapCutsTheBorderBehindItWithItsMargin()
+        public void AStampThatHidesBordersOnOverlapCutsTheBorderBehindItWithItsMarginOnScreenAndInPrint()
         {
             Album album = new Album();
             Page page = album.AddPage(true, false);
@@ -87,6 +87,15 @@ namespace SAS.Tests
                 border.DrawToBitmap(bitmap, new Rectangle(0, 0, border.Width, border.Height));
                 int x = Enumerable.Range(0, border.Width).Last(i => bitmap.GetPixel(i, border.Height / 16).ToArgb() == Color.Black.ToArgb());
                 Assert.NotEqual(Color.Black.ToArgb(), bitmap.GetPixel(x, border.Height * 9 / 40).ToArgb());
+            }
+            // Printed likewise, and the stamp keeps its own left line inside the border.
+            using (Bitmap sheet = new Bitmap(300, 300))
+            using (Graphics g = Graphics.FromImage(sheet))
+            {
+                page.CheckGaps(g, 96, 1);
+                page.RectObjList.ForEach(ro => ro.Print(g, 96, 1, Point.Empty, Point.Empty));
+                int left = Util.MMToPixel(35, 96, 1), middle = Util.MMToPixel(20, 96, 1);
+                Assert.Contains(Enumerable.Range(left - 1, 3), i => sheet.GetPixel(i, middle).ToArgb() == Color.Black.ToArgb());
             }
         }
     }
