@@ -88,5 +88,64 @@ namespace SAS.Tests
             Assert.Equal(2, top.TopMM, 1);
             Assert.Equal(page.PageHeightCorrectedForLandscape - page.PageSettings.MarginTop - page.PageSettings.MarginBottom - 2, bottom.BottomMM, 1);
         }
+
+        [Fact]
+        public void AnObjectBroughtToFrontShowsTheObjectBehindItInItsArea()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            StampRect first = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            StampRect second = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(first);
+            page.AddRectObj(second);
+            foreach (StampRect s in new[] { first, second })
+            {
+                s.LeftMM = 10; s.TopMM = 10; s.WidthMM = 40; s.HeightMM = 30;
+            }
+            second.BackColorRectObj = Color.Red;
+            first.BackColorRectObj = Color.Transparent;
+            first.IsSelected = true;
+            page.BringRectObjsToFront();
+
+            // The page keeps its objects from the back to the front; the transparent stamp in
+            // front shows the red one behind it (under Mono it paints what lies beneath itself).
+            using (Bitmap bitmap = new Bitmap(first.Width, first.Height))
+            {
+                first.DrawToBitmap(bitmap, new Rectangle(0, 0, first.Width, first.Height));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(first.Width / 2, first.Height / 2).ToArgb());
+            }
+        }
+        [Fact]
+        public void AStampThatHidesBordersOnOverlapCutsTheBorderBehindItWithItsMarginOnScreenAndInPrint()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
+            StampRect stamp = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(border);
+            page.AddRectObj(stamp);
+            border.WidthMM = 40; border.HeightMM = 40;
+            stamp.LeftMM = 35; stamp.TopMM = 10; stamp.WidthMM = 20; stamp.HeightMM = 20;
+            stamp.HideBorderOnOverlap = true;
+            stamp.BorderOverlapMargin = 5;
+            page.CheckGaps();
+
+            // The border's right line is drawn well above the stamp and left out 5 mm beside it.
+            using (Bitmap bitmap = new Bitmap(border.Width, border.Height))
+            {
+                border.DrawToBitmap(bitmap, new Rectangle(0, 0, border.Width, border.Height));
+                int x = Enumerable.Range(0, border.Width).Last(i => bitmap.GetPixel(i, border.Height / 16).ToArgb() == Color.Black.ToArgb());
+                Assert.NotEqual(Color.Black.ToArgb(), bitmap.GetPixel(x, border.Height * 9 / 40).ToArgb());
+            }
+            // Printed likewise, and the stamp keeps its own left line inside the border.
+            using (Bitmap sheet = new Bitmap(300, 300))
+            using (Graphics g = Graphics.FromImage(sheet))
+            {
+                page.CheckGaps(g, 96, 1);
+                page.RectObjList.ForEach(ro => ro.Print(g, 96, 1, Point.Empty, Point.Empty));
+                int left = Util.MMToPixel(35, 96, 1), middle = Util.MMToPixel(20, 96, 1);
+                Assert.Contains(Enumerable.Range(left - 1, 3), i => sheet.GetPixel(i, middle).ToArgb() == Color.Black.ToArgb());
+            }
+        }
     }
 }
