@@ -349,6 +349,14 @@ namespace SAS
         /// </summary>
         protected StampConfig EnteredStampConfig()
         {
+            // Mono's NumericUpDown takes the first edit after it wrote a text equal to the one shown
+            // (e.g. "3" parsed and written back as "3") for its own, so a typed "4" then keeps the
+            // value 3: the typed text is read here.
+            decimal number;
+            if (decimal.TryParse(nuNumber.Text, out number))
+            {
+                nuNumber.Value = Math.Max(nuNumber.Minimum, Math.Min(nuNumber.Maximum, Math.Round(number)));
+            }
             StampConfig stampConfig = new StampConfig();
             stampConfig.Number = (int)nuNumber.Value;
             stampConfig.StampType = stampTypes[cbStampType.SelectedIndex];

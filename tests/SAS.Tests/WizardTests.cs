@@ -147,5 +147,22 @@ namespace SAS.Tests
             album.Undo();
             Assert.Equal(secondBefore, second.Select(Bounds).ToList());
         }
+
+        [Fact]
+        public void RowAddedTakesTheNumberTypedAfterAnEqualOne()
+        {
+            using (LayoutWizardForm form = new LayoutWizardForm())
+            {
+                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                System.Windows.Forms.NumericUpDown nuNumber = (System.Windows.Forms.NumericUpDown)typeof(LayoutWizardForm).GetField("nuNumber", flags).GetValue(form);
+                System.Reflection.MethodInfo addFrame = typeof(LayoutWizardForm).GetMethod("btnAddFrame_Click", flags);
+                // "3" typed and read, then "4" typed, as the user types them into the field.
+                nuNumber.Text = "3";
+                addFrame.Invoke(form, new object[] { null, System.EventArgs.Empty });
+                nuNumber.Text = "4";
+                addFrame.Invoke(form, new object[] { null, System.EventArgs.Empty });
+                Assert.Equal(new[] { 3, 4 }, form.GroupConfigList[0].Select(s => s.Number).ToArray());
+            }
+        }
     }
 }
