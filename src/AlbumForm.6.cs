@@ -413,11 +413,12 @@ namespace SAS
             {
                 return;
             }
-            // Done as in template editing, so the album carries the new template objects to the
-            // template and the other pages, in one step to undo
-            album.IsTemplateEditing = true;
+            // The new template objects are recorded as in template editing, so the album carries
+            // them to the template and the other pages, in one step to undo; template editing
+            // starts after the move, as it deselects the page's own objects
             CurrentPage.OperationDeleteDone(OperationEnum.opMoveToTemplate, selected, false);
             List<RectObj> moved = CurrentPage.MoveSelectedToPage(CurrentPage, true, true, false);
+            album.IsTemplateEditing = true;
             CurrentPage.OperationNewDone(OperationEnum.opMoveToTemplate, moved, true);
             album.IsTemplateEditing = false;
             InitRibbonState();

@@ -141,5 +141,37 @@ namespace SAS.Tests
             Assert.Equal(Color.Transparent.ToArgb(), stamp.BackColorRectObj.ToArgb());
             Close(form);
         }
+
+        [Fact]
+        public void MoveToTemplateTakesTheSelectedStampToTheTemplateAndUndoBringsItBack()
+        {
+            AlbumForm form = NewWindow();
+            Template template = new Template();
+            template.AddPage(true, false);
+            form.Album.Template = template;
+            form.Album.AddPage(false, true);
+            form.Album.PageList[0].IsSelected = true;
+            StampRect stamp = AddStamp(form, 20);
+            stamp.IsSelected = true;
+
+            try
+            {
+                Execute(form, "moveToTemplateRibbonButton");
+                Assert.Equal(20, template.PageList[0].RectObjList.OfType<StampRect>().Single().LeftMM, 3);
+                Assert.All(form.Album.PageList, p => Assert.True(p.RectObjList.OfType<StampRect>().Single().IsTemplateRectObj));
+                Assert.False(form.Album.IsTemplateEditing);
+
+                Execute(form, "undoRibbonButton");
+                Assert.Empty(template.PageList[0].RectObjList.OfType<StampRect>());
+                Assert.False(form.Album.PageList[0].RectObjList.OfType<StampRect>().Single().IsTemplateRectObj);
+                Assert.Empty(form.Album.PageList[1].RectObjList.OfType<StampRect>());
+            }
+            finally
+            {
+                // Closing would ask to save the changed template.
+                template.History.HasChanges = false;
+            }
+            Close(form);
+        }
     }
 }
