@@ -438,7 +438,11 @@ namespace SAS
             }
             CurrentPage.OperationDeleteDone(OperationEnum.opMoveToTemplate, selected, false);
             List<RectObj> moved = CurrentPage.MoveSelectedToPage(CurrentPage, false, false, false);
+            // Recorded outside template editing, as a redo gives the objects it brings back the
+            // step's editing mode: they come back as the page's own
+            album.IsTemplateEditing = false;
             CurrentPage.OperationNewDone(OperationEnum.opMoveToTemplate, moved, true);
+            album.IsTemplateEditing = true;
             InitRibbonState();
         }
 

@@ -173,5 +173,35 @@ namespace SAS.Tests
             }
             Close(form);
         }
+
+        [Fact]
+        public void MoveToAlbumTakesTheStampOffTheTemplateAndRedoKeepsItThePagesOwn()
+        {
+            AlbumForm form = NewWindow();
+            Template template = new Template();
+            template.AddPage(true, false).AddRectObj(new StampRect(template.DefaultStampRectSettings, 0, 0, 1f));
+            form.Album.Template = template;
+            form.Album.AddPage(false, true);
+            form.Album.PageList[0].IsSelected = true;
+            try
+            {
+                form.Album.IsTemplateEditing = true;
+                form.CurrentPage.RectObjList.OfType<StampRect>().Single().IsSelected = true;
+                Execute(form, "moveToAlbumRibbonButton");
+                form.Album.IsTemplateEditing = false;
+                Execute(form, "undoRibbonButton");
+                Assert.All(form.Album.PageList, p => Assert.True(p.RectObjList.OfType<StampRect>().Single().IsTemplateRectObj));
+
+                Execute(form, "redoRibbonButton");
+                Assert.Empty(template.PageList[0].RectObjList);
+                Assert.False(form.Album.PageList[0].RectObjList.OfType<StampRect>().Single().IsTemplateRectObj);
+                Assert.Empty(form.Album.PageList[1].RectObjList);
+            }
+            finally
+            {
+                template.History.HasChanges = false;
+            }
+            Close(form);
+        }
     }
 }
