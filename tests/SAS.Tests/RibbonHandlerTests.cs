@@ -190,11 +190,14 @@ namespace SAS.Tests
                 Execute(form, "moveToAlbumRibbonButton");
                 form.Album.IsTemplateEditing = false;
                 Execute(form, "undoRibbonButton");
+                // Back in the template, out of template editing: shown, not selectable.
                 Assert.All(form.Album.PageList, p => Assert.True(p.RectObjList.OfType<StampRect>().Single().IsTemplateRectObj));
+                Assert.False(form.CurrentPage.RectObjList.OfType<StampRect>().Single().CanBeSelected);
 
                 Execute(form, "redoRibbonButton");
                 Assert.Empty(template.PageList[0].RectObjList);
                 Assert.False(form.Album.PageList[0].RectObjList.OfType<StampRect>().Single().IsTemplateRectObj);
+                Assert.True(form.Album.PageList[0].RectObjList.OfType<StampRect>().Single().CanBeSelected);
                 Assert.Empty(form.Album.PageList[1].RectObjList);
             }
             finally
