@@ -19,7 +19,11 @@ namespace SAS
         /// </summary>
         public float PageWidth
         {
-            get { return nuPageWidth.Measure; }
+            get
+            {
+                Util.TakeTypedValue(nuPageWidth); // Mono workaround, see there
+                return nuPageWidth.Measure;
+            }
             set { nuPageWidth.Measure = value; }
         }
 

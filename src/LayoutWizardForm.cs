@@ -185,6 +185,7 @@ namespace SAS
         /// </summary>
         protected float EnteredDistance(MeasurementNumericUpDown nu, float oldDistance)
         {
+            Util.TakeTypedValue(nu); // Mono workaround, see there
             decimal shown = Math.Round((decimal)(measurementUnit == MeasurementUnitEnum.CM ? oldDistance : Util.MMToInch(oldDistance)), nu.DecimalPlaces);
             return nu.Value == shown ? oldDistance : nu.Measure;
         }
@@ -349,14 +350,10 @@ namespace SAS
         /// </summary>
         protected StampConfig EnteredStampConfig()
         {
-            // Mono's NumericUpDown takes the first edit after it wrote a text equal to the one shown
-            // (e.g. "3" parsed and written back as "3") for its own, so a typed "4" then keeps the
-            // value 3: the typed text is read here.
-            decimal number;
-            if (decimal.TryParse(nuNumber.Text, out number))
-            {
-                nuNumber.Value = Math.Max(nuNumber.Minimum, Math.Min(nuNumber.Maximum, Math.Round(number)));
-            }
+            // Mono workaround: the typed texts are read (see Util.TakeTypedValue).
+            Util.TakeTypedValue(nuNumber);
+            Util.TakeTypedValue(nuWidth);
+            Util.TakeTypedValue(nuHeight);
             StampConfig stampConfig = new StampConfig();
             stampConfig.Number = (int)nuNumber.Value;
             stampConfig.StampType = stampTypes[cbStampType.SelectedIndex];

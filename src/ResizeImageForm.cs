@@ -155,6 +155,7 @@ namespace SAS {
 		private bool ValidateUpDown(NumericUpDown nu, string msg) {
 			// Disabled boxes are skipped, so only the fields of the selected mode are validated.
 			if (nu.Enabled) {
+				Util.TakeTypedValue(nu); // Mono workaround, see there
 				// Value can keep its previous number while the text is blank, so the text is
 				// checked too.
 				if (string.IsNullOrEmpty(nu.Text) || (nu.Value <= 0)) {

@@ -234,6 +234,7 @@ namespace SAS
         /// </summary>
         protected float Measure(MeasurementNumericUpDown nu, float shownMM)
         {
+            Util.TakeTypedValue(nu); // Mono workaround, see there
             decimal shown = Math.Round((decimal)(measurementUnit == MeasurementUnitEnum.CM ? shownMM : Util.MMToInch(shownMM)), nu.DecimalPlaces);
             return nu.Value == shown ? shownMM : nu.Measure;
         }

@@ -109,6 +109,7 @@ namespace SAS
                 statusForm.Show(this);
                 Application.DoEvents();
 
+                Util.TakeTypedValue(perforationNumericUpDown); // Mono workaround, see there
                 ScanAnalyzer scanAnalyzer = new ScanAnalyzer(scanAndAnalyseControl.ScanImage, g, (float)perforationNumericUpDown.Value, grayscaleCheckBox.Checked);
                 int background = scanAnalyzer.GetBackgroundValue();
                 scanAnalyzer.FindStamps(Math.Max(0, background - BACKGROUND_TOLERANCE), Math.Min(255, background + BACKGROUND_TOLERANCE),

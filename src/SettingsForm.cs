@@ -113,6 +113,7 @@ namespace SAS
             programSettings.TemplatePath = txtTemplatePath.Text;
             programSettings.ImagePath = txtImagePath.Text;
             programSettings.BackupPath = txtBackupPath.Text;
+            Util.TakeTypedValue(nuBackupInterval); // Mono workaround, see there
             programSettings.BackupIntervalMin = (int)nuBackupInterval.Value;
             programSettings.Culture = new CultureInfo(cultureNames[cbLanguage.SelectedIndex]);
             programSettings.MeasurementUnit = measurementUnits[cbMeasurementUnit.SelectedIndex];

@@ -154,11 +154,13 @@ namespace SAS
 
         private void btnAddHorz_Click(object sender, EventArgs e)
         {
+            Util.TakeTypedValue(nuHorz); // Mono workaround, see there
             AddPosition(lbHorz, positionsHorzMM, nuHorz.Measure);
         }
 
         private void btnChangeHorz_Click(object sender, EventArgs e)
         {
+            Util.TakeTypedValue(nuHorz); // Mono workaround, see there
             ChangePosition(lbHorz, positionsHorzMM, nuHorz.Measure);
         }
 
@@ -175,11 +177,13 @@ namespace SAS
 
         private void btnAddVert_Click(object sender, EventArgs e)
         {
+            Util.TakeTypedValue(nuVert); // Mono workaround, see there
             AddPosition(lbVert, positionsVertMM, nuVert.Measure);
         }
 
         private void btnChangeVert_Click(object sender, EventArgs e)
         {
+            Util.TakeTypedValue(nuVert); // Mono workaround, see there
             ChangePosition(lbVert, positionsVertMM, nuVert.Measure);
         }
 

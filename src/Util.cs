@@ -162,6 +162,20 @@ namespace SAS
         }
 
         /// <summary>
+        /// Mono workaround: Mono's NumericUpDown takes the first edit after it wrote a text equal
+        /// to the one shown (e.g. "3" parsed and written back as "3") for its own, so a typed "4"
+        /// then keeps the value 3. The typed text is read into the value here, before it is used.
+        /// </summary>
+        public static void TakeTypedValue(NumericUpDown nu)
+        {
+            decimal number;
+            if (decimal.TryParse(nu.Text, out number))
+            {
+                nu.Value = Math.Max(nu.Minimum, Math.Min(nu.Maximum, Math.Round(number, nu.DecimalPlaces)));
+            }
+        }
+
+        /// <summary>
         /// Calculates boundaries of a rectangle list.
         /// </summary>
         /// <param name="rectFList">The rect f list.</param>

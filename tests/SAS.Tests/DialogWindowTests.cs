@@ -37,6 +37,24 @@ namespace SAS.Tests
             Assert.False(read.ShowCatalogOnStartup);
         }
 
+        [Fact]
+        public void TheBackupIntervalTypedOverTheOneShownIsSaved()
+        {
+            using (SettingsForm form = new SettingsForm())
+            {
+                form.ProgramSettings = new ProgramSettings();
+                form.Show();
+                // Typed over the field as a user types (one key each): "5", OK, "3", OK.
+                NumericUpDown nu = Control<NumericUpDown>(form, "nuBackupInterval");
+                nu.Text = "5";
+                Control<Button>(form, "btnOK").PerformClick();
+                Assert.Equal(5, AlbumForm.GetProgramSettings(false).BackupIntervalMin);
+                nu.Text = "3";
+                Control<Button>(form, "btnOK").PerformClick();
+                Assert.Equal(3, AlbumForm.GetProgramSettings(false).BackupIntervalMin);
+            }
+        }
+
         [Theory]
         [InlineData(PageRenumberOptionEnum.Always, new[] { "1", "A-7", "3", "A-8" })]
         [InlineData(PageRenumberOptionEnum.Never, new[] { "1", "A-7", "3", "4" })]
