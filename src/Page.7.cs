@@ -973,6 +973,12 @@ namespace SAS
             if (DrawAction != DrawActionEnum.daSelect && DrawAction != DrawActionEnum.daResize)
             {
                 drawPanel_MouseDown(sender, ToDrawPanel(sender, e));
+                // The object pressed holds the mouse: the drawing area takes it, so the new
+                // shape follows the mouse and ends on its release there.
+                if (drawState == DrawStateEnum.Drawing && DrawAction != DrawActionEnum.daStampPolyline)
+                {
+                    drawPanel.Capture = true;
+                }
             }
         }
 

@@ -79,6 +79,29 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void AStampDrawnFromAPressOnAnotherGetsTheMouseForTheDrawingArea()
+        {
+            Page page = new Album().AddPage(true, false);
+            StampRect below = new StampRect(page.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(below);
+            below.WidthMM = 60; below.HeightMM = 60;
+            using (Form form = new Form() { Size = new Size(900, 900) })
+            {
+                form.Controls.Add(page);
+                form.Show();
+                Application.DoEvents();
+                page.DrawAction = Page.DrawActionEnum.daStampRect;
+                Panel drawPanel = (Panel)typeof(Page).GetField("drawPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(below, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
+
+                // the moves and the release go to the drawing area, which draws the new stamp
+                Assert.True(drawPanel.Capture);
+                Assert.Equal(2, page.RectObjList.OfType<StampRect>().Count());
+                drawPanel.Capture = false;
+            }
+        }
+
+        [Fact]
         public void PageNumbersLieTwoMillimetresInsideTheMargins()
         {
             Page page = new Album().AddPage(true, false);
