@@ -719,7 +719,8 @@ namespace SAS
                 {
                     (copy as PageNumber).SetTextString(page.PageNumber);
                 }
-                copies.Add(copy);
+                // Sent to the back one by one, so listed last to first to keep the template's order
+                copies.Insert(0, copy);
             }
             page.SendTemplateRectObjsToBack(copies);
             page.CheckGaps();

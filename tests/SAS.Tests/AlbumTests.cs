@@ -134,6 +134,7 @@ namespace SAS.Tests
             Border border = new Border(template.DefaultBorderSettings, 0, 0, 1f);
             templatePage.AddRectObj(border);
             border.LeftMM = 5; border.TopMM = 6; border.WidthMM = 150; border.HeightMM = 200;
+            templatePage.AddRectObj(new Text(template.DefaultTextSettings, 0, 0, 1f, null));
             string fileName = TempFile(".tplx");
             Save(template, fileName);
 
@@ -149,9 +150,11 @@ namespace SAS.Tests
                 Assert.True(shown.IsTemplateRectObj);
                 Assert.False(shown.CanBeSelected);
                 Assert.Equal(new RectangleF(5, 6, 150, 200), new RectangleF(shown.LeftMM, shown.TopMM, shown.WidthMM, shown.HeightMM));
+                // In the template's order: the text above the border.
+                Assert.Equal(new[] { typeof(Border), typeof(Text) }, page.RectObjList.Select(r => r.GetType()));
             }
             // A page added later shows them too.
-            Assert.Single(album.AddPage(false, false).RectObjList.OfType<Border>());
+            Assert.Equal(new[] { typeof(Border), typeof(Text) }, album.AddPage(false, false).RectObjList.Select(r => r.GetType()));
         }
 
         [Fact]
