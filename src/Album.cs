@@ -856,9 +856,9 @@ namespace SAS
             try
             {
                 method.Invoke(target, parameters);
-                // The objects brought back are selectable as the editing mode now has it, not as
-                // it was when the step was made
-                (data as List<RectObj>)?.Where(r => r.Parent != null).ToList().ForEach(r => r.CanBeSelected = r.IsTemplateRectObj == isTemplateEditing);
+                // The page's objects, put back or changed, are selectable as the editing mode now
+                // has it, not as it was when the step was made
+                (target as Page)?.RectObjList.ForEach(r => r.CanBeSelected = r.IsTemplateRectObj == isTemplateEditing);
                 if (subItem.IsTemplateEditing && target is Page)
                 {
                     UpdateTemplate(target as Page);

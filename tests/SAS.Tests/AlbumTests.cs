@@ -280,9 +280,14 @@ namespace SAS.Tests
             Assert.Equal(left, album.PageList[1].RectObjList.OfType<Border>().Single().LeftMM);
             Assert.True(template.History.HasChanges);
 
+            // Undone and redone out of template editing, the template's objects stay unselectable.
+            album.IsTemplateEditing = false;
             album.Undo();
             Assert.Equal(5, template.PageList[0].RectObjList.OfType<Border>().Single().LeftMM, 3);
             Assert.All(album.PageList, p => Assert.Equal(5, p.RectObjList.OfType<Border>().Single().LeftMM, 3));
+            Assert.All(album.PageList, p => Assert.False(p.RectObjList.OfType<Border>().Single().CanBeSelected));
+            album.Redo();
+            Assert.All(album.PageList, p => Assert.False(p.RectObjList.OfType<Border>().Single().CanBeSelected));
         }
 
         [Fact]
