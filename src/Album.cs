@@ -1156,7 +1156,6 @@ namespace SAS
                     if (t != null)
                     {
                         template = t;
-                        DefaultAlbumSettings = t.DefaultAlbumSettings;
                     }
                 }
 

@@ -158,6 +158,31 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void AlbumWithATemplateReopensWithItsOwnPageSetup()
+        {
+            string templateFile = TempFile(".tplx");
+            Save(new Template(), templateFile);
+            Album album = new Album();
+            album.AddPage(true, false);
+            album.Template = Template.FromFile(templateFile, true);
+            AlbumSettings settings = new AlbumSettings(album.DefaultAlbumSettings);
+            settings.PageWidth = 200; settings.PageHeight = 250; settings.Landscape = true; settings.MarginTop = 15;
+            settings.PageNumberLocation = PageNumberLocationEnum.BottomCenter;
+            album.SetDefaultAlbumSettings(settings);
+            string fileName = TempFile(".albx");
+            Save(album, fileName);
+
+            Album read = Album.FromFile(fileName, true);
+            File.Delete(fileName);
+            File.Delete(templateFile);
+            Assert.NotNull(read.Template);
+            Assert.Equal(PageNumberLocationEnum.BottomCenter, read.DefaultAlbumSettings.PageNumberLocation);
+            Page added = read.AddPage(false, false);
+            Assert.Equal(new[] { 200f, 250f, 15f }, new[] { added.PageWidth, added.PageHeight, added.MarginTop });
+            Assert.True(added.Landscape);
+        }
+
+        [Fact]
         public void MoveAndDeleteAreUndoneAndRedone()
         {
             Album album = new Album();
