@@ -134,6 +134,7 @@ namespace SAS.Tests
             Border border = new Border(template.DefaultBorderSettings, 0, 0, 1f);
             templatePage.AddRectObj(border);
             border.LeftMM = 5; border.TopMM = 6; border.WidthMM = 150; border.HeightMM = 200;
+            templatePage.AddRectObj(new Text(template.DefaultTextSettings, 0, 0, 1f, null));
             string fileName = TempFile(".tplx");
             Save(template, fileName);
 
@@ -149,9 +150,36 @@ namespace SAS.Tests
                 Assert.True(shown.IsTemplateRectObj);
                 Assert.False(shown.CanBeSelected);
                 Assert.Equal(new RectangleF(5, 6, 150, 200), new RectangleF(shown.LeftMM, shown.TopMM, shown.WidthMM, shown.HeightMM));
+                // In the template's order: the text above the border.
+                Assert.Equal(new[] { typeof(Border), typeof(Text) }, page.RectObjList.Select(r => r.GetType()));
             }
             // A page added later shows them too.
-            Assert.Single(album.AddPage(false, false).RectObjList.OfType<Border>());
+            Assert.Equal(new[] { typeof(Border), typeof(Text) }, album.AddPage(false, false).RectObjList.Select(r => r.GetType()));
+        }
+
+        [Fact]
+        public void AlbumWithATemplateReopensWithItsOwnPageSetup()
+        {
+            string templateFile = TempFile(".tplx");
+            Save(new Template(), templateFile);
+            Album album = new Album();
+            album.AddPage(true, false);
+            album.Template = Template.FromFile(templateFile, true);
+            AlbumSettings settings = new AlbumSettings(album.DefaultAlbumSettings);
+            settings.PageWidth = 200; settings.PageHeight = 250; settings.Landscape = true; settings.MarginTop = 15;
+            settings.PageNumberLocation = PageNumberLocationEnum.BottomCenter;
+            album.SetDefaultAlbumSettings(settings);
+            string fileName = TempFile(".albx");
+            Save(album, fileName);
+
+            Album read = Album.FromFile(fileName, true);
+            File.Delete(fileName);
+            File.Delete(templateFile);
+            Assert.NotNull(read.Template);
+            Assert.Equal(PageNumberLocationEnum.BottomCenter, read.DefaultAlbumSettings.PageNumberLocation);
+            Page added = read.AddPage(false, false);
+            Assert.Equal(new[] { 200f, 250f, 15f }, new[] { added.PageWidth, added.PageHeight, added.MarginTop });
+            Assert.True(added.Landscape);
         }
 
         [Fact]
@@ -277,9 +305,14 @@ namespace SAS.Tests
             Assert.Equal(left, album.PageList[1].RectObjList.OfType<Border>().Single().LeftMM);
             Assert.True(template.History.HasChanges);
 
+            // Undone and redone out of template editing, the template's objects stay unselectable.
+            album.IsTemplateEditing = false;
             album.Undo();
             Assert.Equal(5, template.PageList[0].RectObjList.OfType<Border>().Single().LeftMM, 3);
             Assert.All(album.PageList, p => Assert.Equal(5, p.RectObjList.OfType<Border>().Single().LeftMM, 3));
+            Assert.All(album.PageList, p => Assert.False(p.RectObjList.OfType<Border>().Single().CanBeSelected));
+            album.Redo();
+            Assert.All(album.PageList, p => Assert.False(p.RectObjList.OfType<Border>().Single().CanBeSelected));
         }
 
         [Fact]
