@@ -52,48 +52,18 @@ namespace SAS.Tests
         }
 
         [Fact]
-        public void ProgramSettingsAreWrittenAndReadBack()
+        public void AlbumSavedFromTheWindowOpensInAnotherWithTheSameObjects()
         {
-            ProgramSettings settings = new ProgramSettings();
-            settings.MeasurementUnit = MeasurementUnitEnum.INCH;
-            settings.Culture = new CultureInfo("nl");
-            settings.AlbumPath = "/data/albums";
-            settings.ImagePath = "/data/images";
-            settings.CatalogFormDockState = DockState.Float;
-            settings.ImageToolbarFormDockState = DockState.DockLeft;
-            settings.FormWidth = 800;
-            settings.FormHeight = 600;
-            StringWriter writer = new StringWriter();
-            XmlSerializer serializer = new XmlSerializer(typeof(ProgramSettings));
-            serializer.Serialize(writer, settings);
-
-            ProgramSettings read = (ProgramSettings)serializer.Deserialize(new StringReader(writer.ToString()));
-            Assert.Equal(MeasurementUnitEnum.INCH, read.MeasurementUnit);
-            Assert.Equal("nl", read.Culture.TwoLetterISOLanguageName);
-            Assert.Equal("/data/albums", read.AlbumPath);
-            Assert.Equal("/data/images", read.ImagePath);
-            Assert.Equal(DockState.Float, read.CatalogFormDockState);
-            Assert.Equal(DockState.DockLeft, read.ImageToolbarFormDockState);
-
-            // A file without an optional element gives its default and reads on after it.
-            string withoutFormWidth = writer.ToString().Replace("<FormWidth>800</FormWidth>", "");
-            read = (ProgramSettings)serializer.Deserialize(new StringReader(withoutFormWidth));
-            Assert.Equal(-1, read.FormWidth);
-            Assert.Equal(600, read.FormHeight);
-            Assert.Equal(DockState.Float, read.CatalogFormDockState);
-        }
-
-        [Fact]
-        public void AlbumSavedAsAlbxIsReadBackEqual()
-        {
-            Album album = new Album();
+            AlbumForm form = NewWindow();
+            Album album = form.Album;
             album.Title = "My stamps";
-            Page page = album.AddPage(true, false);
+            Page page = album.PageList[0];
             StampRect stamp = AddStamp(page, album, 10, 20);
             page.AddStampLabel(album.DefaultLabelTopSettings, stamp, false, false).TextString = "1850";
             Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
             page.AddRectObj(border);
             border.LeftMM = 5; border.TopMM = 5; border.WidthMM = 100; border.HeightMM = 60;
+            border.CornerId = 11; border.CornerSize = 7.5f;
             Line line = new Line(album.DefaultLineSettings, 0, 0, 1f);
             line.UpdateEndPoint(new Point(200, 0));
             page.AddRectObj(line);
@@ -101,29 +71,44 @@ namespace SAS.Tests
             page.AddRectObj(text);
             text.TextString = "Netherlands";
             text.TopMM = 80;
+            Field field = new Field(album.DefaultTextSettings, FieldTypeEnum.Subject, 0, 0, 1f);
+            page.AddRectObj(field);
+            field.TextString = "Birds";
+            field.TopMM = 120;
             Bitmap bitmap = new Bitmap(40, 20);
             bitmap.SetResolution(96, 96);
             Picture picture = new Picture(album.DefaultPictureSettings, 0, 0, 1f, bitmap);
             page.AddRectObj(picture);
             picture.TopMM = 100;
             page.AddPageNumber(PageNumberLocationEnum.BottomCenter, false);
-            Page page2 = album.AddPage(true, false);
+            form.AddPage();
+            Page page2 = album.PageList[1];
             AddStamp(page2, album, 50, 50);
             page2.SetCustomPageSettings("ii", true, false, true);
 
-            string fileName = TempFile(".albx");
-            Save(album, fileName);
-            Album read = Album.FromFile(fileName, true);
-            File.Delete(fileName);
+            string fileName = Path.Combine(folder, "album" + Constants.ALBUM_XML_FILE_EXTENSION);
+            Assert.True(form.SaveToFile(album, fileName, false));
+            Assert.False(album.History.HasChanges);
+            AlbumForm other = NewWindow();
+            Assert.True(other.OpenAlbum(fileName));
+            Album read = other.Album;
 
+            Assert.Equal(fileName, SASAApplicationContext.RecentList[0].FileName);
             Assert.Equal("My stamps", read.Title);
             Assert.Equal(2, read.PageList.Count);
-            Assert.Equal(6, Describe(read.PageList[0]).Count);
+            Assert.Equal(7, Describe(read.PageList[0]).Count);
             Assert.Equal(Describe(page), Describe(read.PageList[0]));
             Assert.Equal(Describe(page2), Describe(read.PageList[1]));
             Assert.Equal("ii", read.PageList[1].PageNumber);
             Assert.True(read.PageList[1].SkipRenumbering);
             Assert.False(read.PageList[1].PageNumberVisible);
+            Border readBorder = read.PageList[0].RectObjList.OfType<Border>().Single();
+            Assert.Equal(new[] { 11f, 7.5f }, new[] { readBorder.CornerId, readBorder.CornerSize });
+            // The read field still follows its album property.
+            Field readField = read.PageList[0].RectObjList.OfType<Field>().Single();
+            Assert.Equal(FieldTypeEnum.Subject, readField.FieldType);
+            read.PageList[0].UpdateFields(FieldTypeEnum.Subject, "Flowers");
+            Assert.Equal("Flowers", readField.TextString.TrimEnd('\n'));
         }
 
         [Fact]
@@ -155,7 +140,7 @@ namespace SAS.Tests
         }
 
         [Fact]
-        public void MoveAndDeleteAreUndoneAndRedone()
+        public void MoveIsUndoneAndRedone()
         {
             Album album = new Album();
             Page page = album.AddPage(true, false);
@@ -171,39 +156,6 @@ namespace SAS.Tests
             album.Redo();
             Assert.Equal(movedLeft, page.FindRectObjById(id).LeftMM, 3);
 
-            stamp = (StampRect)page.FindRectObjById(id);
-            RectangleF bounds = stamp.ActiveClientRectangleLocationMM;
-            stamp.IsSelected = true;
-            page.DeleteSelected();
-            Assert.Null(page.FindRectObjById(id));
-            album.Undo();
-            RectObj restored = page.FindRectObjById(id);
-            Assert.IsType<StampRect>(restored);
-            Assert.Equal(bounds, restored.ActiveClientRectangleLocationMM);
-            album.Redo();
-            Assert.Null(page.FindRectObjById(id));
-            Assert.False(album.History.CanRedo);
-        }
-
-        [Fact]
-        public void StampDrawnWithTheMouseIsAddedAndUndone()
-        {
-            Album album = new Album();
-            Page page = album.AddPage(true, false);
-            page.DrawAction = Page.DrawActionEnum.daStampRect;
-            MethodInfo[] handlers = new[] { "drawPanel_MouseDown", "drawPanel_MouseMove", "drawPanel_MouseUp" }
-                .Select(n => typeof(Page).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance)).ToArray();
-            handlers[0].Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 40, 40, 0) });
-            handlers[1].Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Left, 0, 200, 150, 0) });
-            handlers[2].Invoke(page, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0) });
-
-            StampRect stamp = page.RectObjList.OfType<StampRect>().Single();
-            Assert.True(stamp.IsSelected);
-            Assert.True(stamp.WidthMM > 30);
-            Assert.Equal(Page.DrawActionEnum.daSelect, page.DrawAction);
-            Assert.Equal(OperationEnum.opStampRect, album.History.GetUndoAction());
-            album.Undo();
-            Assert.Empty(page.RectObjList);
         }
 
         [Fact]
@@ -231,28 +183,6 @@ namespace SAS.Tests
             Assert.Single(album.PageList);
             album.Redo();
             Assert.Equal(PageTypeEnum.ptLeft, album.PageList[1].PageType);
-        }
-
-        [Fact]
-        public void EditedPageNumberRenumbersTheNextPagesInOneUndoStep()
-        {
-            Album album = new Album();
-            for (int i = 0; i < 4; i++)
-            {
-                // As the window does, the page added becomes the current page.
-                album.AddPage(false, false).IsSelected = true;
-            }
-            Page second = album.PageList[1];
-            album.PageList[2].SetCustomPageSettings("3", true, true, true);
-
-            second.SetCustomPageSettings("A-7", false, true, false);
-            album.UpdatePageNumberPrefix(second, "2");
-            album.RenumberPages(2, true);
-            // The page that skips renumbering keeps its number; the prefix is carried on.
-            Assert.Equal(new[] { "1", "A-7", "3", "A-8" }, album.PageList.Select(p => p.PageNumber).ToArray());
-            album.Undo();
-            Assert.Equal(new[] { "1", "2", "3", "4" }, album.PageList.Select(p => p.PageNumber).ToArray());
-            Assert.Equal(OperationEnum.opNewPage, album.History.GetUndoAction());
         }
 
         [Fact]

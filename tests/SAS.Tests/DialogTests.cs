@@ -9,14 +9,22 @@ namespace SAS.Tests
 {
     public class DialogTests : TempFolderTests
     {
-        static T Control<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         static void Click(Form form, string name)
         {
-            Control<Button>(form, name).PerformClick();
+            Field<Button>(form, name).PerformClick();
+        }
+
+        [Fact]
+        public void AboutBoxShowsTheVersionAndUnregisteredTheEvaluationText()
+        {
+            using (AboutForm form = new AboutForm())
+            {
+                form.Show();
+                Assert.Equal(string.Format("Version {0}.{1}", Constants.VERSION_MAJOR, Constants.VERSION_MINOR), Field<Label>(form, "lblVersion").Text);
+                Assert.Equal(SAS.Properties.Resources.AboutForm_MsgEvaluationVersion, Field<Label>(form, "lblLicense").Text);
+                Assert.True(Field<LinkLabel>(form, "lnkBuyNow").Visible);
+                Assert.True(Field<Button>(form, "btnOK").Visible);
+            }
         }
 
         [Fact]
@@ -30,7 +38,7 @@ namespace SAS.Tests
                 form.InitPositionHorzMM = 60f;
                 form.InitPositionVertMM = 29.9f;
                 form.Show();
-                MeasurementNumericUpDown nuHorz = Control<MeasurementNumericUpDown>(form, "nuHorz");
+                MeasurementNumericUpDown nuHorz = Field<MeasurementNumericUpDown>(form, "nuHorz");
                 // The clicked line is selected; its new place replaces it.
                 nuHorz.Value = 2m;
                 Click(form, "btnChangeHorz");
@@ -66,8 +74,8 @@ namespace SAS.Tests
             {
                 FindResult result = null;
                 form.OnFindNext += (sender, e) => result = album.FindNext(e);
-                Control<TextBox>(form, "txtFind").Text = "red";
-                ComboBox direction = Control<ComboBox>(form, "cbDirection");
+                Field<TextBox>(form, "txtFind").Text = "red";
+                ComboBox direction = Field<ComboBox>(form, "cbDirection");
                 // Found page, or -1 when the end is reached and going on must be confirmed.
                 System.Func<int> findNext = () =>
                 {
@@ -103,9 +111,9 @@ namespace SAS.Tests
                 dialog.TemplateExtension = ".none*";
                 dialog.TemplateFullPath = string.Empty;
                 dialog.Show();
-                Control<MeasurementNumericUpDown>(dialog, "nuMarginLeft").Value = 0.5m;
-                Control<ComboBox>(dialog, "cbPageNumberLocation").SelectedIndex = (int)PageNumberLocationEnum.BottomRight;
-                Control<ComboBox>(dialog, "cbPageRenumberOption").SelectedIndex = (int)PageRenumberOptionEnum.Always;
+                Field<MeasurementNumericUpDown>(dialog, "nuMarginLeft").Value = 0.5m;
+                Field<ComboBox>(dialog, "cbPageNumberLocation").SelectedIndex = (int)PageNumberLocationEnum.BottomRight;
+                Field<ComboBox>(dialog, "cbPageRenumberOption").SelectedIndex = (int)PageRenumberOptionEnum.Always;
                 Click(dialog, "btnOK");
             }
             Assert.Equal(12.345f, settings.MarginTop);

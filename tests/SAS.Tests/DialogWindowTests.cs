@@ -1,7 +1,7 @@
+using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using SAS;
 using Xunit;
 
@@ -10,24 +10,22 @@ namespace SAS.Tests
     // Waits for the main window (AlbumForm.SetProgramSettings/GetProgramSettings, PageNumberChanged).
     public class DialogWindowTests : TempFolderTests
     {
-        static T Control<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         [Fact]
         public void SettingsChangedInTheSettingsFormAreSavedAndReadBack()
         {
+            // None before the first setup.
+            Assert.Null(AlbumForm.GetProgramSettings(false));
             using (SettingsForm form = new SettingsForm())
             {
                 form.ProgramSettings = new ProgramSettings();
                 form.Show();
-                Control<TextBox>(form, "txtAlbumPath").Text = "/data/albums";
-                Control<NumericUpDown>(form, "nuBackupInterval").Value = 15;
-                Control<ComboBox>(form, "cbLanguage").SelectedIndex = 1;
-                Control<ComboBox>(form, "cbMeasurementUnit").SelectedIndex = 1;
-                Control<CheckBox>(form, "chkShowCatalogOnStartup").Checked = false;
-                Control<Button>(form, "btnOK").PerformClick();
+                Field<TextBox>(form, "txtAlbumPath").Text = "/data/albums";
+                // Typed over the field as a user types it.
+                Field<NumericUpDown>(form, "nuBackupInterval").Text = "15";
+                Field<ComboBox>(form, "cbLanguage").SelectedIndex = 1;
+                Field<ComboBox>(form, "cbMeasurementUnit").SelectedIndex = 1;
+                Field<CheckBox>(form, "chkShowCatalogOnStartup").Checked = false;
+                Field<Button>(form, "btnOK").PerformClick();
             }
             ProgramSettings read = AlbumForm.GetProgramSettings(false);
             Assert.Equal("/data/albums", read.AlbumPath);
@@ -35,53 +33,40 @@ namespace SAS.Tests
             Assert.Equal("nl", read.Culture.TwoLetterISOLanguageName);
             Assert.Equal(MeasurementUnitEnum.INCH, read.MeasurementUnit);
             Assert.False(read.ShowCatalogOnStartup);
+
+            // A file of an older version without an optional element gives its default and reads on after it.
+            string file = Directory.GetFiles(folder, "SASSettings.xml", SearchOption.AllDirectories).Single();
+            string older = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file), "<FormWidth>.*</FormWidth>", "");
+            read = (ProgramSettings)new XmlSerializer(typeof(ProgramSettings)).Deserialize(new StringReader(older));
+            Assert.Equal(-1, read.FormWidth);
+            Assert.False(read.ShowCatalogOnStartup);
         }
 
         [Fact]
-        public void TheBackupIntervalTypedOverTheOneShownIsSaved()
+        public void AnEditedPageNumberRenumbersTheNextPagesAsTheOptionSaysInOneUndoStep()
         {
-            using (SettingsForm form = new SettingsForm())
+            AlbumForm form = NewWindow();
+            Album album = form.Album;
+            for (int i = 0; i < 3; i++)
             {
-                form.ProgramSettings = new ProgramSettings();
-                form.Show();
-                // Typed over the field as a user types (one key each): "5", OK, "3", OK.
-                NumericUpDown nu = Control<NumericUpDown>(form, "nuBackupInterval");
-                nu.Text = "5";
-                Control<Button>(form, "btnOK").PerformClick();
-                Assert.Equal(5, AlbumForm.GetProgramSettings(false).BackupIntervalMin);
-                nu.Text = "3";
-                Control<Button>(form, "btnOK").PerformClick();
-                Assert.Equal(3, AlbumForm.GetProgramSettings(false).BackupIntervalMin);
+                form.AddPage();
             }
-        }
-
-        [Theory]
-        [InlineData(PageRenumberOptionEnum.Always, new[] { "1", "A-7", "3", "A-8" })]
-        [InlineData(PageRenumberOptionEnum.Never, new[] { "1", "A-7", "3", "4" })]
-        public void AnEditedPageNumberRenumbersTheNextPagesAsTheOptionSays(PageRenumberOptionEnum option, string[] expected)
-        {
-            Album album = new Album();
-            for (int i = 0; i < 4; i++)
-            {
-                album.AddPage(false, false).IsSelected = true;
-            }
-            album.DefaultAlbumSettings.PageRenumberOption = option;
             album.PageList[2].SetCustomPageSettings("3", true, true, true);
-            // The window's renumbering, on a window with only its album.
-            AlbumForm window = (AlbumForm)FormatterServices.GetUninitializedObject(typeof(AlbumForm));
-            typeof(AlbumForm).GetField("album", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, album);
             Page page = album.PageList[1];
-            string oldPageNumber = page.PageNumber;
-            using (PageNumberForm form = new PageNumberForm())
-            {
-                form.PageNumber = page.PageNumber;
-                form.SkipRenumbering = page.SkipRenumbering;
-                form.ShowPageNumber = page.PageNumberVisible;
-                form.PageNumber = "A-7";
-                page.SetCustomPageSettings(form.PageNumber, form.SkipRenumbering, form.ShowPageNumber, false);
-            }
-            typeof(AlbumForm).GetMethod("PageNumberChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { page, oldPageNumber });
-            Assert.Equal(expected, album.PageList.Select(p => p.PageNumber).ToArray());
+            System.Reflection.MethodInfo pageNumberChanged = typeof(AlbumForm).GetMethod("PageNumberChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+            // The page that skips renumbering keeps its number; the prefix is carried on.
+            album.DefaultAlbumSettings.PageRenumberOption = PageRenumberOptionEnum.Always;
+            page.SetCustomPageSettings("A-7", false, true, false);
+            pageNumberChanged.Invoke(form, new object[] { page, "2" });
+            Assert.Equal(new[] { "1", "A-7", "3", "A-8" }, album.PageList.Select(p => p.PageNumber).ToArray());
+            album.Undo();
+            Assert.Equal(new[] { "1", "2", "3", "4" }, album.PageList.Select(p => p.PageNumber).ToArray());
+
+            album.DefaultAlbumSettings.PageRenumberOption = PageRenumberOptionEnum.Never;
+            page.SetCustomPageSettings("A-7", false, true, false);
+            pageNumberChanged.Invoke(form, new object[] { page, "2" });
+            Assert.Equal(new[] { "1", "A-7", "3", "4" }, album.PageList.Select(p => p.PageNumber).ToArray());
         }
     }
 }

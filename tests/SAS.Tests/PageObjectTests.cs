@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using SAS;
 using Xunit;
 
@@ -12,37 +10,6 @@ namespace SAS.Tests
 {
     public class PageObjectTests : TempFolderTests
     {
-        [Fact]
-        public void FieldAndBorderKeepTheirKindThroughSaveAndLoad()
-        {
-            Album album = new Album();
-            Page page = album.AddPage(true, false);
-            Field field = new Field(album.DefaultTextSettings, FieldTypeEnum.Subject, 0, 0, 1f);
-            page.AddRectObj(field);
-            field.TextString = "Birds";
-            Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
-            page.AddRectObj(border);
-            border.TopMM = 30; border.WidthMM = 100; border.HeightMM = 50;
-            border.CornerId = 11; border.CornerSize = 7.5f;
-
-            string fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".albx");
-            using (Stream stream = File.Create(fileName))
-            {
-                new XmlSerializer(typeof(Album)).Serialize(stream, album);
-            }
-            Page read = Album.FromFile(fileName, true).PageList.Single();
-            File.Delete(fileName);
-
-            Field readField = read.RectObjList.OfType<Field>().Single();
-            Border readBorder = read.RectObjList.OfType<Border>().Single();
-            Assert.Equal(FieldTypeEnum.Subject, readField.FieldType);
-            Assert.Equal("Birds", readField.TextString.TrimEnd('\n'));
-            Assert.Equal(new[] { 11f, 7.5f, 30f, 100f }, new[] { readBorder.CornerId, readBorder.CornerSize, readBorder.TopMM, readBorder.WidthMM });
-            // The read field still follows its album property.
-            read.UpdateFields(FieldTypeEnum.Subject, "Flowers");
-            Assert.Equal("Flowers", readField.TextString.TrimEnd('\n'));
-        }
-
         [Fact]
         public void PolylineIsDrawnByClicksOnItselfAndClosesOnItsFirstPoint()
         {

@@ -105,8 +105,12 @@ namespace SAS.Tests
                 typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(drawPanel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at, at, 0) });
             }
 
-            Assert.Single(form.CurrentPage.RectObjList.OfType<StampRect>());
+            StampRect stamp = form.CurrentPage.RectObjList.OfType<StampRect>().Single();
+            Assert.True(stamp.IsSelected);
+            Assert.Equal(Page.DrawActionEnum.daSelect, form.CurrentPage.DrawAction);
             Assert.True(Field<RibbonButton>(form, "undoRibbonButton").Enabled);
+            Execute(form, "undoRibbonButton");
+            Assert.Empty(form.CurrentPage.RectObjList);
         }
 
         [Fact]

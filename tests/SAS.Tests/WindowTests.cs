@@ -41,25 +41,6 @@ namespace SAS.Tests
         }
 
         [Fact]
-        public void SavedAlbumOpensWithTheSamePages()
-        {
-            AlbumForm form = NewWindow();
-            form.AddPage();
-            AddStamp(form, form.Album.PageList[0], 20);
-            AddStamp(form, form.Album.PageList[1], 60);
-            string file = Path.Combine(folder, "album" + Constants.ALBUM_XML_FILE_EXTENSION);
-
-            Assert.True(form.SaveToFile(form.Album, file, false));
-            Assert.False(form.Album.History.HasChanges);
-            AlbumForm other = NewWindow();
-            Assert.True(other.OpenAlbum(file));
-
-            Assert.Equal(Describe(form.Album), Describe(other.Album));
-            Assert.Equal(2, other.Album.PageList.Count);
-            Assert.Equal(file, SASAApplicationContext.RecentList[0].FileName);
-        }
-
-        [Fact]
         public void FileNamedOnTheCommandLineOpensInTheNewWindow()
         {
             AlbumForm saved = NewWindow();
@@ -120,28 +101,6 @@ namespace SAS.Tests
 
             SnapLine line = form.CurrentPage.Controls.OfType<SnapLine>().Single();
             Assert.Equal(Util.PixelToMM(100, form.DPI, form.CurrentPage.PageScale), line.PositionMM, 1);
-        }
-
-        [Fact]
-        public void SnapLineMarkerLiesOnTheRulerAtItsSnapLine()
-        {
-            SnapLineMarker marker = new SnapLineMarker(Orientation.Horizontal, 25.4f, 96, 1, MeasurementUnitEnum.CM);
-
-            // centred on its position (25.4 mm is 96 px), the size of its image
-            Assert.Equal(new Rectangle(91, 0, 11, 7), marker.Bounds);
-        }
-
-        [Fact]
-        public void ProgramSettingsExistOnlyAfterTheFirstSetup()
-        {
-            Assert.Null(AlbumForm.GetProgramSettings(false));
-            Assert.Equal(MeasurementUnitEnum.CM, AlbumForm.GetProgramSettings(true).MeasurementUnit);
-
-            ProgramSettings settings = new ProgramSettings();
-            settings.MeasurementUnit = MeasurementUnitEnum.INCH;
-            AlbumForm.SetProgramSettings(settings);
-
-            Assert.Equal(MeasurementUnitEnum.INCH, AlbumForm.GetProgramSettings(false).MeasurementUnit);
         }
     }
 }

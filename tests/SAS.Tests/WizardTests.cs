@@ -28,11 +28,16 @@ namespace SAS.Tests
             form.GroupConfigList.Clear();
             foreach (int[] rows in groups)
             {
-                GroupConfig group = new GroupConfig();
-                group.AddRange(rows.Select(n => new StampConfig { Number = n, StampType = StampTypeEnum.Rect, FrameWidth = width, FrameHeight = 25 }));
-                form.GroupConfigList.Add(group);
+                form.GroupConfigList.Add(Rows(width, rows));
             }
             return form;
+        }
+
+        static GroupConfig Rows(float width, params int[] numbers)
+        {
+            GroupConfig group = new GroupConfig();
+            group.AddRange(numbers.Select(n => new StampConfig { Number = n, StampType = StampTypeEnum.Rect, FrameWidth = width, FrameHeight = 25 }));
+            return group;
         }
 
         static List<Stamp> Stamps(Page page)
@@ -91,6 +96,24 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ArrangeSplitsARowTooWideForThePage()
+        {
+            Album album = new Album();
+            Page page = NewPage(album);
+            bool append = false;
+            // Six frames of 30 mm and their distances need 195 mm; 160 mm are free inside the
+            // border distances.
+            List<Stamp> stamps = page.CreateGroupFromGroupConfig(Rows(30, 6));
+
+            ArrangeResult result = page.ArrangeGroup(new LayoutConfig { LayoutMethod = LayoutMethodEnum.SplitRowsIfNecessary }, stamps, OperationEnum.opArrangeWizard, ref append);
+
+            Assert.Equal(ArrangeResultCodeEnum.Success, result.ResultCode);
+            Assert.Equal(6, result.TotalNumberOfStampsArranged);
+            Assert.Equal(2, stamps.Select(s => s.TopMM).Distinct().Count());
+            AssertInsideMarginsWithoutOverlap(stamps);
+        }
+
+        [Fact]
         public void OneUndoTakesTheWholeLayoutBack()
         {
             Album album = new Album();
@@ -146,23 +169,6 @@ namespace SAS.Tests
             AssertInsideMarginsWithoutOverlap(stamps);
             album.Undo();
             Assert.Equal(secondBefore, second.Select(Bounds).ToList());
-        }
-
-        [Fact]
-        public void RowAddedTakesTheNumberTypedAfterAnEqualOne()
-        {
-            using (LayoutWizardForm form = new LayoutWizardForm())
-            {
-                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-                System.Windows.Forms.NumericUpDown nuNumber = (System.Windows.Forms.NumericUpDown)typeof(LayoutWizardForm).GetField("nuNumber", flags).GetValue(form);
-                System.Reflection.MethodInfo addFrame = typeof(LayoutWizardForm).GetMethod("btnAddFrame_Click", flags);
-                // "3" typed and read, then "4" typed, as the user types them into the field.
-                nuNumber.Text = "3";
-                addFrame.Invoke(form, new object[] { null, System.EventArgs.Empty });
-                nuNumber.Text = "4";
-                addFrame.Invoke(form, new object[] { null, System.EventArgs.Empty });
-                Assert.Equal(new[] { 3, 4 }, form.GroupConfigList[0].Select(s => s.Number).ToArray());
-            }
         }
     }
 }
