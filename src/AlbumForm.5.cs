@@ -304,7 +304,8 @@ namespace SAS
         public AlbumForm(Type albumType, string templateFileName)
         {
             InitializeComponent();
-            programSettings = GetProgramSettings(true);
+            // The settings are one for the program: a new window shares those of the open windows
+            programSettings = SASAApplicationContext.Instance.Forms.Select(f => f.ProgramSettings).FirstOrDefault() ?? GetProgramSettings(true);
             Album.MeasurementUnit = programSettings.MeasurementUnit;
 
             // The page view: rulers along the top and left, the pages in the scroll panel

@@ -69,14 +69,17 @@ namespace SAS
         protected void settingsRibbonButton_ExecuteEvent(object sender, ExecuteEventArgs e)
         {
             CurrentPage.EndEdit();
-            // The form edits a copy: the settings as saved, with this window's latest folders
+            // The form edits a copy: the settings as saved, with the windows' latest folders
             SetProgramSettings(ProgramSettings);
             using (SettingsForm f = new SettingsForm())
             {
                 f.ProgramSettings = GetProgramSettings(true);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
-                    ApplyProgramSettings(f.ProgramSettings);
+                    foreach (AlbumForm form in SASAApplicationContext.Instance.Forms)
+                    {
+                        form.ApplyProgramSettings(f.ProgramSettings);
+                    }
                 }
             }
         }

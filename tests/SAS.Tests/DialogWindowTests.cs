@@ -55,6 +55,27 @@ namespace SAS.Tests
             }
         }
 
+        [Fact]
+        public void SettingsAreOneForAllWindowsAndStaySavedWhenAnotherWindowClosesLast()
+        {
+            AlbumForm first = NewWindow();
+            AlbumForm second = NewWindow();
+            // As an image taken from the folder in the first window sets it
+            first.ProgramSettings.ImagePath = folder;
+            Answering(DialogResult.OK, () => Execute(second, "settingsRibbonButton"), dialog =>
+            {
+                Control<ComboBox>(dialog, "cbMeasurementUnit").SelectedIndex = 1;
+                Control<Button>(dialog, "btnOK").PerformClick();
+            });
+            Close(second);
+
+            Assert.Equal(MeasurementUnitEnum.INCH, first.ProgramSettings.MeasurementUnit);
+            Close(first);
+            ProgramSettings saved = AlbumForm.GetProgramSettings(false);
+            Assert.Equal(MeasurementUnitEnum.INCH, saved.MeasurementUnit);
+            Assert.Equal(folder, saved.ImagePath);
+        }
+
         [Theory]
         [InlineData(PageRenumberOptionEnum.Always, new[] { "1", "A-7", "3", "A-8" })]
         [InlineData(PageRenumberOptionEnum.Never, new[] { "1", "A-7", "3", "4" })]

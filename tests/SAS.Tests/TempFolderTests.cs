@@ -77,9 +77,10 @@ namespace SAS.Tests
         }
 
         /// <summary>
-        /// Runs the action and answers every modal dialog it shows; gives the dialogs' captions.
+        /// Runs the action and answers every modal dialog it shows, after fill (when given) has
+        /// filled it in; gives the dialogs' captions.
         /// </summary>
-        protected static List<string> Answering(DialogResult answer, Action action)
+        protected static List<string> Answering(DialogResult answer, Action action, Action<Form> fill = null)
         {
             List<string> shown = new List<string>();
             using (Timer timer = new Timer())
@@ -90,6 +91,7 @@ namespace SAS.Tests
                     foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
                         shown.Add(dialog.Text);
+                        fill?.Invoke(dialog);
                         dialog.DialogResult = answer;
                     }
                 };
