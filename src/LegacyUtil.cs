@@ -2925,6 +2925,7 @@ namespace SAS
             // Despite this method's name, the data is read with the version 1 layout.
             var data = (StampData_1)LegacyUtil.ReadStruct(stream, typeof(StampData_1));
             ro.GroupId = data.SeriesID;
+            Page.UseGroupId(data.SeriesID);
             ro.IsImageVisible = data.PictureVisible;
 
             // LabelKnown1

@@ -332,6 +332,14 @@ namespace SAS
             return ++groupId;
         }
 
+        /// <summary>
+        /// Moves the counter past a group id read from a file, so that no new group takes it.
+        /// </summary>
+        public static void UseGroupId(int readGroupId)
+        {
+            groupId = Math.Max(groupId, readGroupId);
+        }
+
         protected void ShowHideGroupIndicators()
         {
             List<Stamp> stampList = GetSelected().OfType<Stamp>().ToList();

@@ -2305,6 +2305,7 @@ namespace SAS
             // The field is set directly so that loading does not invalidate a group indicator on a
             // control that is not yet on a page.
             groupId = Util.TryParseInt(reader, "GroupId", 0, enUS);
+            Page.UseGroupId(groupId);
             IsTemplateRectObj = Util.TryParseBool(reader, "IsTemplateRectObj", false);
             IsImageVisible = Util.TryParseBool(reader, "IsImageVisible", true);
             IsMirrorable = Util.TryParseBool(reader, "IsMirrorable", true);

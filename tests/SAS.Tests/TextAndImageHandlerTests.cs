@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -114,6 +115,28 @@ namespace SAS.Tests
             form.CurrentPage.EndEdit();
 
             Assert.Equal("Price \u00A3 each", text.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
+        public void AGroupMadeAfterOpeningAnAlbumTakesAnIdTheAlbumDoesNotUse()
+        {
+            AlbumForm form = NewWindow();
+            AddStamp(form, 10).GroupId = 1;
+            AddStamp(form, 50).GroupId = 1;
+            string file = Path.Combine(folder, "groups" + Constants.ALBUM_XML_FILE_EXTENSION);
+            form.SaveToFile(form.Album, file, false);
+            Close(form);
+            // The program starts anew (no group made yet) and opens the album.
+            typeof(Page).GetField("groupId", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+            form = NewWindow();
+            Assert.True(form.OpenAlbum(file));
+            StampRect stamp = AddStamp(form, 90);
+            Select(form, stamp);
+            Execute(form, "groupRibbonButton");
+            Execute(form, "selectGroupRibbonButton");
+
+            Assert.Equal(new RectObj[] { stamp }, form.CurrentPage.GetSelected());
             Close(form);
         }
 
