@@ -189,13 +189,13 @@ namespace SAS
         protected void rectObj_OnSelect(object sender, EventArgs e)
         {
             SelectPage();
-            (sender as RectObj).IsFirstSelected = GetSelected().Count == 1;
             // Holding Ctrl, or a multi-select in progress, adds to the selection instead of
             // replacing it.
             if (!isMultiSelectOn && Control.ModifierKeys != Keys.Control)
             {
                 DeselectAllExceptFor(sender as RectObj);
             }
+            (sender as RectObj).IsFirstSelected = GetSelected().Count == 1;
             ShowHideGroupIndicators();
             if (OnRectObjSelectionChanged != null)
             {

@@ -50,6 +50,22 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void AlignLeftTakesTheStampClickedWhileTheLastDrawnWasSelected()
+        {
+            AlbumForm form = NewWindow();
+            AddStamp(form, 20);
+            StampRect clicked = AddStamp(form, 50);
+            AddStamp(form, 80).IsSelected = true;
+            clicked.IsSelected = true;
+
+            Execute(form, "selectAllRibbonButton");
+            Execute(form, "alignLeftRibbonButton");
+
+            Assert.Equal(new[] { 50f, 50f, 50f }, form.CurrentPage.RectObjList.OfType<StampRect>().Select(s => s.LeftMM));
+            Close(form);
+        }
+
+        [Fact]
         public void WidthSpinnerReadsTheSetUnitAndRefusesAValueOutOfRange()
         {
             AlbumForm form = NewWindow();
