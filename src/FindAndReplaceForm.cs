@@ -52,8 +52,8 @@ namespace SAS
         #region Find
 
         /// <summary>
-        /// Hands the current search with the action to the window. Without a search text the box
-        /// is shown to enter one.
+        /// Hands the current search with the action to the window; replace all starts a search of
+        /// its own. Without a search text the box is shown to enter one.
         /// </summary>
         public void FindNext(FindActionEnum findAction)
         {
@@ -66,7 +66,7 @@ namespace SAS
                 return;
             }
             FindEventArgs e = new FindEventArgs(findAction, txtFind.Text, txtReplace.Text,
-                (FindDirectionEnum)cbDirection.SelectedIndex, isNewSearch, chkMatchCase.Checked);
+                (FindDirectionEnum)cbDirection.SelectedIndex, isNewSearch || findAction == FindActionEnum.ReplaceAll, chkMatchCase.Checked);
             isNewSearch = false;
             OnFindNext?.Invoke(this, e);
         }

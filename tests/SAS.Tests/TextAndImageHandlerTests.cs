@@ -173,6 +173,26 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ReplaceAllAfterFindNextReplacesEveryWordAndCountsTheReplacements()
+        {
+            AlbumForm form = NewWindow();
+            Text first = AddText(form, "Red label and blue label");
+            Execute(form, "addPageRibbonButton");
+            Text second = AddText(form, "Green label");
+            Execute(form, "firstPageRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtFind").Text = "label";
+            Field<TextBox>(findForm, "txtReplace").Text = "mark";
+            findForm.FindNext(FindActionEnum.Find);
+            findForm.FindNext(FindActionEnum.Find);
+            Answering(DialogResult.Yes, () => findForm.FindNext(FindActionEnum.ReplaceAll));
+
+            Assert.Equal("Red mark and blue mark|Green mark", first.TextString.TrimEnd('\n') + "|" + second.TextString.TrimEnd('\n'));
+            Assert.Equal(3, Field<int>(form, "nrOfSearchStringOccurencesFound"));
+            Close(form);
+        }
+
+        [Fact]
         public void GoToPageShowsThePageAndTheRulersAndPageCommandsFollow()
         {
             AlbumForm form = NewWindow();
