@@ -7,6 +7,7 @@ using System.Net;
 using System.Security.Principal;
 using System.Text;
 using System.Threading;
+using System.Web;
 using System.Windows.Forms;
 
 namespace SAS
@@ -131,9 +132,7 @@ namespace SAS
                         try
                         {
                             string[] programInfo = RegistrationForm.ReadLicenseInfo();
-                            // Line breaks are written already URL-encoded because the body is
-                            // posted as form data.
-                            string newLine = "%0D%0A";
+                            string newLine = "\r\n";
                             StringBuilder builder = new StringBuilder();
                             builder.AppendFormat("Name: {0}" + newLine, programInfo.Length > 0 ? programInfo[0] : string.Empty);
                             builder.AppendFormat("Email: {0}" + newLine, programInfo.Length > 1 ? programInfo[1] : string.Empty);
@@ -173,16 +172,14 @@ namespace SAS
         {
             try
             {
-                // Only the newlines are encoded; other characters in the body, such as ampersands
-                // in paths or messages, are sent as they are.
-                string postString = "info=" + body + "&licname=" + licName;
+                // Each value is form-encoded, so an "&", "+" or "=" in it arrives as written
+                string postString = "info=" + HttpUtility.UrlEncode(body) + "&licname=" + HttpUtility.UrlEncode(licName);
                 HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.Create(Constants.SEND_ERROR_PATH);
                 webRequest.KeepAlive = false;
                 // HTTP 1.0 without keep-alive closes the connection after this single request.
                 webRequest.ProtocolVersion = HttpVersion.Version10;
                 webRequest.Method = "POST";
 
-                // ASCII encoding turns characters outside that range into question marks.
                 byte[] bytes = Encoding.ASCII.GetBytes(postString);
                 webRequest.ContentType = "application/x-www-form-urlencoded";
                 webRequest.ContentLength = bytes.Length;

@@ -85,8 +85,8 @@ namespace StandIn
             string body = new StreamReader(request.InputStream, Encoding.ASCII).ReadToEnd();
             Console.WriteLine("{0:HH:mm:ss} {1} {2}", DateTime.Now, request.HttpMethod, request.RawUrl);
             NameValueCollection query = HttpUtility.ParseQueryString(request.Url.Query);
-            // Form data as the program posts it: values are sent as they are, so "+" stays a plus.
-            NameValueCollection form = HttpUtility.ParseQueryString(body.Replace("+", "%2B"));
+            // Form data, decoded as a web server decodes it ("+" is a space).
+            NameValueCollection form = HttpUtility.ParseQueryString(body);
             string baseUrl = request.Url.GetLeftPart(UriPartial.Authority);
 
             switch (request.Url.AbsolutePath.ToLowerInvariant())

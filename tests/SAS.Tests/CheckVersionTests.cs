@@ -10,14 +10,15 @@ using Xunit;
 namespace SAS.Tests
 {
     /// <summary>
-    /// CheckVersion.Check against the publisher's service stand-in, started on a free loopback port
-    /// with 4.26 as the latest version.
+    /// CheckVersion.Check and the crash report against the publisher's service stand-in, started on
+    /// a free loopback port with 4.26 as the latest version.
     /// </summary>
     public class CheckVersionTests : TempFolderTests
     {
         readonly ServiceStandIn server;
         readonly string baseUrl;
         readonly string checkVersionPath = Constants.CHECK_VERSION_PATH;
+        readonly string sendErrorPath = Constants.SEND_ERROR_PATH;
         readonly int versionMinor = Constants.VERSION_MINOR;
 
         public CheckVersionTests()
@@ -30,6 +31,7 @@ namespace SAS.Tests
             server.Start();
             baseUrl = "http://127.0.0.1:" + port;
             Constants.CHECK_VERSION_PATH = baseUrl + "/CheckVersion.php?{0}";
+            Constants.SEND_ERROR_PATH = baseUrl + "/SendError.php";
 
             // The service is asked only once a "remind me later" date has passed.
             ProgramSettings settings = AlbumForm.GetProgramSettings(true);
@@ -42,6 +44,7 @@ namespace SAS.Tests
             base.Dispose();
             server.Stop();
             Constants.CHECK_VERSION_PATH = checkVersionPath;
+            Constants.SEND_ERROR_PATH = sendErrorPath;
             Constants.VERSION_MINOR = versionMinor;
         }
 
@@ -97,6 +100,33 @@ namespace SAS.Tests
             Assert.True(Check(out upgradeText));
             Assert.Null(upgradeText);
             Assert.True(new FileInfo(log).Length > before);
+        }
+
+        [Fact]
+        public void TheCrashReportReachesTheServiceWithItsDescriptionWhole()
+        {
+            // A settings file without a language stops the start with an error.
+            string settingsFile = Path.Combine(Constants.SAS_PATH, "SASSettings.xml");
+            File.WriteAllText(settingsFile, File.ReadAllText(settingsFile).Replace("<Culture>en</Culture>", "<Culture></Culture>"));
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                Answering(DialogResult.OK, () => typeof(AlbumForm).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }), dialog =>
+                {
+                    if (dialog is ExceptionForm)
+                    {
+                        ((ExceptionForm)dialog).txtDescription.Text = "settings & it stopped; 1+1=2";
+                    }
+                });
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Contains("Description: settings & it stopped; 1+1=2\r\n", printed.ToString());
         }
     }
 }
