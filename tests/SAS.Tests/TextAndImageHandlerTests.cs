@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -118,6 +119,28 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void AGroupMadeAfterOpeningAnAlbumTakesAnIdTheAlbumDoesNotUse()
+        {
+            AlbumForm form = NewWindow();
+            AddStamp(form, 10).GroupId = 1;
+            AddStamp(form, 50).GroupId = 1;
+            string file = Path.Combine(folder, "groups" + Constants.ALBUM_XML_FILE_EXTENSION);
+            form.SaveToFile(form.Album, file, false);
+            Close(form);
+            // The program starts anew (no group made yet) and opens the album.
+            typeof(Page).GetField("groupId", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+            form = NewWindow();
+            Assert.True(form.OpenAlbum(file));
+            StampRect stamp = AddStamp(form, 90);
+            Select(form, stamp);
+            Execute(form, "groupRibbonButton");
+            Execute(form, "selectGroupRibbonButton");
+
+            Assert.Equal(new RectObj[] { stamp }, form.CurrentPage.GetSelected());
+            Close(form);
+        }
+
+        [Fact]
         public void EmptyFieldDroppedOnThePageIsSelectedAndTakesItsValueLater()
         {
             // Insert description with no description yet: the page drops a copy of an empty field.
@@ -146,6 +169,26 @@ namespace SAS.Tests
             Answering(DialogResult.Yes, () => findForm.FindNext(FindActionEnum.ReplaceAll));
 
             Assert.Equal("Flowers of Europe", text.TextString.TrimEnd('\n'));
+            Close(form);
+        }
+
+        [Fact]
+        public void ReplaceAllAfterFindNextReplacesEveryWordAndCountsTheReplacements()
+        {
+            AlbumForm form = NewWindow();
+            Text first = AddText(form, "Red label and blue label");
+            Execute(form, "addPageRibbonButton");
+            Text second = AddText(form, "Green label");
+            Execute(form, "firstPageRibbonButton");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtFind").Text = "label";
+            Field<TextBox>(findForm, "txtReplace").Text = "mark";
+            findForm.FindNext(FindActionEnum.Find);
+            findForm.FindNext(FindActionEnum.Find);
+            Answering(DialogResult.Yes, () => findForm.FindNext(FindActionEnum.ReplaceAll));
+
+            Assert.Equal("Red mark and blue mark|Green mark", first.TextString.TrimEnd('\n') + "|" + second.TextString.TrimEnd('\n'));
+            Assert.Equal(3, Field<int>(form, "nrOfSearchStringOccurencesFound"));
             Close(form);
         }
 
