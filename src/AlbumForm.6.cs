@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -165,7 +166,10 @@ namespace SAS
                             using (Graphics g = Graphics.FromImage(bmp))
                             {
                                 g.Clear(Color.White);
-                                PrintPageToPdf(page, g, regText);
+                                // Drawn as for the printer, on the whole sheet: the objects at their
+                                // place inside the page margins
+                                Point offset = new Point(-Util.MMToPixel(page.MarginLeft, PDF_DPI, 1), -Util.MMToPixel(page.MarginTop, PDF_DPI, 1));
+                                page.Print(new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, null), PDF_DPI, 1, offset, regText);
                             }
                             PdfPage pdfPage = document.AddPage();
                             pdfPage.Width = XUnit.FromMillimeter(widthMM);
@@ -197,35 +201,6 @@ namespace SAS
                 PageScale = savedScale;
                 Cursor = Cursors.Default;
             }
-        }
-
-        /// <summary>
-        /// Draws the page as Page.Print does for the printer, on the whole sheet: the objects at
-        /// their place inside the page margins, no printer margins (Page.Print asks them of the
-        /// printer's page settings, which need an installed printer).
-        /// </summary>
-        protected void PrintPageToPdf(Page page, Graphics g, string watermark)
-        {
-            page.EndEdit();
-            if (!string.IsNullOrEmpty(watermark))
-            {
-                using (Font font = new Font("Arial", 18, FontStyle.Bold))
-                {
-                    SizeF size = g.MeasureString(watermark, font);
-                    float left = (g.VisibleClipBounds.Width - size.Width) / 2F;
-                    foreach (float top in new float[] { size.Height, (g.VisibleClipBounds.Height - size.Height) / 2F, g.VisibleClipBounds.Height - 2 * size.Height })
-                    {
-                        g.DrawString(watermark, font, Brushes.LightGray, left, top);
-                    }
-                }
-            }
-            Point offset = new Point(-Util.MMToPixel(page.MarginLeft, PDF_DPI, 1), -Util.MMToPixel(page.MarginTop, PDF_DPI, 1));
-            page.CheckGaps(g, PDF_DPI, 1);
-            foreach (RectObj ro in page.RectObjList.Where(r => page.PageNumberVisible || !(r is PageNumber)))
-            {
-                ro.Print(g, PDF_DPI, 1, offset, Point.Empty);
-            }
-            page.CheckGaps();
         }
 
         #endregion

@@ -3954,24 +3954,12 @@ namespace SAS
         /// </summary>
         protected static PaperSize GetPaperSize(Album a)
         {
-            return PrinterPaperSizes().FirstOrDefault((p) => p.PaperName == a.PaperName);
+            return Util.PrinterPaperSizes().FirstOrDefault((p) => p.PaperName == a.PaperName);
         }
 
         protected static PaperSize GetPaperSize(int width, int height)
         {
-            return PrinterPaperSizes().FirstOrDefault((p) => p.Width == width && p.Height == height);
-        }
-
-        protected static IEnumerable<PaperSize> PrinterPaperSizes()
-        {
-            try
-            {
-                return new PrinterSettings().PaperSizes.Cast<PaperSize>().ToList();
-            }
-            catch (InvalidPrinterException)
-            {
-                return new List<PaperSize>();
-            }
+            return Util.PrinterPaperSizes().FirstOrDefault((p) => p.Width == width && p.Height == height);
         }
 
         /// <summary>

@@ -553,8 +553,10 @@ namespace SAS
             // Page numbers the page hides are not printed either.
             foreach (RectObj ro in drawPanel.Controls.Cast<Control>().OfType<RectObj>().Where(r => PageNumberVisible || !(r is PageNumber)))
             {
-                ro.Print(e, dpi, scale, offset);
+                ro.Print(e.Graphics, dpi, scale, offset, Point.Empty);
             }
+            // Mono prints every page on one Graphics: the next page starts without the last clip.
+            e.Graphics.ResetClip();
 
             CheckGaps();
         }

@@ -1534,30 +1534,11 @@ namespace SAS
             }
         }
 
-        public virtual void Print(PrintPageEventArgs e, float dpi, float scale, Point offset)
-        {
-            // In landscape the hard margins are swapped so they match the rotated page axes.
-            int marginX = e.PageSettings.Landscape ? (int)e.PageSettings.HardMarginY : (int)e.PageSettings.HardMarginX;
-            int marginY = e.PageSettings.Landscape ? (int)e.PageSettings.HardMarginX : (int)e.PageSettings.HardMarginY;
-
-            Print(e.Graphics, dpi, scale, offset, new Point(marginX, marginY));
-        }
-
         public virtual void Print(Graphics g, float dpi, float scale, Point offset, Point hardMargin)
         {
             if (PrintOnPrinter)
             {
-                // creating a copy of the DrawingGap field to locally adapt the copy's coordinates with hardMargin
-                Region gap = DrawingGap.Clone();
-                gap.Translate(-offset.X, -offset.Y);
-                // libgdiplus (Mono) runs out of memory excluding a region from an infinite clip (a
-                // printer's or a PDF page's): there each object's clip is the page's bounds.
-                if (isMono)
-                {
-                    g.ResetClip();
-                    g.SetClip(g.VisibleClipBounds);
-                }
-                g.SetClip(gap, CombineMode.Exclude);
+                SetPrintClip(g, offset);
 
                 // The print pen is built from PenColor only, so drag copies and unselectable boxes
                 // still print in their real colour. It is stored straight into the field,
@@ -1569,6 +1550,24 @@ namespace SAS
                 
                 DoPaint(g, dpi, scale, offset);
                 currentPen = null;
+            }
+        }
+
+        /// <summary>
+        /// Clips the print to all but the gap, cut out as its rectangles from no clip: libgdiplus
+        /// (Mono) runs out of memory excluding a region from a clip larger than about 1450 x 1450
+        /// pixels (a printer's or print preview's infinite clip, a PDF page), and a printer's page
+        /// has no visible bounds to clip to.
+        /// </summary>
+        protected void SetPrintClip(Graphics g, Point offset)
+        {
+            // The gap is in page coordinates; the object is printed moved by the offset.
+            Region gap = DrawingGap.Clone();
+            gap.Translate(-offset.X, -offset.Y);
+            g.ResetClip();
+            foreach (RectangleF scan in gap.GetRegionScans(new Matrix()))
+            {
+                g.SetClip(scan, CombineMode.Exclude);
             }
         }
 

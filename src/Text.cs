@@ -1745,15 +1745,15 @@ namespace SAS
     /// Skipped entirely when the element is not meant to print. Gray text is printed in its real
     /// colours.
     /// </summary>
-    public override void Print(PrintPageEventArgs e, float dpi, float scale, Point offset)
+    public override void Print(Graphics g, float dpi, float scale, Point offset, Point hardMargin)
     {
       if (!PrintOnPrinter)
       {
         return;
       }
 
-      e.Graphics.SetClip(DrawingGap, CombineMode.Exclude);
-      RtbToGraphics(e.Graphics, dpi, scale, offset, true);
+      SetPrintClip(g, offset);
+      RtbToGraphics(g, dpi, scale, offset, true);
     }
 
     #endregion Print

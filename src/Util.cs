@@ -983,12 +983,17 @@ namespace SAS
         }
 
         /// <summary>
-        /// The papers of the default printer, each with its kind. Mono (CUPS) gives most of them,
-        /// A4 too, none (RawKind 0): there the paper's name tells it.
+        /// The papers of the default printer, each with its kind (none with no printer installed).
+        /// Mono (CUPS) gives most of them, A4 too, none (RawKind 0): there the paper's name tells it.
         /// </summary>
         public static IEnumerable<System.Drawing.Printing.PaperSize> PrinterPaperSizes()
         {
-            foreach (System.Drawing.Printing.PaperSize paperSize in new System.Drawing.Printing.PrinterSettings().PaperSizes)
+            System.Drawing.Printing.PrinterSettings printerSettings = new System.Drawing.Printing.PrinterSettings();
+            if (!printerSettings.IsValid)
+            {
+                yield break;
+            }
+            foreach (System.Drawing.Printing.PaperSize paperSize in printerSettings.PaperSizes)
             {
                 System.Drawing.Printing.PaperKind kind;
                 if (paperSize.RawKind == 0 && Enum.TryParse(paperSize.PaperName, out kind))

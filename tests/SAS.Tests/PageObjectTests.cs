@@ -1,7 +1,10 @@
 using System;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SAS;
 using Xunit;
@@ -136,6 +139,39 @@ namespace SAS.Tests
                 int left = Util.MMToPixel(35, 96, 1), middle = Util.MMToPixel(20, 96, 1);
                 Assert.Contains(Enumerable.Range(left - 1, 3), i => sheet.GetPixel(i, middle).ToArgb() == Color.Black.ToArgb());
             }
+        }
+
+        [DllImport("gdiplus")]
+        private static extern int GdipGetPostScriptGraphicsContext(string fileName, int width, int height, double dpiX, double dpiY, out IntPtr graphics);
+
+        [Fact]
+        public void APagePrintsItsBorderAndTheTextUnderItOnAPrinter()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            Text text = new Text(album.DefaultTextSettings, 0, 0, 1f, null);
+            page.AddRectObj(text);
+            text.TextString = "Birds";
+            text.LeftMM = 20; text.TopMM = 3;
+            Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
+            page.AddRectObj(border);
+            border.LeftMM = 5; border.TopMM = 5; border.WidthMM = 100; border.HeightMM = 50;
+            border.HideBorderOnOverlap = true;
+            border.BorderOverlapMargin = 5;
+
+            // Mono prints on a PostScript page of libgdiplus: an infinite clip, no visible bounds.
+            string fileName = Path.Combine(folder, "page.ps");
+            IntPtr printer;
+            GdipGetPostScriptGraphicsContext(fileName, 595, 842, 300, 300, out printer);
+            using (Graphics g = Graphics.FromHdc(printer))
+            {
+                g.PageUnit = GraphicsUnit.Display;
+                page.Print(new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, new PageSettings()), 100, 1, Point.Empty, string.Empty);
+            }
+            // The border's lines and the letters of the text beneath it are on the page.
+            string page1 = File.ReadAllText(fileName);
+            Assert.Contains(" re S", page1);
+            Assert.Contains("]TJ", page1);
         }
     }
 }
