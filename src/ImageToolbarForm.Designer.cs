@@ -9,6 +9,8 @@ namespace SAS
             if (disposing && (components != null))
             {
                 components.Dispose();
+                // A closed window's pane stops watching the folder
+                folderWatcher.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -158,7 +158,11 @@ namespace SAS
         private void reloadTimer_Tick(object sender, EventArgs e)
         {
             this.reloadTimer.Stop();
-            LoadImages();
+            // A change seen just before the window closed reaches its pane no more
+            if (!IsDisposed)
+            {
+                LoadImages();
+            }
         }
         #endregion
 

@@ -129,6 +129,13 @@ namespace SAS.Tests
                     Assert.InRange(images[1].StampWidthMM, 25.4f - 0.6f, 25.4f + 0.6f);
                     Assert.InRange(images[1].StampHeightMM, 50.8f - 0.6f, 50.8f + 0.6f);
                     Assert.All(images, i => Assert.Equal(MeasurementUnitEnum.INCH, i.MeasurementUnit));
+                    // A change seen as the window closes no longer reaches its pane.
+                    File.Copy(Path.Combine(folder, "a.bmp"), Path.Combine(folder, "c.bmp"));
+                    System.Threading.Thread.Sleep(200);
+                }
+                for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; )
+                {
+                    Application.DoEvents();
                 }
             }
             finally
