@@ -703,12 +703,15 @@ namespace SAS
             }
         }
 
+        private static bool isPaintingBeneath;
+
         /// <summary>
         /// Paints the parent and, from the back, the objects behind this one into this object's
         /// area, as a transparent window shows them.
         /// </summary>
         protected void PaintBeneath(Graphics g, Rectangle clip)
         {
+            isPaintingBeneath = true;
             List<Control> beneath = new List<Control>() { Parent };
             for (int i = 0; i < Parent.Controls.GetChildIndex(this); i++)
             {
@@ -733,6 +736,7 @@ namespace SAS
                 }
                 g.Restore(state);
             }
+            isPaintingBeneath = false;
         }
 
         #endregion
@@ -1466,8 +1470,12 @@ namespace SAS
             DrawOutline(g);
 
             // Child texts are repainted after every paint of this box, so they are drawn on top of
-            // it.
-            this.ChildRectObjList.ForEach(c => c.Invalidate());
+            // it; not after it is painted beneath an object (a label painting its stamp beneath
+            // itself would be repainted again and again).
+            if (!isPaintingBeneath)
+            {
+                this.ChildRectObjList.ForEach(c => c.Invalidate());
+            }
         }
 
         public virtual void DrawOutline(Graphics g)

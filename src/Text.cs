@@ -1685,10 +1685,6 @@ namespace SAS
       return region;
     }
 
-    protected override void OnPaintBackground(PaintEventArgs e)
-    {
-    }
-
     #region DrawOutline
 
     public override void DrawOutline(Graphics g)

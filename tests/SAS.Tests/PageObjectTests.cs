@@ -108,6 +108,27 @@ namespace SAS.Tests
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(first.Width / 2, first.Height / 2).ToArgb());
             }
         }
+
+        [Fact]
+        public void ATextShowsTheStampBehindItInItsArea()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            StampRect stamp = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(stamp);
+            stamp.WidthMM = 40; stamp.HeightMM = 30;
+            stamp.BackColorRectObj = Color.Red;
+            Text text = new Text(album.DefaultTextSettings, 20, 20, 1f, null);
+            page.AddRectObj(text);
+            text.SetTextString("Scott 123");
+
+            using (Bitmap bitmap = new Bitmap(text.Width, text.Height))
+            {
+                text.DrawToBitmap(bitmap, new Rectangle(0, 0, text.Width, text.Height));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
+            }
+        }
+
         [Fact]
         public void AStampThatHidesBordersOnOverlapCutsTheBorderBehindItWithItsMarginOnScreenAndInPrint()
         {
