@@ -974,8 +974,9 @@ namespace SAS
             {
                 drawPanel_MouseDown(sender, ToDrawPanel(sender, e));
                 // The object pressed holds the mouse: the drawing area takes it, so the new
-                // shape follows the mouse and ends on its release there.
-                if (drawState == DrawStateEnum.Drawing && DrawAction != DrawActionEnum.daStampPolyline)
+                // shape follows the mouse and ends on its release there, and the moves don't
+                // drag away the new text being edited.
+                if ((drawState == DrawStateEnum.Drawing && DrawAction != DrawActionEnum.daStampPolyline) || IsEditing)
                 {
                     drawPanel.Capture = true;
                 }

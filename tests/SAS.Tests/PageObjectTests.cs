@@ -72,6 +72,29 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ATextWrittenFromAPressOnAStampKeepsTheMouseInTheDrawingArea()
+        {
+            Page page = new Album().AddPage(true, false);
+            StampRect below = new StampRect(page.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(below);
+            below.WidthMM = 60; below.HeightMM = 60;
+            using (Form form = new Form() { Size = new Size(900, 900) })
+            {
+                form.Controls.Add(page);
+                form.Show();
+                Application.DoEvents();
+                page.DrawAction = Page.DrawActionEnum.daText;
+                Panel drawPanel = (Panel)typeof(Page).GetField("drawPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(below, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
+
+                // the stamp pressed would take the moves and drag the new text away, emptied
+                Assert.True(page.RectObjList.OfType<Text>().Single().IsEditing);
+                Assert.True(drawPanel.Capture);
+                drawPanel.Capture = false;
+            }
+        }
+
+        [Fact]
         public void PageNumbersLieTwoMillimetresInsideTheMargins()
         {
             Page page = new Album().AddPage(true, false);
