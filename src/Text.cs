@@ -824,7 +824,8 @@ namespace SAS
 
     /// <summary>
     /// Replaces the whole text through the edit path while OnStartEdit and OnEndEdit are
-    /// suppressed, then hides the box again.
+    /// suppressed, then hides the box again. The box takes no focus, which would select the text
+    /// and make its page the current one.
     /// </summary>
     public void SetTextString(string s)
     {
@@ -1213,7 +1214,10 @@ namespace SAS
         rtb.SelectionLength = selectionLength;
       }
 
-      rtb.Focus();
+      if (!preventOnEditEvents)
+      {
+        rtb.Focus();
+      }
     }
 
     #endregion StartEdit

@@ -157,6 +157,26 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void PageNumbersAddedAndRenumberedStayUnselectedOnTheirPagesAndTheCurrentPageStays()
+        {
+            AlbumForm form = NewWindow();
+            for (int i = 0; i < 3; i++)
+            {
+                Execute(form, "addPageRibbonButton");
+            }
+            Execute(form, "addPageNumberBottomCenterRibbonButton");
+            Assert.DoesNotContain(form.Album.PageList.SelectMany(p => p.RectObjList), r => r.IsSelected);
+
+            // The first page's number edited; renumbered from the third page.
+            form.Album.PageList[0].SetCustomPageSettings("5", false, true, false);
+            Execute(form, "previousPageRibbonButton");
+            Execute(form, "renumberPagesRibbonButton");
+            Assert.Equal("1", form.Album.PageList[0].PageNumber);
+            Assert.Same(form.Album.PageList[2], form.CurrentPage);
+            Close(form);
+        }
+
+        [Fact]
         public void ColourPickersSetTheSelectedStampsLineAndFill()
         {
             AlbumForm form = NewWindow();
