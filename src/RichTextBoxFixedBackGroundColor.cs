@@ -133,8 +133,10 @@ namespace SAS.Forms
                     width = Math.Max(width, measureBox.GetPositionFromCharIndex(i).X);
                 }
             }
-            // Mono lays out without the zoom, so the size is zoomed here.
-            return new Rectangle(0, 0, (int)Math.Ceiling((width + 1) * ZoomFactor), (int)Math.Ceiling(measureBox.GetPositionFromCharIndex(text.Length).Y * ZoomFactor));
+            // Mono lays out without the zoom, so the size is zoomed here. The width is 3 px at least:
+            // a box scrolled sideways (its text set while it was narrower) that is narrower than that
+            // scrolls back by a third of its width, nothing, for ever once its caret goes to the start.
+            return new Rectangle(0, 0, Math.Max(3, (int)Math.Ceiling((width + 1) * ZoomFactor)), (int)Math.Ceiling(measureBox.GetPositionFromCharIndex(text.Length).Y * ZoomFactor));
         }
 
         protected override void OnEnabledChanged(EventArgs e)

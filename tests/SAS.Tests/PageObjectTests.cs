@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using SAS;
 using Xunit;
@@ -150,6 +152,30 @@ namespace SAS.Tests
                 text.DrawToBitmap(bitmap, new Rectangle(0, 0, text.Width, text.Height));
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
             }
+        }
+
+        [Fact]
+        public void AFieldDroppedOnThePageIsEmptiedWhenItsPropertyIsCleared()
+        {
+            // Mono's box could loop forever: the field is emptied on a thread of its own, waited for.
+            string emptied = null;
+            Thread thread = new Thread(() =>
+            {
+                Album album = new Album();
+                Page page = album.AddPage(true, false);
+                Field field = new Field(album.DefaultTextSettings, FieldTypeEnum.Author, 0, 0, 1f);
+                field.TextString = "A. Writer";
+                // the page's drag data, dropped on the page
+                IDataObject data = (IDataObject)typeof(Page).GetMethod("RectObjListToDataObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { new List<RectObj> { field } });
+                Field dropped = (Field)GraphicsUtil.HandleDataObject(data, 1f, string.Empty).RectObjList.Single();
+                page.AddRectObj(dropped);
+                page.UpdateFields(FieldTypeEnum.Author, string.Empty);
+                emptied = dropped.TextString;
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(30)));
+            Assert.Equal(string.Empty, emptied);
         }
 
         [Fact]
