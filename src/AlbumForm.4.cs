@@ -484,8 +484,8 @@ namespace SAS
                 {
                     float resolutionX = r.Image.HorizontalResolution;
                     float resolutionY = r.Image.VerticalResolution;
-                    float newWidth = Util.PixelToMM(r.Image.Width, resolutionX, r.PageScale);
-                    float newHeight = Util.PixelToMM(r.Image.Height, resolutionY, r.PageScale);
+                    float newWidth = Util.PixelToMM(r.Image.Width, resolutionX, 1);
+                    float newHeight = Util.PixelToMM(r.Image.Height, resolutionY, 1);
 
                     if (widthMM == -1)
                         widthMM = newWidth;

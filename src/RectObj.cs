@@ -2477,8 +2477,8 @@ namespace SAS
                 float dpiY = Image.VerticalResolution;
                 // Converts the requested millimetres using the picture's own resolution, so the
                 // pixel count matches that size at that resolution.
-                int width = Util.MMToPixel(widthMM, dpiX, PageScale);
-                int height = Util.MMToPixel(heightMM, dpiY, PageScale);
+                int width = Util.MMToPixel(widthMM, dpiX, 1);
+                int height = Util.MMToPixel(heightMM, dpiY, 1);
                 Image = GraphicsUtil.ResizeImage(Image, width, height);
             }
         }

@@ -278,6 +278,31 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ResizeImageAtAZoomShowsAndGivesTheImageSizeInMillimetres()
+        {
+            AlbumForm form = NewWindow();
+            Field<ToolStripScaleTrackBar>(form, "trackBar").Value = 140;
+            // 151 x 228 px at 96 dpi: 40.0 x 60.3 mm at any zoom
+            Bitmap bitmap = new Bitmap(151, 228);
+            bitmap.SetResolution(96, 96);
+            Picture picture = new Picture(form.Album.DefaultPictureSettings, 20, 20, form.Album.PageScale, bitmap);
+            form.CurrentPage.AddRectObj(picture);
+            Select(form, picture);
+            float shown = 0;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                // The dialog shows the image's width; 20 mm is entered.
+                timer.Tick += (s, e) => Application.OpenForms.OfType<ResizeImageForm>().ToList().ForEach(f => { shown = f.WidthMM; f.WidthMM = 20; f.DialogResult = DialogResult.OK; });
+                timer.Start();
+                Execute(form, "resizeImageRibbonButton");
+            }
+
+            Assert.Equal(40f, shown, 0);
+            Assert.Equal(20f, picture.WidthMM, 0);
+            Close(form);
+        }
+
+        [Fact]
         public void ImageAddedToTwoStampsThenGreyedGreysBoth()
         {
             AlbumForm form = NewWindow();
