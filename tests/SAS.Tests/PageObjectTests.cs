@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using SAS;
 using Xunit;
@@ -72,6 +74,29 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ATextWrittenFromAPressOnAStampKeepsTheMouseInTheDrawingArea()
+        {
+            Page page = new Album().AddPage(true, false);
+            StampRect below = new StampRect(page.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(below);
+            below.WidthMM = 60; below.HeightMM = 60;
+            using (Form form = new Form() { Size = new Size(900, 900) })
+            {
+                form.Controls.Add(page);
+                form.Show();
+                Application.DoEvents();
+                page.DrawAction = Page.DrawActionEnum.daText;
+                Panel drawPanel = (Panel)typeof(Page).GetField("drawPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(below, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
+
+                // the stamp pressed would take the moves and drag the new text away, emptied
+                Assert.True(page.RectObjList.OfType<Text>().Single().IsEditing);
+                Assert.True(drawPanel.Capture);
+                drawPanel.Capture = false;
+            }
+        }
+
+        [Fact]
         public void PageNumbersLieTwoMillimetresInsideTheMargins()
         {
             Page page = new Album().AddPage(true, false);
@@ -108,6 +133,51 @@ namespace SAS.Tests
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(first.Width / 2, first.Height / 2).ToArgb());
             }
         }
+
+        [Fact]
+        public void ATextShowsTheStampBehindItInItsArea()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            StampRect stamp = new StampRect(album.DefaultStampRectSettings, 0, 0, 1f);
+            page.AddRectObj(stamp);
+            stamp.WidthMM = 40; stamp.HeightMM = 30;
+            stamp.BackColorRectObj = Color.Red;
+            Text text = new Text(album.DefaultTextSettings, 20, 20, 1f, null);
+            page.AddRectObj(text);
+            text.SetTextString("Scott 123");
+
+            using (Bitmap bitmap = new Bitmap(text.Width, text.Height))
+            {
+                text.DrawToBitmap(bitmap, new Rectangle(0, 0, text.Width, text.Height));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void AFieldDroppedOnThePageIsEmptiedWhenItsPropertyIsCleared()
+        {
+            // Mono's box could loop forever: the field is emptied on a thread of its own, waited for.
+            string emptied = null;
+            Thread thread = new Thread(() =>
+            {
+                Album album = new Album();
+                Page page = album.AddPage(true, false);
+                Field field = new Field(album.DefaultTextSettings, FieldTypeEnum.Author, 0, 0, 1f);
+                field.TextString = "A. Writer";
+                // the page's drag data, dropped on the page
+                IDataObject data = (IDataObject)typeof(Page).GetMethod("RectObjListToDataObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { new List<RectObj> { field } });
+                Field dropped = (Field)GraphicsUtil.HandleDataObject(data, 1f, string.Empty).RectObjList.Single();
+                page.AddRectObj(dropped);
+                page.UpdateFields(FieldTypeEnum.Author, string.Empty);
+                emptied = dropped.TextString;
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(30)));
+            Assert.Equal(string.Empty, emptied);
+        }
+
         [Fact]
         public void AStampThatHidesBordersOnOverlapCutsTheBorderBehindItWithItsMarginOnScreenAndInPrint()
         {
