@@ -50,8 +50,8 @@ namespace SAS.Tests
             Assert.True(polyline.IsSelected);
         }
 
-        [Fact]
-        public void AStampDrawnFromAPressOnAnotherGetsTheMouseForTheDrawingArea()
+        // A press with the drawing tool on a stamp of the page; the check sees the page and its drawing area.
+        static void PressOnAStamp(Page.DrawActionEnum drawAction, Action<Page, Panel> check)
         {
             Page page = new Album().AddPage(true, false);
             StampRect below = new StampRect(page.DefaultStampRectSettings, 0, 0, 1f);
@@ -62,38 +62,34 @@ namespace SAS.Tests
                 form.Controls.Add(page);
                 form.Show();
                 Application.DoEvents();
-                page.DrawAction = Page.DrawActionEnum.daStampRect;
+                page.DrawAction = drawAction;
                 Panel drawPanel = (Panel)typeof(Page).GetField("drawPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(below, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
-
-                // the moves and the release go to the drawing area, which draws the new stamp
-                Assert.True(drawPanel.Capture);
-                Assert.Equal(2, page.RectObjList.OfType<StampRect>().Count());
+                check(page, drawPanel);
                 drawPanel.Capture = false;
             }
         }
 
         [Fact]
+        public void AStampDrawnFromAPressOnAnotherGetsTheMouseForTheDrawingArea()
+        {
+            PressOnAStamp(Page.DrawActionEnum.daStampRect, (page, drawPanel) =>
+            {
+                // the moves and the release go to the drawing area, which draws the new stamp
+                Assert.True(drawPanel.Capture);
+                Assert.Equal(2, page.RectObjList.OfType<StampRect>().Count());
+            });
+        }
+
+        [Fact]
         public void ATextWrittenFromAPressOnAStampKeepsTheMouseInTheDrawingArea()
         {
-            Page page = new Album().AddPage(true, false);
-            StampRect below = new StampRect(page.DefaultStampRectSettings, 0, 0, 1f);
-            page.AddRectObj(below);
-            below.WidthMM = 60; below.HeightMM = 60;
-            using (Form form = new Form() { Size = new Size(900, 900) })
+            PressOnAStamp(Page.DrawActionEnum.daText, (page, drawPanel) =>
             {
-                form.Controls.Add(page);
-                form.Show();
-                Application.DoEvents();
-                page.DrawAction = Page.DrawActionEnum.daText;
-                Panel drawPanel = (Panel)typeof(Page).GetField("drawPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(below, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
-
                 // the stamp pressed would take the moves and drag the new text away, emptied
                 Assert.True(page.RectObjList.OfType<Text>().Single().IsEditing);
                 Assert.True(drawPanel.Capture);
-                drawPanel.Capture = false;
-            }
+            });
         }
 
         [Fact]
