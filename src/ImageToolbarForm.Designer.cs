@@ -9,8 +9,6 @@ namespace SAS
             if (disposing && (components != null))
             {
                 components.Dispose();
-                // A closed window's pane stops watching the folder
-                folderWatcher.Dispose();
             }
             base.Dispose(disposing);
         }

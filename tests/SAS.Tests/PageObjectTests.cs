@@ -218,7 +218,7 @@ namespace SAS.Tests
             Text text = new Text(album.DefaultTextSettings, 0, 0, 1f, null);
             page.AddRectObj(text);
             text.TextString = "Birds";
-            text.LeftMM = 20; text.TopMM = 3;
+            text.LeftMM = 2; text.TopMM = 20;
             Border border = new Border(album.DefaultBorderSettings, 0, 0, 1f);
             page.AddRectObj(border);
             border.LeftMM = 5; border.TopMM = 5; border.WidthMM = 100; border.HeightMM = 50;
@@ -234,10 +234,18 @@ namespace SAS.Tests
                 g.PageUnit = GraphicsUnit.Display;
                 page.Print(new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, new PageSettings()), 100, 1, Point.Empty, string.Empty);
             }
-            // The border's lines and the letters of the text beneath it are on the page.
-            string page1 = File.ReadAllText(fileName);
-            Assert.Contains(" re S", page1);
-            Assert.Contains("]TJ", page1);
+            // The border's lines are on the page, and the letters of the text inside the border
+            // but none in the gap outside it (the page is read at 1 pixel a 0.254 mm).
+            Assert.Contains(" re S", File.ReadAllText(fileName));
+            string png = Path.Combine(folder, "page.png");
+            System.Diagnostics.Process.Start("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=png16m -r100 -sOutputFile=" + png + " " + fileName).WaitForExit();
+            using (Bitmap printed = new Bitmap(png))
+            {
+                Func<int, int, int> darkPixels = (left, right) => Enumerable.Range(left, right - left)
+                    .Sum(x => Enumerable.Range(79, 20).Count(y => printed.GetPixel(x, y).GetBrightness() < 0.5f));
+                Assert.True(darkPixels(24, 60) > 20);
+                Assert.Equal(0, darkPixels(0, 18));
+            }
         }
     }
 }

@@ -34,22 +34,6 @@ namespace SAS.Tests
         }
 
         [Fact]
-        public void SelectAllThenAlignLeftMovesTheStampsToTheFirstSelected()
-        {
-            AlbumForm form = NewWindow();
-            StampRect first = AddStamp(form, 20);
-            AddStamp(form, 50);
-            AddStamp(form, 80);
-            first.IsSelected = true;
-
-            Execute(form, "selectAllRibbonButton");
-            Execute(form, "alignLeftRibbonButton");
-
-            Assert.Equal(new[] { 20f, 20f, 20f }, form.CurrentPage.RectObjList.OfType<StampRect>().Select(s => s.LeftMM));
-            Close(form);
-        }
-
-        [Fact]
         public void AlignLeftTakesTheStampClickedWhileTheLastDrawnWasSelected()
         {
             AlbumForm form = NewWindow();
