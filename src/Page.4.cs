@@ -8,6 +8,7 @@ using System.Xml.Schema;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Drawing.Drawing2D;
 
 
 using PointF = System.Drawing.PointF;
@@ -532,18 +533,20 @@ namespace SAS
 
                 // The watermark is centred horizontally and drawn three times: GRID_SIZE_CM_MEDIUM
                 // below the top edge, vertically centred, and with its top GRID_SIZE_CM_MEDIUM
-                // above the bottom edge.
-                float left = (Util.MMToPixel(PageWidthCorrectedForLandscape, dpi, scale) - watermarkSize.Width) / 2F;
-                float top;
+                // above the bottom edge. Each copy is placed by the transform, as the objects print:
+                // on a printer Mono draws a string's point and size in the printer's own units,
+                // whatever the PageUnit, and converts only the transform's offset.
+                float left = Util.MMToPixel(PageWidthCorrectedForLandscape, dpi, scale) / 2F;
                 using (SolidBrush b = new SolidBrush(Color.LightGray))
                 {
-                    top = Util.MMToPixel(GRID_SIZE_CM_MEDIUM, dpi, scale);
-                    e.Graphics.DrawString(watermark, watermarkFont, b, left, top);
-                    top = (Util.MMToPixel(PageHeightCorrectedForLandscape, dpi, scale) - watermarkSize.Height) / 2F;
-                    e.Graphics.DrawString(watermark, watermarkFont, b, left, top);
-                    top = Util.MMToPixel(PageHeightCorrectedForLandscape - GRID_SIZE_CM_MEDIUM, dpi, scale);
-                    e.Graphics.DrawString(watermark, watermarkFont, b, left, top);
+                    e.Graphics.Transform = new Matrix(1, 0, 0, 1, left, Util.MMToPixel(GRID_SIZE_CM_MEDIUM, dpi, scale));
+                    e.Graphics.DrawString(watermark, watermarkFont, b, -watermarkSize.Width / 2F, 0);
+                    e.Graphics.Transform = new Matrix(1, 0, 0, 1, left, Util.MMToPixel(PageHeightCorrectedForLandscape, dpi, scale) / 2F);
+                    e.Graphics.DrawString(watermark, watermarkFont, b, -watermarkSize.Width / 2F, -watermarkSize.Height / 2F);
+                    e.Graphics.Transform = new Matrix(1, 0, 0, 1, left, Util.MMToPixel(PageHeightCorrectedForLandscape - GRID_SIZE_CM_MEDIUM, dpi, scale));
+                    e.Graphics.DrawString(watermark, watermarkFont, b, -watermarkSize.Width / 2F, 0);
                 }
+                e.Graphics.ResetTransform();
             }
 
             // The Graphics-based gap check runs before the items are printed; the plain CheckGaps

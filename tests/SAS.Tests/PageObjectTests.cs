@@ -210,6 +210,33 @@ namespace SAS.Tests
         [DllImport("gdiplus")]
         private static extern int GdipGetPostScriptGraphicsContext(string fileName, int width, int height, double dpiX, double dpiY, out IntPtr graphics);
 
+        // Prints the page with the watermark as the print job does, on an A4 sheet (595 x 842 points);
+        // gives the PostScript file.
+        string PrintOnAPrinter(Page page, string watermark)
+        {
+            // Mono prints on a PostScript page of libgdiplus: an infinite clip, no visible bounds.
+            string fileName = Path.Combine(folder, "page.ps");
+            IntPtr printer;
+            GdipGetPostScriptGraphicsContext(fileName, 595, 842, 300, 300, out printer);
+            using (Graphics g = Graphics.FromHdc(printer))
+            {
+                g.PageUnit = GraphicsUnit.Display;
+                page.Print(new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, new PageSettings()), 100, 1, Point.Empty, watermark);
+            }
+            return fileName;
+        }
+
+        [Fact]
+        public void AnEvaluationCopyPrintsTheEvaluationTextCentredDownThePrintersSheet()
+        {
+            // The sheet's inked box (left, bottom, right, top in points) holds the three copies.
+            int[] inked = File.ReadAllLines(PrintOnAPrinter(new Album().AddPage(true, false), "Evaluation version"))
+                .First(l => l.StartsWith("%%PageBoundingBox:")).Split(' ').Skip(1).Select(int.Parse).ToArray();
+            // As far from the left edge as from the right one, the last copy within 10 mm of the bottom.
+            Assert.InRange(inked[0] + inked[2], 591, 599);
+            Assert.InRange(inked[1], 0, 28);
+        }
+
         [Fact]
         public void APagePrintsItsBorderAndTheTextUnderItOnAPrinter()
         {
@@ -225,15 +252,7 @@ namespace SAS.Tests
             border.HideBorderOnOverlap = true;
             border.BorderOverlapMargin = 5;
 
-            // Mono prints on a PostScript page of libgdiplus: an infinite clip, no visible bounds.
-            string fileName = Path.Combine(folder, "page.ps");
-            IntPtr printer;
-            GdipGetPostScriptGraphicsContext(fileName, 595, 842, 300, 300, out printer);
-            using (Graphics g = Graphics.FromHdc(printer))
-            {
-                g.PageUnit = GraphicsUnit.Display;
-                page.Print(new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, new PageSettings()), 100, 1, Point.Empty, string.Empty);
-            }
+            string fileName = PrintOnAPrinter(page, string.Empty);
             // The border's lines and the letters of the text beneath it are on the page.
             string page1 = File.ReadAllText(fileName);
             Assert.Contains(" re S", page1);
