@@ -2651,7 +2651,9 @@ namespace SAS
 
         private void RectObj_MouseHover(object sender, EventArgs e)
         {
-            toolTip.Show(GetToolTipText(), this);
+            // Below the pointer: Mono shows a tooltip given no place right at the pointer, where its
+            // window takes the pointer from the object, which hides it and, back under it, hovers again.
+            toolTip.Show(GetToolTipText(), this, PointToClient(Cursor.Position) + new Size(0, 10));
         }
 
         /// <summary> 

@@ -342,5 +342,26 @@ namespace SAS.Tests
             Assert.True(Clipboard.ContainsImage());
             Close(form);
         }
+
+        [Fact]
+        public void APointerRestingOnATextShowsItsTooltipAndTheTextKeepsThePointer()
+        {
+            AlbumForm form = NewWindow();
+            Text text = AddText(form, "Penny Black");
+            text.TopMM = 20;
+            int leaves = 0, shows = 0;
+            text.MouseLeave += delegate { leaves++; };
+            Field<ToolTip>(text, "toolTip").Popup += delegate { shows++; };
+            // The pointer rests on the text for two seconds; the tooltip comes after half a second,
+            // beside the pointer (under it, it took the pointer from the text, hid, and came again).
+            Cursor.Position = text.PointToScreen(new Point(text.Width / 2, text.Height / 2));
+            for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+            {
+                Application.DoEvents();
+            }
+            Assert.NotEqual(0, shows);
+            Assert.Equal(0, leaves);
+            Close(form);
+        }
     }
 }
