@@ -369,6 +369,9 @@ namespace SAS
                     // Find next occurrence of the search text; or Replace current occurrence. 
                     Point p = findResult.PageLocation.Location;
                     SetPositionFindAndReplaceForm(p);
+                    // After a replace the next occurrence is highlighted, for the next Replace.
+                    if (e.FindAction == FindActionEnum.Replace)
+                        FindNext(new FindEventArgs(FindActionEnum.Find, e.SearchString, e.ReplaceString, e.FindDirection, false, e.CaseSensitive));
                 }
             }
         }

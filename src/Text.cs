@@ -1964,7 +1964,8 @@ namespace SAS
     #region FindNext
 
     /// <summary>
-    /// Returns the index of the next match, or -1. While editing, a forward search starts after the
+    /// Returns the index of the next match, or -1. While editing, a replace acts on the selection when
+    /// it is the search text (the match Find next highlighted); else a forward search starts after the
     /// current selection (clamped to the text length) and a backward search starts at the selection
     /// start. Otherwise the whole text is searched.
     /// </summary>
@@ -1973,6 +1974,9 @@ namespace SAS
       var dir = e.CaseSensitive
         ? StringComparison.InvariantCulture
         : StringComparison.InvariantCultureIgnoreCase;
+
+      if (IsEditing && e.FindAction == FindActionEnum.Replace && string.Equals(rtb.SelectedText, e.SearchString, dir))
+        return rtb.SelectionStart;
 
       if ((e.FindDirection == FindDirectionEnum.All) ||
         (e.FindDirection == FindDirectionEnum.Forwards))

@@ -193,6 +193,22 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ReplaceAfterFindNextReplacesTheHighlightedWordAndHighlightsTheNext()
+        {
+            AlbumForm form = NewWindow();
+            Text text = AddText(form, "Red label and blue label");
+            FindAndReplaceForm findForm = Field<FindAndReplaceForm>(form, "findAndReplaceForm");
+            Field<TextBox>(findForm, "txtFind").Text = "label";
+            Field<TextBox>(findForm, "txtReplace").Text = "mark";
+            findForm.FindNext(FindActionEnum.Find);
+            findForm.FindNext(FindActionEnum.Replace);
+
+            Assert.Equal("Red mark and blue label", text.TextString.TrimEnd('\n'));
+            Assert.Equal(18, text.SelectionStart);
+            Close(form);
+        }
+
+        [Fact]
         public void GoToPageShowsThePageAndTheRulersAndPageCommandsFollow()
         {
             AlbumForm form = NewWindow();
