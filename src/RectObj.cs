@@ -2224,9 +2224,12 @@ namespace SAS
             // Rotate image if available
             if (Image != null)
             {
-                // The picture is rotated in place, so every copy made by CopyProperties before
-                // this call keeps the old orientation.
-                Image.RotateFlip(rotateFlipType);
+                // A copy is rotated, as in Flip: rotated in place, a 24-bit bitmap that has been
+                // drawn (a loaded JPEG) aborts Mono's libgdiplus (double free). Every copy made by
+                // CopyProperties before this call keeps the old orientation.
+                Image rotated = (Image)Image.Clone();
+                rotated.RotateFlip(rotateFlipType);
+                Image = rotated;
             }
 
             if (IsSelected)

@@ -211,7 +211,10 @@ namespace SAS
 
             if (Image != null)
             {
-                Image.RotateFlip(rotateFlipType);
+                // A copy is rotated, as in RectObj.Rotate (libgdiplus fails on a drawn JPEG).
+                Image rotated = (Image)Image.Clone();
+                rotated.RotateFlip(rotateFlipType);
+                Image = rotated;
             }
             InvalidateEx();
         }

@@ -343,6 +343,36 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void RotateRightTurnsAJpegAddedFromAFileAfterItWasShown()
+        {
+            AlbumForm form = NewWindow();
+            StampRect stamp = AddStamp(form, 40);
+            // A polyline stamp drawn as the page draws it: three clicks and one back on the first.
+            StampPolyline polyline = new StampPolyline(form.Album.DefaultStampPolylineSettings, 400, 100, form.Album.PageScale);
+            polyline.UpdateEndPoint(new Point(500, 100));
+            polyline.AddPoint(500, 100);
+            polyline.UpdateEndPoint(new Point(450, 200));
+            polyline.AddPoint(450, 200);
+            polyline.UpdateEndPoint(new Point(400, 100));
+            form.CurrentPage.AddRectObj(polyline);
+            string file = Path.Combine(folder, "stamp.jpg");
+            using (Bitmap bitmap = new Bitmap(40, 20, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+            {
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
+            Execute(form, "selectAllRibbonButton");
+            // The file chosen in the add image from file dialog; the stamps show it.
+            form.CurrentPage.SetImage(file);
+            stamp.Refresh();
+            polyline.Refresh();
+            Execute(form, "rotateRightRibbonButton");
+
+            Assert.Equal(new Size(20, 40), stamp.Image.Size);
+            Assert.Equal(new Size(20, 40), polyline.Image.Size);
+            Close(form);
+        }
+
+        [Fact]
         public void ImageCopiedToTheClipboardThenGreyedLeavesTheRibbonWorking()
         {
             AlbumForm form = NewWindow();
