@@ -611,14 +611,17 @@ namespace SAS
         #region Settings
 
         /// <summary>
-        /// Takes the settings of the page setup for the album and all its pages, and moves the
-        /// page numbers when their location changed.
+        /// Takes the settings of the page setup for the album and all its pages, and places the
+        /// page numbers anew when their location, the paper, the orientation or the margins changed.
         /// </summary>
         public void SetDefaultAlbumSettings(AlbumSettings albumSettings)
         {
             PageNumberLocationEnum oldLocation = DefaultAlbumSettings.PageNumberLocation;
+            AlbumSettings oldSettings = DefaultAlbumSettings;
             ChangeAlbumSettings(OperationEnum.opAlbumSettings, albumSettings);
-            if (albumSettings.PageNumberLocation != oldLocation)
+            if (albumSettings.PageNumberLocation != oldLocation || albumSettings.PageNumberLocation != PageNumberLocationEnum.None &&
+                (albumSettings.PageWidth != oldSettings.PageWidth || albumSettings.PageHeight != oldSettings.PageHeight || albumSettings.Landscape != oldSettings.Landscape ||
+                albumSettings.MarginTop != oldSettings.MarginTop || albumSettings.MarginBottom != oldSettings.MarginBottom || albumSettings.MarginLeft != oldSettings.MarginLeft || albumSettings.MarginRight != oldSettings.MarginRight))
             {
                 foreach (Page page in PagesToEdit())
                 {

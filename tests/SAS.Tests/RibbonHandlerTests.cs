@@ -177,6 +177,21 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void PageNumbersFollowTheMarginsOfThePageSetup()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageNumberBottomCenterRibbonButton");
+            Answering(DialogResult.OK, () => Execute(form, "pageSetupRibbonButton"), dialog =>
+            {
+                Field<MeasurementNumericUpDown>(dialog, "nuMarginBottom").Value += 1;
+                Field<Button>(dialog, "btnOK").PerformClick();
+            });
+            AlbumSettings settings = form.Album.DefaultAlbumSettings;
+            Assert.Equal(settings.PageHeight - settings.MarginTop - settings.MarginBottom - 2, form.CurrentPage.RectObjList.OfType<PageNumber>().Single().BottomMM, 1);
+            Close(form);
+        }
+
+        [Fact]
         public void ColourPickersSetTheSelectedStampsLineAndFill()
         {
             AlbumForm form = NewWindow();
