@@ -1050,9 +1050,9 @@ namespace SAS
         text.rtb.ZoomFactor = rtb.ZoomFactor;
         text.rtb.ClientSize = rtb.ClientSize;
         text.isSizeFixed = isSizeFixed;
+        text.HorizontalAlignment = HorizontalAlignment;
         text.TextPositionHorz = TextPositionHorz;
         text.TextPositionVert = TextPositionVert;
-        text.HorizontalAlignment = HorizontalAlignment;
         text.Angle = Angle;
       }
 

@@ -192,6 +192,20 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ARightPageNumberBroughtBackByUndoKeepsItsRightEdgeWhenShorter()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageNumberBottomRightRibbonButton");
+            float right = form.CurrentPage.RectObjList.OfType<PageNumber>().Single().RightMM;
+            form.CurrentPage.SetCustomPageSettings("A-10", false, true, false);
+            Execute(form, "removePageNumbersRibbonButton");
+            Execute(form, "undoRibbonButton");
+            form.CurrentPage.SetCustomPageSettings("7", false, true, false);
+            Assert.Equal(right, form.CurrentPage.RectObjList.OfType<PageNumber>().Single().RightMM, 1);
+            Close(form);
+        }
+
+        [Fact]
         public void ColourPickersSetTheSelectedStampsLineAndFill()
         {
             AlbumForm form = NewWindow();
