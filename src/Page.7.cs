@@ -582,11 +582,12 @@ namespace SAS
         #region page number
 
         /// <summary>
-        /// Sets the page's number and shows it in the page's page number objects.
+        /// Sets the page's number and shows it in the page's page number objects. An empty number
+        /// is not taken: a text is never empty, so no page number object could show it.
         /// </summary>
         public void SetPageNumber(string pageNumber)
         {
-            this.pageNumber = pageNumber ?? string.Empty;
+            this.pageNumber = string.IsNullOrEmpty(pageNumber) ? this.pageNumber : pageNumber;
             foreach (PageNumber pn in drawPanel.Controls.Cast<Control>().OfType<PageNumber>().Where(p => p.TextString != this.pageNumber).ToList())
             {
                 pn.SetTextString(this.pageNumber);

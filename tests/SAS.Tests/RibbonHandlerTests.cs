@@ -206,6 +206,17 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void AnEmptiedPageNumberIsNotTakenAndThePageShowsTheNumberItKeeps()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageNumberBottomCenterRibbonButton");
+            Answering(DialogResult.OK, () => Execute(form, "editPageNumberRibbonButton"), dialog => ((PageNumberForm)dialog).PageNumber = "");
+            Assert.Equal("1", form.CurrentPage.PageNumber);
+            Assert.Equal("1", form.CurrentPage.RectObjList.OfType<PageNumber>().Single().TextString.Trim());
+            Close(form);
+        }
+
+        [Fact]
         public void ColourPickersSetTheSelectedStampsLineAndFill()
         {
             AlbumForm form = NewWindow();
