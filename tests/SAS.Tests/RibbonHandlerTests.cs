@@ -161,6 +161,46 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void PageNumbersFollowTheMarginsOfThePageSetup()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageNumberBottomCenterRibbonButton");
+            Answering(DialogResult.OK, () => Execute(form, "pageSetupRibbonButton"), dialog =>
+            {
+                Field<MeasurementNumericUpDown>(dialog, "nuMarginBottom").Value += 1;
+                Field<Button>(dialog, "btnOK").PerformClick();
+            });
+            AlbumSettings settings = form.Album.DefaultAlbumSettings;
+            Assert.Equal(settings.PageHeight - settings.MarginTop - settings.MarginBottom - 2, form.CurrentPage.RectObjList.OfType<PageNumber>().Single().BottomMM, 1);
+            Close(form);
+        }
+
+        [Fact]
+        public void ARightPageNumberBroughtBackByUndoKeepsItsRightEdgeWhenShorter()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageNumberBottomRightRibbonButton");
+            float right = form.CurrentPage.RectObjList.OfType<PageNumber>().Single().RightMM;
+            form.CurrentPage.SetCustomPageSettings("A-10", false, true, false);
+            Execute(form, "removePageNumbersRibbonButton");
+            Execute(form, "undoRibbonButton");
+            form.CurrentPage.SetCustomPageSettings("7", false, true, false);
+            Assert.Equal(right, form.CurrentPage.RectObjList.OfType<PageNumber>().Single().RightMM, 1);
+            Close(form);
+        }
+
+        [Fact]
+        public void AnEmptiedPageNumberIsNotTakenAndThePageShowsTheNumberItKeeps()
+        {
+            AlbumForm form = NewWindow();
+            Execute(form, "addPageNumberBottomCenterRibbonButton");
+            Answering(DialogResult.OK, () => Execute(form, "editPageNumberRibbonButton"), dialog => ((PageNumberForm)dialog).PageNumber = "");
+            Assert.Equal("1", form.CurrentPage.PageNumber);
+            Assert.Equal("1", form.CurrentPage.RectObjList.OfType<PageNumber>().Single().TextString.Trim());
+            Close(form);
+        }
+
+        [Fact]
         public void ColourPickersSetTheSelectedStampsLineAndFill()
         {
             AlbumForm form = NewWindow();
