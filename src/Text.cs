@@ -2045,9 +2045,9 @@ namespace SAS
       }
 
       IsSizeFixed = (reader["IsSizeFixed"] == "true");
+      HorizontalAlignment = (HorizontalAlignment)Enum.Parse(typeof(HorizontalAlignment), reader["HorizontalAlignment"]);
       TextPositionHorz = (TextPositionHorzEnum)Enum.Parse(typeof(TextPositionHorzEnum), reader["TextPositionHorz"]);
       TextPositionVert = (TextPositionVertEnum)Enum.Parse(typeof(TextPositionVertEnum), reader["TextPositionVert"]);
-      HorizontalAlignment = (HorizontalAlignment)Enum.Parse(typeof(HorizontalAlignment), reader["HorizontalAlignment"]);
       var angle = Util.TryParseFloat(reader, "Angle", 0, enUS);
 
       base.ReadXml(reader);

@@ -80,7 +80,7 @@ namespace SAS.Tests
             Picture picture = new Picture(album.DefaultPictureSettings, 0, 0, 1f, bitmap);
             page.AddRectObj(picture);
             picture.TopMM = 100;
-            page.AddPageNumber(PageNumberLocationEnum.BottomCenter, false);
+            page.AddPageNumber(PageNumberLocationEnum.BottomRight, false);
             form.AddPage();
             Page page2 = album.PageList[1];
             AddStamp(page2, album, 50, 50);
@@ -104,6 +104,8 @@ namespace SAS.Tests
             Assert.False(read.PageList[1].PageNumberVisible);
             Border readBorder = read.PageList[0].RectObjList.OfType<Border>().Single();
             Assert.Equal(new[] { 11f, 7.5f }, new[] { readBorder.CornerId, readBorder.CornerSize });
+            // The page number keeps its right edge when it gets shorter.
+            Assert.Equal(TextPositionHorzEnum.phRight, read.PageList[0].RectObjList.OfType<PageNumber>().Single().TextPositionHorz);
             // The read field still follows its album property.
             Field readField = read.PageList[0].RectObjList.OfType<Field>().Single();
             Assert.Equal(FieldTypeEnum.Subject, readField.FieldType);
