@@ -2142,13 +2142,22 @@ namespace SAS
         {
             if (Image != null)
             {
-                // A copy is flipped: Mono's libgdiplus leaves a 32-bit bitmap that a Graphics has
-                // drawn on (a loaded or greyed image) unflipped.
-                Image flipped = (Image)Image.Clone();
-                flipped.RotateFlip(rotateFlipType);
-                Image = flipped;
+                RotateFlipImage(rotateFlipType);
             }
             InvalidateEx();
+        }
+
+        /// <summary>
+        /// Turns a copy of the image: in place, Mono's libgdiplus leaves a 32-bit bitmap that a
+        /// Graphics has drawn on (a loaded or greyed image) unflipped, and a 24-bit bitmap that has
+        /// been drawn (a loaded JPEG) aborts it on a rotation (double free). Every copy made by
+        /// CopyProperties before this call keeps the old orientation.
+        /// </summary>
+        protected void RotateFlipImage(RotateFlipType rotateFlipType)
+        {
+            Image turned = (Image)Image.Clone();
+            turned.RotateFlip(rotateFlipType);
+            Image = turned;
         }
 
         public virtual void Fit()
@@ -2224,12 +2233,7 @@ namespace SAS
             // Rotate image if available
             if (Image != null)
             {
-                // A copy is rotated, as in Flip: rotated in place, a 24-bit bitmap that has been
-                // drawn (a loaded JPEG) aborts Mono's libgdiplus (double free). Every copy made by
-                // CopyProperties before this call keeps the old orientation.
-                Image rotated = (Image)Image.Clone();
-                rotated.RotateFlip(rotateFlipType);
-                Image = rotated;
+                RotateFlipImage(rotateFlipType);
             }
 
             if (IsSelected)

@@ -211,10 +211,7 @@ namespace SAS
 
             if (Image != null)
             {
-                // A copy is rotated, as in RectObj.Rotate (libgdiplus fails on a drawn JPEG).
-                Image rotated = (Image)Image.Clone();
-                rotated.RotateFlip(rotateFlipType);
-                Image = rotated;
+                RotateFlipImage(rotateFlipType);
             }
             InvalidateEx();
         }
