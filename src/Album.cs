@@ -616,16 +616,15 @@ namespace SAS
         /// </summary>
         public void SetDefaultAlbumSettings(AlbumSettings albumSettings)
         {
-            PageNumberLocationEnum oldLocation = DefaultAlbumSettings.PageNumberLocation;
             AlbumSettings oldSettings = DefaultAlbumSettings;
             ChangeAlbumSettings(OperationEnum.opAlbumSettings, albumSettings);
-            if (albumSettings.PageNumberLocation != oldLocation || albumSettings.PageNumberLocation != PageNumberLocationEnum.None &&
+            if (albumSettings.PageNumberLocation != oldSettings.PageNumberLocation || albumSettings.PageNumberLocation != PageNumberLocationEnum.None &&
                 (albumSettings.PageWidth != oldSettings.PageWidth || albumSettings.PageHeight != oldSettings.PageHeight || albumSettings.Landscape != oldSettings.Landscape ||
                 albumSettings.MarginTop != oldSettings.MarginTop || albumSettings.MarginBottom != oldSettings.MarginBottom || albumSettings.MarginLeft != oldSettings.MarginLeft || albumSettings.MarginRight != oldSettings.MarginRight))
             {
                 foreach (Page page in PagesToEdit())
                 {
-                    page.RemovePageNumbers(OperationEnum.opAlbumSettings, oldLocation, true);
+                    page.RemovePageNumbers(OperationEnum.opAlbumSettings, oldSettings.PageNumberLocation, true);
                     if (albumSettings.PageNumberLocation != PageNumberLocationEnum.None)
                     {
                         page.AddPageNumber(albumSettings.PageNumberLocation, true);
