@@ -229,8 +229,12 @@ namespace SAS.Tests
         [Fact]
         public void AnEvaluationCopyPrintsTheEvaluationTextCentredDownThePrintersSheet()
         {
+            // The album's paper is the default printer's, or Letter where there is none: A4 here, as the sheet.
+            Album album = new Album();
+            album.DefaultAlbumSettings.PageWidth = 210;
+            album.DefaultAlbumSettings.PageHeight = 297;
             // The sheet's inked box (left, bottom, right, top in points) holds the three copies.
-            int[] inked = File.ReadAllLines(PrintOnAPrinter(new Album().AddPage(true, false), "Evaluation version"))
+            int[] inked = File.ReadAllLines(PrintOnAPrinter(album.AddPage(true, false), "Evaluation version"))
                 .First(l => l.StartsWith("%%PageBoundingBox:")).Split(' ').Skip(1).Select(int.Parse).ToArray();
             // As far from the left edge as from the right one, the last copy within 10 mm of the bottom.
             Assert.InRange(inked[0] + inked[2], 591, 599);
