@@ -1795,7 +1795,7 @@ namespace SAS
 
     #region RtbToGraphics
 
-    private RichTextBoxFixedBackGroundColor rtbPaint = new RichTextBoxFixedBackGroundColor();
+    private RichTextBoxFixedBackGroundColor rtbPaint = new RichTextBoxFixedBackGroundColor { BorderStyle = BorderStyle.None, ScrollBars = RichTextBoxScrollBars.None };
 
     /// <summary>
     /// Draws the text as a picture on g in two passes over the same rectangle. The first pass

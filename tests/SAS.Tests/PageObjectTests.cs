@@ -104,6 +104,26 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void ATenthPageNumberIsPaintedAtActualSize()
+        {
+            Album album = new Album();
+            album.DefaultAlbumSettings.PageNumberLocation = PageNumberLocationEnum.BottomCenter;
+            while (album.PageList.Count < 10)
+            {
+                album.AddPage(new Page(album.DefaultAlbumSettings), album.PageList.LastOrDefault());
+            }
+            PageNumber number = album.PageList[9].RectObjList.OfType<PageNumber>().Single();
+
+            // Painting a text about 20 px wide scrolled the box painted from for ever under Mono.
+            using (Bitmap bitmap = new Bitmap(number.Width, number.Height))
+            {
+                number.DrawToBitmap(bitmap, new Rectangle(0, 0, number.Width, number.Height));
+                Assert.Equal("10", number.Rtb.Text);
+                Assert.Contains(Enumerable.Range(0, number.Width * number.Height), i => bitmap.GetPixel(i % number.Width, i / number.Width).GetBrightness() < 0.5f);
+            }
+        }
+
+        [Fact]
         public void AnObjectBroughtToFrontShowsTheObjectBehindItInItsArea()
         {
             Album album = new Album();
