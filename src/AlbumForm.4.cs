@@ -99,6 +99,11 @@ namespace SAS
         {
             Page page = album.PageList[printPageIndex];
             e.PageSettings = album.PageList[printPageIndex].PageSettings.PageSettings;
+            // Mono's preview makes each sheet from the paper's size alone, not turned for landscape.
+            if (e.PageSettings.Landscape && ((PrintDocument)sender).PrintController.IsPreview && Type.GetType("Mono.Runtime") != null)
+            {
+                e.PageSettings.PaperSize = new PaperSize(e.PageSettings.PaperSize.PaperName, e.PageSettings.PaperSize.Height, e.PageSettings.PaperSize.Width);
+            }
         }
 
         protected void pd_BeginPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
@@ -123,6 +128,8 @@ namespace SAS
                 case PrintRange.Selection:
                     break;
             }
+            // Mono makes the sheet once, from the document's page settings, before the first page.
+            ((PrintDocument)sender).DefaultPageSettings = album.PageList[printPageIndex].PageSettings.PageSettings;
         }
 
         protected void pd_EndPrint(object sender, System.Drawing.Printing.PrintEventArgs e)

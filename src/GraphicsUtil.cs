@@ -421,7 +421,15 @@ namespace SAS
                 }
                 using (Brush brush = new SolidBrush(color.IsEmpty ? rtb.ForeColor : color))
                 {
+                    // Mono's printer page has no visible bounds, and takes a string's point and size
+                    // in its points whatever the PageUnit: the print job's unit is 1/100 inch.
+                    GraphicsState state = g.Save();
+                    if (g.IsVisibleClipEmpty)
+                    {
+                        g.ScaleTransform(72f / 100, 72f / 100);
+                    }
                     g.DrawString(s, pixelFont, brush, position, StringFormat.GenericTypographic);
+                    g.Restore(state);
                 }
             }
         }

@@ -262,6 +262,51 @@ namespace SAS.Tests
         }
 
         [Fact]
+        public void PrintingAndThePreviewPutALandscapeLetterAlbumOnALandscapeLetterSheet()
+        {
+            // Printing needs an installed printer: .ci/run adds the PDF printer of the README.
+            AlbumForm form = NewWindow();
+            form.Album.SetDefaultAlbumSettings(new AlbumSettings(form.Album.DefaultAlbumSettings) { RawKind = 0, PageWidth = 215.9f, PageHeight = 279.4f, Landscape = true });
+            PrinterSettings printer = Field<PrintDialog>(form, "printDialog1").PrinterSettings;
+            printer.PrintToFile = true;
+            printer.PrintFileName = Path.Combine(folder, "album.ps");
+
+            typeof(AlbumForm).GetMethod("Print", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { false });
+            // and the print preview's document, on the preview's controller
+            PrintDocument preview = (PrintDocument)typeof(AlbumForm).GetMethod("CreatePrintDocument", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            PreviewPrintController controller = new PreviewPrintController();
+            preview.PrintController = controller;
+            preview.Print();
+
+            // 11 x 8.5 inches
+            Assert.Contains("%%DocumentMedia: 279x216mm 792 612 ", File.ReadAllText(printer.PrintFileName));
+            Assert.Equal(new Size(1100, 850), controller.GetPreviewPageInfo().Single().PhysicalSize);
+            Close(form);
+        }
+
+        [Fact]
+        public void ATextPrintsItsLinesAtTheSizeTheyShow()
+        {
+            Album album = new Album();
+            Page page = album.AddPage(true, false);
+            Text text = new Text(album.DefaultTextSettings, 0, 0, 1f, null);
+            page.AddRectObj(text);
+            text.TextString = "Evaluation print test\nSecond line\nThird line";
+            text.LeftMM = 20; text.TopMM = 20;
+
+            // The inked box (left, bottom, right, top in points from the sheet's bottom left) fills
+            // the text's box, from its start to its last line.
+            int[] inked = File.ReadAllLines(PrintOnAPrinter(page, string.Empty))
+                .First(l => l.StartsWith("%%PageBoundingBox:")).Split(' ').Skip(1).Select(int.Parse).ToArray();
+            Func<float, float> points = mm => mm * 72 / 25.4f;
+            // (the box is rounded outwards to whole points)
+            Assert.InRange(inked[0], points(text.LeftMM) - 1, points(text.LeftMM) + 3);
+            Assert.InRange(inked[2], points(text.LeftMM + text.WidthMM * 0.8f), points(text.LeftMM + text.WidthMM) + 1);
+            Assert.InRange(inked[3], 842 - points(text.TopMM) - 4, 842 - points(text.TopMM) + 1);
+            Assert.InRange(inked[1], 842 - points(text.TopMM + text.HeightMM) - 1, 842 - points(text.TopMM + text.HeightMM * 0.7f));
+        }
+
+        [Fact]
         public void APagePrintsItsBorderAndTheTextUnderItOnAPrinter()
         {
             Album album = new Album();
