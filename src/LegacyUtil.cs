@@ -2843,9 +2843,9 @@ namespace SAS
             var data = (StampPolygonData_1)LegacyUtil.ReadStruct(stream, typeof(StampPolygonData_1));
             ro.NrOfAngles = data.Angles;
             ro.PolygonOrientation = ConvertPolygonOrientation((LegacyUtil.StampPolygonOrientationEnum)data.PolygonOrientation);
-            // The angle is used only for the free-angle orientation and comes from the rectangle
+            // The angle is used only for the free-angle orientation and comes from the polygon
             // data in radians. Any other orientation uses 0.
-            ro.Angle = (ro.PolygonOrientation == PolygonOrientationEnum.poAngle) ? RadToDeg(angle) : 0;
+            ro.Angle = (ro.PolygonOrientation == PolygonOrientationEnum.poAngle) ? RadToDeg(data.Angle) : 0;
         }
 
         protected static void ReadStampPolygonData_2(Stream stream, StampPolygon ro, float screenDPI, float angle)
@@ -3766,9 +3766,9 @@ namespace SAS
                 CheckDPI(album, currentDPI, ref newAlbumDPI, ref newTemplateDPI);
                 if (!autoAcceptDPI)
                 {
-                    // Show a warning when the calculated DPI's differ too much from the current DPI and
-                    // no templates are used. It's likely that an album was loaded with wrong DPI.
-                    if ((album.Template == null && newAlbumDPI == -1) || newTemplateDPI == -1)
+                    // Show a warning when the album or template DPI could not be calculated.
+                    // It's likely that an album was loaded with wrong DPI.
+                    if (newAlbumDPI == -1 || newTemplateDPI == -1)
                     {
                         using (var warning = new DPIWarningForm())
                         {
