@@ -802,7 +802,7 @@ namespace SAS
         public RectObj FindRectObjByTemplateItemId(int templateItemId)
         {
             RectObj ro = drawPanel.Controls.Cast<Control>()
-              .OfType<RectObj>().Where(r => r.TemplateItemId == templateItemId).First();
+              .OfType<RectObj>().Where(r => r.TemplateItemId == templateItemId).FirstOrDefault();
             return ro;
         }
 
