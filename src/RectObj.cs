@@ -1937,8 +1937,8 @@ namespace SAS
                 this.Id = id++;
                 foreach (RectObj childRectObj in childRectObjList)
                 {
-                    childRectObj.latestParentId = this.Id;
                     childRectObj.DragFinished(e);
+                    childRectObj.latestParentId = this.Id;
                 }
                 this.latestParentId = 0;
             }
@@ -2274,13 +2274,13 @@ namespace SAS
             this.Id = Util.TryParseInt(reader, "Id", id++, enUS);
             if (Id >= id)
             {
-                id = Id;
+                id = Id + 1;
             }
 
             this.TemplateItemId = Util.TryParseInt(reader, "TemplateItemId", templateId++, enUS);
             if (TemplateItemId >= templateId)
             {
-                templateId = TemplateItemId;
+                templateId = TemplateItemId + 1;
             }
 
             // PageScale is read before the millimetre values, so the UpdateLocation and UpdateSize
