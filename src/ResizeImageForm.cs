@@ -188,7 +188,11 @@ namespace SAS {
 			if (cbxFixedAspectRatio.Checked) {
 				// The ratio is captured once, at the moment the box is checked, from the current
 				// sizes; for example 10 by 5 gives 2.0.
-				AspectRatio = nuWidth.Measure / nuHeight.Measure;
+				if (nuWidth.Measure > 0 && nuHeight.Measure > 0) {
+					AspectRatio = nuWidth.Measure / nuHeight.Measure;
+				} else {
+					cbxFixedAspectRatio.Checked = false;
+				}
 			}
 		}
 
