@@ -59,7 +59,7 @@ namespace SAS
             var bmp = (Bitmap)Img;
             // Capped at the bitmap height, so on a very short image both strips cover the whole
             // page and every line is counted twice.
-            int scanLines = (int)Math.Min(Math.Round(Img.HorizontalResolution / 2.54), bmp.Height);
+            int scanLines = (int)Math.Min(Math.Round(dpi / 2.54), bmp.Height);
             int[] backgroundPixelCount = new int[256];
 
             for (int i = 0; i <= backgroundPixelCount.Length - 1; i++)
@@ -110,7 +110,7 @@ namespace SAS
                     // to the list in row-major order, which the grouping in ScanItemList depends
                     // on.
                     if (val < bgColorFrom || val > bgColorTo)
-                        list.Add(scanLineNum, col, minSize, bmp.HorizontalResolution);
+                        list.Add(scanLineNum, col, minSize, dpi);
                 }
 
                 if (onAfterScanLine != null && !onAfterScanLine(scanLineNum, height))
@@ -172,7 +172,7 @@ namespace SAS
             // The target always has the full margin on all sides, so the item keeps the same
             // offset whether or not it touched the page edge.
             Bitmap bmp = new Bitmap(r.Width + 1 + 2 * extraPixels, r.Height + 1 + 2 * extraPixels);
-            bmp.SetResolution(Img.HorizontalResolution, Img.VerticalResolution);
+            bmp.SetResolution(dpi, Img.VerticalResolution > 0 ? Img.VerticalResolution : dpi);
 
             int width = r.Width + 1 + affectedExtraPixelsLeft + affectedExtraPixelsRight;
             int height = r.Height + 1 + affectedExtraPixelsTop + affectedExtraPixelsBottom;

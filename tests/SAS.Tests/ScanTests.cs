@@ -67,6 +67,20 @@ namespace SAS.Tests
                 Assert.Equal(3, Directory.GetFiles(form.ProgramSettings.ImagePath, "sheet_*.png").Length);
                 Assert.True(album.History.CanUndo);
             }
+            // A scanned sheet without a resolution (a new Bitmap has none here).
+            using (Bitmap saved = new Bitmap(sheet))
+            using (Bitmap scanned = new Bitmap(saved.Width, saved.Height))
+            using (ScanAndAnalyseForm form = new ScanAndAnalyseForm())
+            {
+                using (Graphics g = Graphics.FromImage(scanned))
+                {
+                    g.DrawImage(saved, 0, 0, saved.Width, saved.Height);
+                }
+                form.Show();
+                form.SetImage(scanned);
+                form.Analyse();
+                Assert.Equal(3, form.ScanAndAnalyseControl.Items.Count);
+            }
             Directory.Delete(folder, true);
         }
 
