@@ -79,8 +79,13 @@ namespace SAS
         /// </summary>
         protected override Region GetClipRegion(float dpi, float scale, Point offset)
         {
+            int left = Util.MMToPixel(this.leftMM + this.InnerMarginLeft, dpi, scale) - offset.X;
+            int top = Util.MMToPixel(this.topMM + this.InnerMarginTop, dpi, scale) - offset.Y;
+            int right = Util.MMToPixel(this.leftMM + this.widthMM - this.InnerMarginRight, dpi, scale) - offset.X;
+            int bottom = Util.MMToPixel(this.topMM + this.heightMM - this.InnerMarginBottom, dpi, scale) - offset.Y;
+
             GraphicsPath gp = new GraphicsPath();
-            gp.AddEllipse(this.GetPictureOutlineEllipse());
+            gp.AddEllipse(new RectangleF(left, top, right - left, bottom - top));
 
             return new Region(gp);
         }
