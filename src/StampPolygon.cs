@@ -293,6 +293,7 @@ namespace SAS
         // Writes the field directly so the orientation read above is not reset to free-angle by
         // the Angle setter.
         angle = float.Parse(reader["Angle"], enUS);
+        CalculateRefValues();
         base.ReadXml(reader);
       }
     }

@@ -84,6 +84,9 @@ namespace SAS.Tests
             form.AddPage();
             Page page2 = album.PageList[1];
             AddStamp(page2, album, 50, 50);
+            StampPolygon polygon = new StampPolygon(album.DefaultStampPolygonSettings, 0, 0, 1f);
+            page2.AddRectObj(polygon);
+            polygon.WidthMM = 40; polygon.HeightMM = 40; polygon.Angle = 30;
             page2.SetCustomPageSettings("ii", true, false, true);
 
             string fileName = Path.Combine(folder, "album" + Constants.ALBUM_XML_FILE_EXTENSION);
@@ -102,6 +105,8 @@ namespace SAS.Tests
             Assert.Equal("ii", read.PageList[1].PageNumber);
             Assert.True(read.PageList[1].SkipRenumbering);
             Assert.False(read.PageList[1].PageNumberVisible);
+            // A turned polygon keeps its shape.
+            Assert.Equal(polygon.EdgeLengthMM, read.PageList[1].RectObjList.OfType<StampPolygon>().Single().EdgeLengthMM, 1);
             Border readBorder = read.PageList[0].RectObjList.OfType<Border>().Single();
             Assert.Equal(new[] { 11f, 7.5f }, new[] { readBorder.CornerId, readBorder.CornerSize });
             // The page number keeps its right edge when it gets shorter.
