@@ -41,10 +41,13 @@ namespace SAS
     {
       base.SetSettings(settings);
 
-      // The settings passed in must be StampSettings. Any other type makes the cast yield null and
-      // this line throws.
-      DistanceLabelTopMM = (settings as StampSettings).DistanceLabelTopMM;
-      DistanceLabelBottomMM = (settings as StampSettings).DistanceLabelBottomMM;
+      // The label distances are copied only when the settings passed in are StampSettings.
+      StampSettings stampSettings = settings as StampSettings;
+      if (stampSettings != null)
+      {
+        DistanceLabelTopMM = stampSettings.DistanceLabelTopMM;
+        DistanceLabelBottomMM = stampSettings.DistanceLabelBottomMM;
+      }
     }
 
     #region IO
