@@ -118,8 +118,7 @@ namespace SAS
         {
             get
             {
-                // Row-major index at 16 per row, so cell (3, 2) is index 35; it may exceed the
-                // list length after a mouse click outside the characters.
+                // Row-major index at 16 per row, so cell (3, 2) is index 35.
                 return SelectedCell.Y * 16 + SelectedCell.X;
             }
             set
@@ -322,12 +321,12 @@ namespace SAS
 
         private void SymbolPanel_MouseDown(object sender, MouseEventArgs e)
         {
-            // Clicks are mapped to a cell by integer division; a click below or right of the
-            // characters still selects that empty cell.
+            // Clicks are mapped to a cell by integer division; a click on an empty cell past the
+            // characters leaves the selection where it is.
             int row = e.Y / CELL_HEIGHT;
             int col = e.X / CELL_WIDTH;
 
-            SelectedCell = new Point(col, row);
+            SelectedIndex = row * 16 + col;
             if (OnFocus != null)
             {
                 OnFocus(this, null);
