@@ -333,11 +333,19 @@ namespace SAS
       InvalidateEx();
     }
 
+    /// <summary>
+    /// The font of the selection, or the box font when the selection holds more than one font.
+    /// </summary>
+    private Font SelectionFontOrDefault()
+    {
+      return rtb.SelectionFont ?? rtb.Font;
+    }
+
     public string FontFamily
     {
       get
       {
-        return rtb.SelectionFont.Name;
+        return SelectionFontOrDefault().Name;
       }
       set
       {
@@ -348,7 +356,7 @@ namespace SAS
           // so the old font stays.
           try
           {
-            rtb.SelectionFont = new Font(value, rtb.SelectionFont.Size, rtb.SelectionFont.Style);
+            rtb.SelectionFont = new Font(value, SelectionFontOrDefault().Size, SelectionFontOrDefault().Style);
           }
           catch
           {
@@ -363,14 +371,14 @@ namespace SAS
     {
       get
       {
-        return rtb.SelectionFont.Size;
+        return SelectionFontOrDefault().Size;
       }
       set
       {
         if ((rtb != null) && !rtb.IsDisposed)
         {
           var b = PrepareFontChange();
-          rtb.SelectionFont = new Font(rtb.SelectionFont.FontFamily, value, rtb.SelectionFont.Style);
+          rtb.SelectionFont = new Font(SelectionFontOrDefault().FontFamily, value, SelectionFontOrDefault().Style);
           FinishFontChange(b);
         }
       }
@@ -414,7 +422,7 @@ namespace SAS
     {
       get
       {
-        return rtb.SelectionFont.Bold;
+        return SelectionFontOrDefault().Bold;
       }
       set
       {
@@ -423,11 +431,11 @@ namespace SAS
           var b = PrepareFontChange();
           if (value)
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style | FontStyle.Bold);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style | FontStyle.Bold);
           }
           else
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style & ~FontStyle.Bold);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style & ~FontStyle.Bold);
           }
 
           FinishFontChange(b);
@@ -439,7 +447,7 @@ namespace SAS
     {
       get
       {
-        return rtb.SelectionFont.Italic;
+        return SelectionFontOrDefault().Italic;
       }
       set
       {
@@ -448,11 +456,11 @@ namespace SAS
           var b = PrepareFontChange();
           if (value)
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style | FontStyle.Italic);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style | FontStyle.Italic);
           }
           else
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style & ~FontStyle.Italic);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style & ~FontStyle.Italic);
           }
 
           FinishFontChange(b);
@@ -464,7 +472,7 @@ namespace SAS
     {
       get
       {
-        return rtb.SelectionFont.Underline;
+        return SelectionFontOrDefault().Underline;
       }
       set
       {
@@ -473,11 +481,11 @@ namespace SAS
           var b = PrepareFontChange();
           if (value)
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style | FontStyle.Underline);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style | FontStyle.Underline);
           }
           else
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style & ~FontStyle.Underline);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style & ~FontStyle.Underline);
           }
 
           FinishFontChange(b);
@@ -489,7 +497,7 @@ namespace SAS
     {
       get
       {
-        return rtb.SelectionFont.Strikeout;
+        return SelectionFontOrDefault().Strikeout;
       }
       set
       {
@@ -498,11 +506,11 @@ namespace SAS
           var b = PrepareFontChange();
           if (value)
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style | FontStyle.Strikeout);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style | FontStyle.Strikeout);
           }
           else
           {
-            rtb.SelectionFont = new Font(rtb.SelectionFont, rtb.SelectionFont.Style & ~FontStyle.Strikeout);
+            rtb.SelectionFont = new Font(SelectionFontOrDefault(), SelectionFontOrDefault().Style & ~FontStyle.Strikeout);
           }
 
           FinishFontChange(b);
@@ -836,6 +844,9 @@ namespace SAS
 
       rtb.ZoomFactor += 0.1f;
       rtb.ZoomFactor -= 0.1f;
+
+      CalculateSize();
+      Angle = savedAngle;
 
       preventOnEditEvents = false;
       rtbBitmapValid = false;

@@ -151,11 +151,14 @@ namespace SAS.Tests
             Execute(form, "addPageNumberBottomCenterRibbonButton");
             Assert.DoesNotContain(form.Album.PageList.SelectMany(p => p.RectObjList), r => r.IsSelected);
 
-            // The first page's number edited; renumbered from the third page.
+            // The first page's number edited and turned; renumbered from the third page.
             form.Album.PageList[0].SetCustomPageSettings("5", false, true, false);
+            PageNumber turned = form.Album.PageList[0].RectObjList.OfType<PageNumber>().Single();
+            turned.Angle = 90;
             Execute(form, "previousPageRibbonButton");
             Execute(form, "renumberPagesRibbonButton");
             Assert.Equal("1", form.Album.PageList[0].PageNumber);
+            Assert.Equal(90, turned.Angle);
             Assert.Same(form.Album.PageList[2], form.CurrentPage);
             Close(form);
         }
