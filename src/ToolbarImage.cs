@@ -277,6 +277,7 @@ namespace SAS
                     e.Graphics.DrawRectangle(pen, smallerRect);
                 }
                 e.Graphics.DrawImage(perfBmp, resizedRect, new Rectangle(0, 0, perfBmp.Width, perfBmp.Height), GraphicsUnit.Pixel);
+                perfBmp.Dispose();
             }
         }
 
