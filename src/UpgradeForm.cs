@@ -103,7 +103,7 @@ namespace SAS
          {
              // If the request was not canceled 
              statusForm.Close();
-             if (!e.Cancelled &&
+             if (!e.Cancelled && e.Error == null &&
                  MessageBox.Show(string.Format(Properties.Resources.UpgradeForm_MsgNewVersionDownloaded, NameValues["NEWVERSION"]), Constants.APPLICATION_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
              {
                  DialogResult = DialogResult.OK;
