@@ -372,7 +372,7 @@ namespace SAS
                 var bp = -b1 / (float)a;
                 var alfa = (float)Math.Sin((float)Math.Atan2((float)a, 1)) * bp;
                 var alfa2 = alfa + mrg;
-                b = b1 * (alfa2 / alfa);
+                b = alfa != 0 ? b1 * (alfa2 / alfa) : -mrg * (float)Math.Sqrt(1 + (float)a * (float)a);
             }
         }
 
