@@ -11,8 +11,9 @@ using Xunit;
 
 namespace SAS.Tests
 {
-    // The ribbon handlers of pages, objects and their appearance (AlbumForm.7.cs), run as the ribbon
-    // runs them, in a window made as Main makes it, on objects the test puts on its page.
+    // The ribbon handlers of pages, objects and their appearance (AlbumForm.PageHandlers.cs), run
+    // as the ribbon runs them, in a window made as Main makes it, on objects the test puts on its
+    // page.
     public class RibbonHandlerTests : TempFolderTests
     {
         static StampRect AddStamp(AlbumForm form, float left)

@@ -13,7 +13,8 @@ using Xunit;
 namespace SAS.Tests
 {
     // The ribbon handlers of groups, labels, texts, find, stored properties and images
-    // (AlbumForm.8.cs), run as the ribbon runs them, in a window made as Main makes it.
+    // (AlbumForm.TextAndImageHandlers.cs), run as the ribbon runs them, in a window made as Main
+    // makes it.
     public class TextAndImageHandlerTests : TempFolderTests
     {
         static StampRect AddStamp(AlbumForm form, float left)
