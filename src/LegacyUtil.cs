@@ -3006,26 +3006,26 @@ namespace SAS
         }
 
         /// <summary>
-        /// After the point count come two integer points, then the two x fractions, then the two y
-        /// fractions. MAXPOINTS gives the same count of 2.
+        /// After the point count come MAXPOINTS integer points, then their x fractions, then their
+        /// y fractions.
         /// </summary>
         protected static void ReadLineData_1(Stream stream, Line ro, float screenDPI)
         {
             _ = (LineData_1)LegacyUtil.ReadStruct(stream, typeof(LineData_1));
-            PointF[] points = new PointF[2];
-            for (int i = 0; i < 2; i++)
+            PointF[] points = new PointF[MAXPOINTS];
+            for (int i = 0; i < MAXPOINTS; i++)
             {
                 var point = (LinePoint)LegacyUtil.ReadStruct(stream, typeof(LinePoint));
                 points[i].X = (float)point.X;
                 points[i].Y = (float)point.Y;
             }
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < MAXPOINTS; i++)
             {
                 var diff = (LineDiff)LegacyUtil.ReadStruct(stream, typeof(LineDiff));
                 // The first diff block holds the x fractions for both points.
                 points[i].X += (float)diff.diff;
             }
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < MAXPOINTS; i++)
             {
                 var diff = (LineDiff)LegacyUtil.ReadStruct(stream, typeof(LineDiff));
                 // The second diff block holds the y fractions.

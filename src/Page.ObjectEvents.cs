@@ -776,7 +776,7 @@ namespace SAS
             snapLineFound = null;
             // Only lines closer than 3 mm snap. The limit shrinks to each closer hit, so the
             // nearest line wins.
-            float distanceMin = 3;
+            float distanceMin = SNAP_THRESHOLD_MM;
             foreach (SnapLine sl in (from t in Controls.Cast<Control>().OfType<SnapLine>()
                                      where t.Orientation == orientation
                                      select t))

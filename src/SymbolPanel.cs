@@ -284,7 +284,7 @@ namespace SAS
                             SizeF chSize = e.Graphics.MeasureString(chSt, font);
                             // Centres the glyph in its 32 by 36 cell; a 20 by 28 glyph is offset
                             // by 6 and 4.
-                            SizeF align = new SizeF((32 - chSize.Width) / 2, (36 - chSize.Height) / 2);
+                            SizeF align = new SizeF((CELL_WIDTH - chSize.Width) / 2, (CELL_HEIGHT - chSize.Height) / 2);
 
                             // If the cell is selected, we paint the dotted border
                             if (SelectedCell.X == col && SelectedCell.Y == row && Active)
