@@ -346,7 +346,7 @@ namespace SAS {
                 // Only the offsets -10, 0 and 10 are recognized as subscript, normal and
                 // superscript. Any other offset leaves the previous vertical position on the
                 // ribbon.
-                switch ((int)rtb.SelectionCharOffset) {
+                switch (rtb.SelectionCharOffset) {
                     case -10:
                         richFont.VerticalPositioning = RibbonLib.Interop.FontVerticalPosition.SubScript;
                         break;

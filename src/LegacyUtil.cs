@@ -1497,7 +1497,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             // -1 marks the paper kind as unknown. It is resolved from the final page size at the
             // end of _OpenAlbum.
@@ -1719,7 +1719,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
@@ -1877,7 +1877,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
@@ -2033,7 +2033,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
@@ -2189,7 +2189,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
@@ -2345,7 +2345,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
@@ -2506,7 +2506,7 @@ namespace SAS
             album.DefaultAlbumSettings.PageRenumberOption = albumData.RenumberCondition == 0 ? SAS.PageRenumberOptionEnum.Never :
                 albumData.RenumberCondition == 1 ? SAS.PageRenumberOptionEnum.Always : albumData.RenumberCondition == 2 ?
                 SAS.PageRenumberOptionEnum.WhenConfirmed : SAS.PageRenumberOptionEnum.Always;
-            album.DefaultAlbumSettings.PageType = (SAS.PageTypeEnum)(albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
+            album.DefaultAlbumSettings.PageType = (albumData.FirstPage == LegacyUtil.PageTypeEnum.ptLeft ?
                 SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             album.DefaultAlbumSettings.RawKind = -1;
             album.DefaultAlbumSettings.ShowGrid = albumData.ShowGrid;
@@ -2691,7 +2691,7 @@ namespace SAS
         protected static void ReadBorderData_1(Stream stream, Border ro, float screenDPI)
         {
             var data = (BorderData_1)LegacyUtil.ReadStruct(stream, typeof(BorderData_1));
-            ro.CornerId = ConvertCornerStyle((LegacyUtil.CornerStyleEnum)data.CornerStyle);
+            ro.CornerId = ConvertCornerStyle(data.CornerStyle);
             // Corner size is converted with the border's own page scale, so the border must be
             // created with the album's scale first.
             ro.CornerSize = Util.PixelToMM(data.CornerSize, screenDPI, ro.PageScale);
@@ -2738,11 +2738,11 @@ namespace SAS
             // settings.
             if (data.HorzPosition != LegacyUtil.HorzPositionEnum.hpNone)
             {
-                ro.TextPositionHorz = ConvertTextPositionHorz((LegacyUtil.HorzPositionEnum)data.HorzPosition);
+                ro.TextPositionHorz = ConvertTextPositionHorz(data.HorzPosition);
             }
             if (data.VertPosition != LegacyUtil.VertPositionEnum.vpNone)
             {
-                ro.TextPositionVert = ConvertTextPositionVert((LegacyUtil.VertPositionEnum)data.VertPosition);
+                ro.TextPositionVert = ConvertTextPositionVert(data.VertPosition);
             }
             // Left in pixels. The caller converts it with the stamp's scale.
             distanceToStampPixels = (float)data.DistanceToStamp;
@@ -2842,7 +2842,7 @@ namespace SAS
         {
             var data = (StampPolygonData_1)LegacyUtil.ReadStruct(stream, typeof(StampPolygonData_1));
             ro.NrOfAngles = data.Angles;
-            ro.PolygonOrientation = ConvertPolygonOrientation((LegacyUtil.StampPolygonOrientationEnum)data.PolygonOrientation);
+            ro.PolygonOrientation = ConvertPolygonOrientation(data.PolygonOrientation);
             // The angle is used only for the free-angle orientation and comes from the polygon
             // data in radians. Any other orientation uses 0.
             ro.Angle = (ro.PolygonOrientation == PolygonOrientationEnum.poAngle) ? RadToDeg(data.Angle) : 0;
@@ -2852,7 +2852,7 @@ namespace SAS
         {
             var data = (StampPolygonData_2)LegacyUtil.ReadStruct(stream, typeof(StampPolygonData_2));
             ro.NrOfAngles = data.Angles;
-            ro.PolygonOrientation = ConvertPolygonOrientation((LegacyUtil.StampPolygonOrientationEnum)data.PolygonOrientation);
+            ro.PolygonOrientation = ConvertPolygonOrientation(data.PolygonOrientation);
             ro.Angle = (ro.PolygonOrientation == PolygonOrientationEnum.poAngle) ? RadToDeg(angle) : 0;
         }
 
@@ -2870,7 +2870,7 @@ namespace SAS
         protected static void ReadStampTriangleData_1(Stream stream, StampTriangle ro, float screenDPI)
         {
             var data = (StampTriangleData_1)LegacyUtil.ReadStruct(stream, typeof(StampTriangleData_1));
-            ro.TriangleOrientation = ConvertTriangleOrientation((LegacyUtil.StampTriangleOrientationEnum)data.TriangleOrientation);
+            ro.TriangleOrientation = ConvertTriangleOrientation(data.TriangleOrientation);
         }
 
         protected static void ReadStampDiamond(Stream stream, StampDiamond ro, float screenDPI, Album album)
@@ -3259,13 +3259,13 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginBottom = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             // Version 1 has no printer flag, so objects are always printed.
@@ -3290,13 +3290,13 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginBottom = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             ro.PrintOnPrinter = data.DrawnOnPrinter;
@@ -3319,13 +3319,13 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginBottom = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             ro.PrintOnPrinter = data.DrawnOnPrinter;
@@ -3348,13 +3348,13 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginBottom = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             ro.PrintOnPrinter = data.DrawnOnPrinter;
@@ -3377,13 +3377,13 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.InnerMarginBottom = Util.PixelToMM(data.InnerBorderWidth, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             ro.PrintOnPrinter = data.DrawnOnPrinter;
@@ -3406,7 +3406,7 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidthLeft, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidthTop, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidthRight, screenDPI, ro.PageScale);
@@ -3415,7 +3415,7 @@ namespace SAS
             // angle in radians is passed back.
             ro.BorderOverlapMargin = Util.PixelToMM(data.OuterMargin, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             ro.PrintOnPrinter = data.DrawnOnPrinter;
@@ -3438,14 +3438,14 @@ namespace SAS
             ro.HeightMM = Util.PixelToMM(data.dr_y + data.dr_y_diff, screenDPI, ro.PageScale) - ro.TopMM;
             ro.PenWidth = (float)data.LineWidth;
             ro.PenColor = data.LineColor;
-            ro.PenDashStyle = ConvertPenStyle((LegacyUtil.PenStyleEnum)data.LineStyle);
+            ro.PenDashStyle = ConvertPenStyle(data.LineStyle);
             ro.InnerMarginLeft = Util.PixelToMM(data.InnerBorderWidthLeft, screenDPI, ro.PageScale);
             ro.InnerMarginTop = Util.PixelToMM(data.InnerBorderWidthTop, screenDPI, ro.PageScale);
             ro.InnerMarginRight = Util.PixelToMM(data.InnerBorderWidthRight, screenDPI, ro.PageScale);
             ro.InnerMarginBottom = Util.PixelToMM(data.InnerBorderWidthBottom, screenDPI, ro.PageScale);
             ro.BorderOverlapMargin = Util.PixelToMM(data.OuterMargin, screenDPI, ro.PageScale);
             ro.IsMirrorable = data.Mirrorable;
-            ro.ImageStyle = ConvertPictureStyle((LegacyUtil.PictureStyleEnum)data.PictureStyle);
+            ro.ImageStyle = ConvertPictureStyle(data.PictureStyle);
             ro.IsAspectRatioFixed = data.FFixedAspectRatio;
             ro.AspectRatio = (float)data.AspectRatio;
             ro.PrintOnPrinter = data.DrawnOnPrinter;
@@ -4162,7 +4162,7 @@ namespace SAS
             page.MarginBottom = album.MarginBottom;
             page.Landscape = album.Landscape;
             page.PageScale = (float)data.ScaleFactor;
-            page.PageType = (SAS.PageTypeEnum)(data.PageType == PageTypeEnum.ptLeft ? SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
+            page.PageType = (data.PageType == PageTypeEnum.ptLeft ? SAS.PageTypeEnum.ptLeft : SAS.PageTypeEnum.ptRight);
             page.SetCustomPageSettings(page.PageNumber, data.SkipWhenRenumber, data.ShowPagenumber, true);
 
             // The page number object is read only to obtain its text. It is never added to the

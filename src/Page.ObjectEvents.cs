@@ -246,7 +246,7 @@ namespace SAS
             DragDropList ddl = new DragDropList();
             foreach (RectObj rectObj in roList)
             {
-                RectObj roRes = (rectObj as RectObj).CreateCopy(false, RectObjCopyEnum.cpDragDrop, false);
+                RectObj roRes = rectObj.CreateCopy(false, RectObjCopyEnum.cpDragDrop, false);
                 ddl.RectObjList.Add(roRes);
             }
             ddl.RelativeMousePosition = mousePos;

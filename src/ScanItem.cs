@@ -248,7 +248,7 @@ namespace SAS
                 if (ScanItemLines.Count <= i)
                     break;
 
-                ScanItemLine scanItemLine = (ScanItemLine)ScanItemLines[ScanItemLines.Count - 1 - i];
+                ScanItemLine scanItemLine = ScanItemLines[ScanItemLines.Count - 1 - i];
 
                 switch (row - scanItemLine.LineY)
                 {

@@ -144,7 +144,7 @@ namespace SAS
         protected void SnapLineProperties(EventArgs e)
         {
             if (OnPropertiesClick != null)
-                OnPropertiesClick(this, (EventArgs)e);
+                OnPropertiesClick(this, e);
         }
 
         protected void miDelete_Click(object sender, EventArgs e)
@@ -312,9 +312,9 @@ namespace SAS
         protected string GetToolTipText()
         {
             if (MeasurementUnit == MeasurementUnitEnum.INCH)
-                return string.Format("{0:n2}\"", Util.MMToInch((float)positionMM));
+                return string.Format("{0:n2}\"", Util.MMToInch(positionMM));
             else
-                return string.Format("{0:n1}mm", (float)positionMM);
+                return string.Format("{0:n1}mm", positionMM);
         }
 
         /// <summary>
