@@ -801,16 +801,14 @@ namespace SAS
 
         public RectObj FindRectObjByTemplateItemId(int templateItemId)
         {
-            RectObj ro = drawPanel.Controls.Cast<Control>()
+            return drawPanel.Controls.Cast<Control>()
               .OfType<RectObj>().Where(r => r.TemplateItemId == templateItemId).FirstOrDefault();
-            return ro;
         }
 
         public RectObj FindRectObjById(int id)
         {
-            RectObj ro = drawPanel.Controls.Cast<Control>()
+            return drawPanel.Controls.Cast<Control>()
               .OfType<RectObj>().Where(r => r.Id == id).FirstOrDefault();
-            return ro;
         }
 
         #region undo functions

@@ -1689,8 +1689,7 @@ namespace SAS
             List<PointF> newPoints = new List<PointF>();
             GraphicsPath path = new GraphicsPath();
             path.AddPath(GetPictureOutline(dpi, scale, offset, ref newPoints), false);
-            Region region = new Region(path);
-            return region;
+            return new Region(path);
         }
 
         protected virtual Region GetRegion(float dpi, float scale, Point offset)
@@ -1699,8 +1698,7 @@ namespace SAS
             GraphicsPath path = new GraphicsPath();
             // A closed figure: libgdiplus (Mono) makes an empty region of open lines.
             path.AddPolygon(points);
-            Region region = new Region(path);
-            return region;
+            return new Region(path);
         }
 
         /// <summary>

@@ -1787,8 +1787,7 @@ namespace SAS
 
       var left = CenterHorzMM - sizeMMOnAngle0.Width / 2;
       var top = CenterVertMM - sizeMMOnAngle0.Height / 2;
-      var result = new RectangleF(left, top, sizeMMOnAngle0.Width, sizeMMOnAngle0.Height);
-      return result;
+      return new RectangleF(left, top, sizeMMOnAngle0.Width, sizeMMOnAngle0.Height);
     }
 
     protected RectangleF GetCoordsPixelsOnAngle0(float dpi, float scale, Point offset)

@@ -28,8 +28,7 @@ namespace SAS
 
         static Control CreateControlInstance()
         {
-            var trackBar = new ScaleTrackBar();
-            return trackBar;
+            return new ScaleTrackBar();
         }
 
 
