@@ -44,40 +44,40 @@ namespace SAS
                 // Each concrete ribbon control type exposes its own Enabled property, so the
                 // control has to be cast to its real type before setting it. The first matching
                 // type wins.
-                var item = c as RibbonSpinner;
-                if (item != null)
+                var spinner = c as RibbonSpinner;
+                if (spinner != null)
                 {
-                    item.Enabled = enabled;
+                    spinner.Enabled = enabled;
                     return;
                 }
-                var item1 = c as RibbonButton;
-                if (item1 != null)
+                var button = c as RibbonButton;
+                if (button != null)
                 {
-                    item1.Enabled = enabled;
+                    button.Enabled = enabled;
                     return;
                 }
-                var item2 = c as RibbonToggleButton;
-                if (item2 != null)
+                var toggleButton = c as RibbonToggleButton;
+                if (toggleButton != null)
                 {
-                    item2.Enabled = enabled;
+                    toggleButton.Enabled = enabled;
                     return;
                 }
-                var item3 = c as RibbonDropDownGallery;
-                if (item3 != null)
+                var gallery = c as RibbonDropDownGallery;
+                if (gallery != null)
                 {
-                    item3.Enabled = enabled;
+                    gallery.Enabled = enabled;
                     return;
                 }
-                var item4 = c as RibbonDropDownColorPicker;
-                if (item4 != null)
+                var colorPicker = c as RibbonDropDownColorPicker;
+                if (colorPicker != null)
                 {
-                    item4.Enabled = enabled;
+                    colorPicker.Enabled = enabled;
                     return;
                 }
-                var item5 = c as RibbonCheckBox;
-                if (item5 != null)
+                var checkBox = c as RibbonCheckBox;
+                if (checkBox != null)
                 {
-                    item5.Enabled = enabled;
+                    checkBox.Enabled = enabled;
                     return;
                 }
             }

@@ -349,16 +349,16 @@ namespace SAS
             EndEdit();
             // Every selected object is fitted, and borders are listed a second time so the undo
             // record covers their bounds change as well.
-            var fittableRetObjList = new List<RectObj>( GetSelected() );
+            var fittableRectObjList = new List<RectObj>( GetSelected() );
             var borderList = GetSelected().OfType<Border>().ToList();
 
             var allList = new List<RectObj>();
-            allList.AddRange( fittableRetObjList );
+            allList.AddRange( fittableRectObjList );
             allList.AddRange( borderList );
 
             OperationModifyStart(OperationEnum.opFit, allList );
 
-            foreach ( var rectObj in fittableRetObjList )
+            foreach ( var rectObj in fittableRectObjList )
             {
                 rectObj.Fit();
             }

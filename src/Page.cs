@@ -194,35 +194,35 @@ namespace SAS
 
 		public ArrangeResult ArrangeGroup(LayoutConfig layoutConfig, List<Stamp> groupToArrange, OperationEnum operation, ref bool appendToHistory)
 		{
-			ArrangeResult ofgResult = new ArrangeResult();
+			ArrangeResult result = new ArrangeResult();
 			// SplitRowsIfNecessary first tries to keep the rows as they are. Rows are split only
 			// when that fails for lack of width. A vertical failure is returned as it is, because
 			// splitting rows only makes the group taller.
 			if (layoutConfig.LayoutMethod == LayoutMethodEnum.SplitRowsIfNecessary)
 			{
-				ofgResult = TryArrangeGroup(LayoutMethodEnum.PreserveRows, layoutConfig.LayoutBelowTitleOnly, groupToArrange, false);
-				if (ofgResult.ResultCode == ArrangeResultCodeEnum.ErrorHorizontal)
+				result = TryArrangeGroup(LayoutMethodEnum.PreserveRows, layoutConfig.LayoutBelowTitleOnly, groupToArrange, false);
+				if (result.ResultCode == ArrangeResultCodeEnum.ErrorHorizontal)
 				{
-					ofgResult = TryArrangeGroup(LayoutMethodEnum.SplitRowsIfNecessary, layoutConfig.LayoutBelowTitleOnly, groupToArrange, false);
+					result = TryArrangeGroup(LayoutMethodEnum.SplitRowsIfNecessary, layoutConfig.LayoutBelowTitleOnly, groupToArrange, false);
 				}
 			}
 			else
 			{
-				ofgResult = TryArrangeGroup(layoutConfig.LayoutMethod, layoutConfig.LayoutBelowTitleOnly, groupToArrange, false);
+				result = TryArrangeGroup(layoutConfig.LayoutMethod, layoutConfig.LayoutBelowTitleOnly, groupToArrange, false);
 			}
-			if (ofgResult.ResultCode == ArrangeResultCodeEnum.Success)
+			if (result.ResultCode == ArrangeResultCodeEnum.Success)
 			{
 				// Optimization and history recording run only after a successful placement, so a
 				// failed attempt leaves the history unchanged.
 				ExecuteOptimizeOnly(layoutConfig, groupToArrange, operation, ref appendToHistory);
-				ofgResult.NumberOfStampsArranged = groupToArrange.Count;
-				ofgResult.TotalNumberOfStampsArranged = groupToArrange.Count;
+				result.NumberOfStampsArranged = groupToArrange.Count;
+				result.TotalNumberOfStampsArranged = groupToArrange.Count;
 				OperationNewDone(operation, groupToArrange, appendToHistory, false);
 				// Later operations in the same action are appended to the history entry just
 				// recorded.
 				appendToHistory = true;
 			}
-			return ofgResult;
+			return result;
 		}
 
 		public ArrangeResult TryArrangeGroup(LayoutMethodEnum method, bool belowTitleOnly, List<Stamp> groupToArrange, bool isTest)

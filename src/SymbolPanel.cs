@@ -190,12 +190,12 @@ namespace SAS
             {
                 if (UnicodeCharacters != null)
                 {
-                    foreach (UnicodeCharacter cks in UnicodeCharacters)
+                    foreach (UnicodeCharacter uc in UnicodeCharacters)
                     {
-                        if (cks.CharacterCode == value)
+                        if (uc.CharacterCode == value)
                         {
                             // No break, so with duplicate codes the last match wins.
-                            SelectedIndex = UnicodeCharacters.IndexOf(cks);
+                            SelectedIndex = UnicodeCharacters.IndexOf(uc);
                         }
                     }
                 }
