@@ -3,8 +3,6 @@ using Microsoft.VisualBasic.PowerPacks;
 using System.Drawing;
 using System.Windows.Forms;
 
-using REZ = SAS.Properties.Resources;
-
 namespace SAS {
     /// <summary>Shadow line that shows where another shadow or marker is going to be.</summary>
     public class RulerMarkerShadow : LineShape {

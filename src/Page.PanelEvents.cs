@@ -353,7 +353,7 @@ namespace SAS
 
         #endregion
 
-        #region IXmlSerialization
+        #region event args
 
         /// <summary>
         /// Data carries the operation's own argument: an orientation, a count, a length, a size
