@@ -55,22 +55,21 @@ namespace SAS
         }
         #endregion protected override void CopyProperties(RectObj ro, bool newId, RectObjCopyEnum rectObjCopy, bool canBeSelected)
 
-        #region protected RectangleF GetPictureOutlineEllipse()
+        #region protected RectangleF GetPictureOutlineEllipse(float dpi, float scale, Point offset)
         /// <summary>
         /// Ellipse bounding the picture area: the frame rectangle less its inner margins, in pixels
-        /// relative to this control's Location. The dpi, scale and offset given to callers are not
-        /// used here.
+        /// at the given dpi and scale, relative to offset.
         /// </summary>
-        protected RectangleF GetPictureOutlineEllipse()
+        protected RectangleF GetPictureOutlineEllipse(float dpi, float scale, Point offset)
         {
-            int left = Util.MMToPixel(this.leftMM + this.InnerMarginLeft, this.DPI, this.pageScale) - this.Location.X;
-            int top = Util.MMToPixel(this.topMM + this.InnerMarginTop, this.DPI, this.pageScale) - this.Location.Y;
-            int right = Util.MMToPixel(this.leftMM + this.widthMM - this.InnerMarginRight, this.DPI, this.pageScale) - this.Location.X;
-            int bottom = Util.MMToPixel(this.topMM + this.heightMM - this.InnerMarginBottom, this.DPI, this.pageScale) - this.Location.Y;
+            int left = Util.MMToPixel(this.leftMM + this.InnerMarginLeft, dpi, scale) - offset.X;
+            int top = Util.MMToPixel(this.topMM + this.InnerMarginTop, dpi, scale) - offset.Y;
+            int right = Util.MMToPixel(this.leftMM + this.widthMM - this.InnerMarginRight, dpi, scale) - offset.X;
+            int bottom = Util.MMToPixel(this.topMM + this.heightMM - this.InnerMarginBottom, dpi, scale) - offset.Y;
 
             return new RectangleF(left, top, right - left, bottom - top);
         }
-        #endregion protected RectangleF GetPictureOutlineEllipse()
+        #endregion protected RectangleF GetPictureOutlineEllipse(float dpi, float scale, Point offset)
 
         #region protected override Region GetClipRegion(float dpi, float scale, Point offset)
         /// <summary>
@@ -79,13 +78,8 @@ namespace SAS
         /// </summary>
         protected override Region GetClipRegion(float dpi, float scale, Point offset)
         {
-            int left = Util.MMToPixel(this.leftMM + this.InnerMarginLeft, dpi, scale) - offset.X;
-            int top = Util.MMToPixel(this.topMM + this.InnerMarginTop, dpi, scale) - offset.Y;
-            int right = Util.MMToPixel(this.leftMM + this.widthMM - this.InnerMarginRight, dpi, scale) - offset.X;
-            int bottom = Util.MMToPixel(this.topMM + this.heightMM - this.InnerMarginBottom, dpi, scale) - offset.Y;
-
             GraphicsPath gp = new GraphicsPath();
-            gp.AddEllipse(new RectangleF(left, top, right - left, bottom - top));
+            gp.AddEllipse(this.GetPictureOutlineEllipse(dpi, scale, offset));
 
             return new Region(gp);
         }
@@ -173,7 +167,7 @@ namespace SAS
                 Pen currentPen = new Pen(Color.Blue);
                 g.DrawEllipse(
                     currentPen,
-                    this.GetPictureOutlineEllipse());
+                    this.GetPictureOutlineEllipse(this.DPI, this.pageScale, this.Location));
                 currentPen.Dispose();
             }
         }
