@@ -196,10 +196,10 @@ namespace SAS
 
         private void templateListView_DoubleClick(object sender, EventArgs e)
         {
-            // The tooltip holds the full path set in ProgressChanged.
-            string fileName = templateListView.SelectedItems[0].ToolTipText;
             if (OnTemplateSelect != null && templateListView.SelectedIndices.Count == 1)
             {
+                // The tooltip holds the full path set in ProgressChanged.
+                string fileName = templateListView.SelectedItems[0].ToolTipText;
                 OnTemplateSelect.Invoke(null, new OpenFormEventArgs(fileName, string.Empty));
             }
         }

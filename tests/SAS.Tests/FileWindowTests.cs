@@ -31,6 +31,9 @@ namespace SAS.Tests
             Execute(form, "selectTemplateRibbonButton");
             // A refresh of the ribbon while the view is shown (e.g. after a dialog)
             typeof(AlbumForm).GetMethod("InitRibbonState", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+            // A double-click on the list while no template is selected opens none
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Field<Control>(Field<Control>(form, "templatePreviewControl"), "templateListView"), new object[] { System.EventArgs.Empty });
             Execute(form, "selectTemplateCloseButton");
 
             Assert.True(Field<Control>(form, "rulerHorz").Visible);
