@@ -562,7 +562,7 @@ namespace SAS
 						success = false;
 						break;
 					}
-					BlockList blockSlice = blocks.Slice(currOptimizationStartIndex, i);
+					BlockList blockSlice = blocks.Slice(currOptimizationStartIndex, i - 1);
 					List<RectangleF> narrowedEmptySpaceList = NarrowEmptySpaceList(currEmptySpaceList, layoutConfig);
 					OptimizationItem optimizationItem = new OptimizationItem(blockSlice, narrowedEmptySpaceList);
 					optimizeState.Add(optimizationItem);
@@ -641,8 +641,9 @@ namespace SAS
 					RectangleF stampArea = stamp.GetBounds(false);
 					remainingEmptySpaceList = GetEmptySpaceListForRectangle(stampArea, remainingEmptySpaceList, 0);
 					// A stamp lying inside none of the spaces left to the block starts a new
-					// block. That block's spaces are searched again from the group's full list.
-					if (remainingEmptySpaceList.Count == 0)
+					// block, unless the block is still empty (a first stamp in the margin). That
+					// block's spaces are searched again from the group's full list.
+					if (remainingEmptySpaceList.Count == 0 && block.Count > 0)
 					{
 						block = new Block();
 						blocks.Add(block);
@@ -723,7 +724,7 @@ namespace SAS
 		protected int ArrangeBlocks(LayoutConfig layoutConfig, OptimizationItem optimizationItem, int startIndex)
 		{
 			int triedIndex = -1;
-			// The widest spaces are tried first. The index returned counts from startIndex in this
+			// The widest spaces are tried first. The index returned is that of the space used in this
 			// sorted list.
 			optimizationItem.EmptySpaceList.Sort(Util.WidthDesc);
 			List<RectangleF> emptySpaceToTry = optimizationItem.EmptySpaceList.Skip(startIndex).ToList();
@@ -746,9 +747,10 @@ namespace SAS
 					}
 					else
 					{
-						// Spaces up to the one that failed are skipped, and the blocks are
-						// restored before the next try.
+						// Spaces up to the one that failed are skipped, startIndex follows them,
+						// and the blocks are restored before the next try.
 						emptySpaceToTry = emptySpaceToTry.Skip(index + 1).ToList();
+						startIndex += index + 1;
 						if (emptySpaceToTry.Count > 0)
 						{
 							optimizationItem.BlockList.ForEach(b => b.RestoreAllBounds());

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using SAS;
 using Xunit;
 
@@ -169,6 +170,46 @@ namespace SAS.Tests
             AssertInsideMarginsWithoutOverlap(stamps);
             album.Undo();
             Assert.Equal(secondBefore, second.Select(Bounds).ToList());
+        }
+
+        [Fact]
+        public void ArrangeWizardPlacesBlocksInTheSpacesThatTakeThem()
+        {
+            Album album = new Album();
+            Page page = NewPage(album);
+            List<Stamp> above = page.CreateGroupFromGroupConfig(Rows(30, 2));
+            List<Stamp> below = page.CreateGroupFromGroupConfig(Rows(30, 2));
+            for (int i = 0; i < 2; i++)
+            {
+                above[i].LeftMM = below[i].LeftMM = 35 * i;
+                above[i].TopMM = 2;
+                below[i].TopMM = 225;
+            }
+            // A text across the page leaves room for one row above it and one below it
+            Text text = new Text(album.DefaultTextSettings, 0, 0, 1f, null);
+            page.AddRectObj(text);
+            text.TextString = "Netherlands";
+            text.TopMM = 40; text.WidthMM = 170; text.HeightMM = 170;
+
+            Assert.True(ConfirmArrangeForm.ArrangeCompleteGroups(page, new LayoutConfig()));
+            Assert.All(above, s => Assert.True(s.BottomMM < 40));
+            Assert.All(below, s => Assert.True(s.TopMM > 210));
+            // A group whose first stamp lies in the margin finds no room, and its stamps stay
+            above[0].HeightMM = 15;
+            above[0].TopMM = -18;
+            Assert.False(ConfirmArrangeForm.ArrangeCompleteGroups(page, new LayoutConfig()));
+            Assert.Equal(4, Stamps(page).Count);
+
+            // Two blocks, one above the other, do not fit the widest space, only the next one:
+            // that one is used and given back as what is left of it
+            BlockList blocks = new BlockList { new Block { above[0] }, new Block { below[0] } };
+            RectangleF wideLow = new RectangleF(0, 0, 120, 30), narrowHigh = new RectangleF(0, 100, 80, 100);
+            OptimizationItem item = new OptimizationItem(blocks, new List<RectangleF> { narrowHigh, wideLow });
+            int used = (int)typeof(Page).GetMethod("ArrangeBlocks", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { new LayoutConfig(), item, 0 });
+            Assert.Equal(1, used);
+            Assert.Equal(wideLow, item.EmptySpaceList[0]);
+            Assert.True(narrowHigh.Contains(Bounds(below[0])));
+            Assert.True(item.EmptySpaceList[1].Top > below[0].BottomMM);
         }
     }
 }
