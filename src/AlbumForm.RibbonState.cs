@@ -250,8 +250,8 @@ namespace SAS
                 ribbonStates[key] = value;
                 // Spinners show the value in the current unit. The value is stored in millimetres,
                 // and for inches it is converted with Util.MMToInch before it is assigned. The
-                // cache keeps the raw millimetre float, so changing the unit alone does not resend
-                // an unchanged value.
+                // cache keeps the raw millimetre float, so a change of unit clears the cache
+                // (ApplyProgramSettings) to resend the values.
                 decimal val = (ProgramSettings.MeasurementUnit == MeasurementUnitEnum.CM) ? (decimal)value : (decimal)Util.MMToInch(value);
                 c.DecimalValue = val;
                 // Failure: save the value in a separate location
